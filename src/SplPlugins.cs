@@ -1,0 +1,110 @@
+using UnityEngine;
+using garnotix.units;
+using SimpleJson;
+public class SplPlugins : MonoBehaviour
+{
+    string sunjectText;
+
+    public static int networkType;
+    public static string accessToken;
+    public static string openId;
+    public static string roomId;
+
+    public static System.Action<string> mLinksBack;
+
+
+    /// <summary>
+    /// 电池电量
+    /// </summary>
+    public static float getBattery()
+    {
+
+#if UNITY_ANDROID
+        using (AndroidJavaClass ajc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        {
+            using (AndroidJavaObject jo = ajc.GetStatic<AndroidJavaObject>("currentActivity"))
+            {
+                int ss = jo.CallStatic<int>("getBattery");
+                float openFloat = ss;
+                LogManager.debug("=====openId=====", openFloat);
+                return openFloat / 100.0f;
+            }
+        }
+#endif
+        return 1;
+    }
+
+    //支付宝充值
+    //sunject、 body 、 total_fee、appOrderId。
+    public static void PayZhifubao(string sunject, string body, string total_fee, string appOrderId)
+    {
+        using (AndroidJavaClass ajc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        {
+            using (AndroidJavaObject jo = ajc.GetStatic<AndroidJavaObject>("currentActivity"))
+            {
+
+                jo.Call("zhifubaoActivity", "芒果跑胡子:" + sunject, body, total_fee, appOrderId);
+            }
+        }
+    }
+
+    //支付宝充值
+    public static void zhifubaoPay(string data)
+    {
+        using (AndroidJavaClass ajc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        {
+            using (AndroidJavaObject jo = ajc.GetStatic<AndroidJavaObject>("currentActivity"))
+            {
+
+                jo.Call("zhifubaoPay",data);
+            }
+        }
+    }
+
+    void servceType(string str)
+    {
+        networkType = int.Parse(str);
+    }
+
+    void getAccessToken(string AccessToken)
+    {
+        accessToken = AccessToken;
+    }
+
+    void getId(string getId)
+    {
+        openId = getId;
+        LogManager.debug("=====openId=====", openId);
+
+    }
+
+    void PayZhifubao(string str)
+    {
+        int index = int.Parse(str);
+    }
+
+    void weixing(string str)
+    {
+        LogManager.debug("=====weixing=====", str);
+    }
+
+    /// <summary>
+    /// android 邀请拿到房间号，加入
+    /// </summary>
+    /// <param name="str"></param>
+    void mLinkUri(string str)
+    {
+        LogManager.debug("=====mLinkUri=====", str);
+        JsonObject dict = SimpleJson.SimpleJson.DeserializeObject(str) as JsonObject;
+        if (dict.ContainsKey("roomId"))
+        {
+
+            roomId = dict["roomId"].ToString();
+            if (mLinksBack != null)
+            {
+
+                mLinksBack(roomId);
+            }
+        }
+    }
+}

@@ -1,0 +1,2269 @@
+using com.spring.paohuzi.domain;
+using garnotix.units;
+using System;
+using System.Collections.Generic;
+namespace com.spring.paodekuai.card
+{
+	/// <summary>
+	/// Rule logic for a shedding card game: classifies a played hand, tests whether a hand can beat
+	/// the table, and builds suggested plays. Hands are expected sorted by cardListSort, highest
+	/// number first, and every classifier walks adjacent cards on that assumption.
+	/// </summary>
+	public class CardLogic
+	{
+		/// <summary>
+		/// Hand-type codes. The same values are used as the first index into Card.suitType, so a
+		/// card's row for type T records whether that card can take part in a hand of type T.
+		/// </summary>
+		public const int SUIC_PATTERNS_NO = -1;
+		
+		public const int SUIC_PATTERNS_SOLA = 0;
+		
+		public const int SUIC_PATTERNS_TWAIN = 1;
+		
+		public const int SUIC_PATTERNS_STRAIGHT = 2;
+		
+		public const int SUIC_PATTERNS_JOINTWAIN = 3;
+		
+		public const int SUIC_PATTERNS_THREE = 4;
+		
+		public const int SUIC_PATTERNS_JOINTHREE = 5;
+		
+		public const int SUIC_PATTERNS_BOMB = 6;
+		
+		public CardLogic()
+		{
+		}
+		
+		/// <summary>
+		/// Classifies user.playCardList and stores the leading number and length in
+		/// user.myPlayCardNumber and user.myPlayCardCount. The order of checks matters: a
+		/// four-of-a-kind matches isJoinTwain before isBomb, because two equal pairs pass that test
+		/// only when their numbers differ by one, so four equal cards fail it and fall through to
+		/// bomb. Returns -1 when no type matches.
+		/// </summary>
+		public static int PlayCardType(PlayerData user)
+		{
+			// Reset to 1 first; only the sequence checks overwrite it, so singles, pairs, bombs
+			// and triples report a length of 1.
+			user.myPlayCardCount = 1;
+			bool flag = CardLogic.isSola(user);
+			int result;
+			if (flag)
+			{
+				result = 0;
+			}
+			else
+			{
+				bool flag2 = CardLogic.isTwain(user);
+				if (flag2)
+				{
+					result = 1;
+				}
+				else
+				{
+					bool flag3 = CardLogic.isJoinTwain(user);
+					if (flag3)
+					{
+						result = 3;
+					}
+					else
+					{
+						bool flag4 = CardLogic.isBomb(user);
+						if (flag4)
+						{
+							result = 6;
+						}
+						else
+						{
+							bool flag5 = CardLogic.isStraight(user);
+							if (flag5)
+							{
+								result = 2;
+							}
+							else
+							{
+								bool flag6 = CardLogic.isThree(user);
+								if (flag6)
+								{
+									result = 4;
+								}
+								else
+								{
+									bool flag7 = CardLogic.isJoinThree(user);
+									if (flag7)
+									{
+										result = 5;
+									}
+									else
+									{
+										result = -1;
+									}
+								}
+							}
+						}
+					}
+				}
+			}
+			return result;
+		}
+		
+		/// <summary>
+		/// Same classification as PlayCardType on a bare list, without writing to any player. There
+		/// is no single-card check here, so a one-card list returns -1.
+		/// </summary>
+		public static int PlayCardTypes(List<Card> cardlist)
+		{
+			bool flag = CardLogic.isTwainType(cardlist);
+			int result;
+			if (flag)
+			{
+				result = 1;
+			}
+			else
+			{
+				bool flag2 = CardLogic.isJoinTwainType(cardlist);
+				if (flag2)
+				{
+					result = 3;
+				}
+				else
+				{
+					bool flag3 = CardLogic.isBombType(cardlist);
+					if (flag3)
+					{
+						result = 6;
+					}
+					else
+					{
+						bool flag4 = CardLogic.isStraightType(cardlist);
+						if (flag4)
+						{
+							result = 2;
+						}
+						else
+						{
+							bool flag5 = CardLogic.isThreeType(cardlist);
+							if (flag5)
+							{
+								result = 4;
+							}
+							else
+							{
+								bool flag6 = CardLogic.isJoinThreeType(cardlist);
+								if (flag6)
+								{
+									result = 5;
+								}
+								else
+								{
+									result = -1;
+								}
+							}
+						}
+					}
+				}
+			}
+			return result;
+		}
+		
+		/// <summary>
+		/// Refreshes the suitType flags on the player's whole hand before building a choice from
+		/// it.
+		/// </summary>
+		public static void Compare(PlayerData user)
+		{
+			CardLogic.Prompt(user.cardList);
+		}
+		
+		/// <summary>
+		/// Count-only pre-check: does the player hold at least as many cards as the table hand
+		/// needs? For example, a chain of 3 consecutive pairs (cardTypeCount 3) needs at least 6
+		/// cards. A player with a bomb and at least 4 cards passes whenever isPondCardBomb is set,
+		/// whatever the table type.
+		/// </summary>
+		public static bool isPressCardCount(int cardType, int cardTypeCount, int count, bool isPondCardBomb, PlayerData user)
+		{
+			bool result = false;
+			bool flag = isPondCardBomb && count >= 4 && user.isBomb;
+			if (flag)
+			{
+				result = true;
+			}
+			else
+			{
+				switch (cardType)
+				{
+				case 0:
+					result = true;
+					break;
+				case 1:
+					bool flag11 = count >= 2;
+					if (flag11)
+					{
+						result = true;
+					}
+					break;
+				case 2:
+					bool flag2 = count >= cardTypeCount;
+					if (flag2)
+					{
+						result = true;
+					}
+					break;
+				case 3:
+					bool flag3 = count >= cardTypeCount * 2;
+					if (flag3)
+					{
+						result = true;
+					}
+					break;
+				case 4:
+					bool flag4 = count >= 3;
+					if (flag4)
+					{
+						result = true;
+					}
+					break;
+				case 5:
+					bool flag5 = count >= cardTypeCount * 3;
+					if (flag5)
+					{
+						result = true;
+					}
+					break;
+				case 6:
+					bool flag6 = count >= 4;
+					if (flag6)
+					{
+						result = true;
+					}
+					break;
+				}
+			}
+			return result;
+		}
+		
+		/// <summary>
+		/// Tests whether any card in cardlist can lead a hand of the table's type that is higher
+		/// than cardNumber and at least cardTypeCount long. This relies on suitType having been
+		/// filled by Prompt. For singles only cardlist[0] is checked, which is the highest card
+		/// when the list is sorted descending.
+		/// </summary>
+		public static bool pressCardType(int cardType, int cardNumber, int cardTypeCount, List<Card> cardlist, bool isPondCardBomb, PlayerData user)
+		{
+			bool result = false;
+			// When isPondCardBomb is set, a player holding a bomb counts as able to answer any
+			// non-bomb table hand.
+			bool flag = isPondCardBomb && cardType != 6 && user.isBomb;
+			if (flag)
+			{
+				result = true;
+			}
+			else
+			{
+				switch (cardType)
+				{
+				case 0:
+				{
+					Card card = cardlist[0];
+					bool flag12 = card.number > cardNumber;
+					if (flag12)
+					{
+						result = true;
+					}
+					break;
+				}
+				case 1:
+					foreach (Card current in cardlist)
+					{
+						bool flag19 = current.suitType[1, 0] == 1 && current.number > cardNumber;
+						if (flag19)
+						{
+							result = true;
+							break;
+						}
+					}
+					break;
+				case 2:
+					foreach (Card current2 in cardlist)
+					{
+						bool flag2 = current2.suitType[2, 0] == 1 && current2.number > cardNumber && current2.suitType[2, 1] >= cardTypeCount;
+						if (flag2)
+						{
+							result = true;
+							break;
+						}
+					}
+					break;
+				case 3:
+					foreach (Card current3 in cardlist)
+					{
+						bool flag3 = current3.suitType[3, 0] == 1 && current3.number > cardNumber && current3.suitType[3, 1] >= cardTypeCount;
+						if (flag3)
+						{
+							result = true;
+							break;
+						}
+					}
+					break;
+				case 4:
+					foreach (Card current4 in cardlist)
+					{
+						bool flag4 = current4.suitType[4, 0] == 1 && current4.number > cardNumber;
+						if (flag4)
+						{
+							result = true;
+							break;
+						}
+					}
+					break;
+				case 5:
+					foreach (Card current5 in cardlist)
+					{
+						bool flag5 = current5.suitType[5, 0] == 1 && current5.number > cardNumber && current5.suitType[5, 1] >= cardTypeCount;
+						if (flag5)
+						{
+							result = true;
+							break;
+						}
+					}
+					break;
+				case 6:
+					foreach (Card current6 in cardlist)
+					{
+						bool flag6 = current6.suitType[6, 0] == 1 && current6.number > cardNumber;
+						if (flag6)
+						{
+							result = true;
+							break;
+						}
+					}
+					break;
+				}
+			}
+			return result;
+		}
+		
+		/// <summary>
+		/// Rebuilds the suitType flags on every card of a descending-sorted hand. Column 0 is a
+		/// membership flag. Column 1 holds the sequence length for straights (row 2), consecutive
+		/// pairs (row 3) and consecutive triples (row 5). Returns true only when a bomb was found.
+		/// The three passes must run in this order: the pair and triple flags from the second pass
+		/// gate the chain scans in the third pass.
+		/// </summary>
+		public static bool Prompt(List<Card> cardlist)
+		{
+			bool result = false;
+			int i = cardlist.Count - 1;
+			while (i >= 0)
+			{
+				Card card = cardlist[i];
+				// Every card can always be played as a single. All other rows are cleared, with a
+				// default length of 1.
+				card.suitType[0, 0] = 1;
+				card.suitType[0, 1] = 1;
+				for (int j = 1; j < card.suitType.GetLength(0); j++)
+				{
+					card.suitType[j, 0] = 0;
+					card.suitType[j, 1] = 1;
+				}
+				i--;
+			}
+			// Scans from the lowest card upward through groups of 4, 3 and 2 equal cards. A bomb
+			// also marks the triple and pair rows, so the triple and pair checks below skip cards
+			// that already belong to a bomb.
+			int k = cardlist.Count - 1;
+			while (k >= 0)
+			{
+				Card card2 = cardlist[k];
+				bool flag = card2.suitType[6, 0] == 0 && k >= 3;
+				if (flag)
+				{
+					Card card3 = cardlist[k - 1];
+					Card card4 = cardlist[k - 2];
+					Card card5 = cardlist[k - 3];
+					bool flag2 = card2.number == card3.number && card3.number == card4.number && card4.number == card5.number;
+					if (flag2)
+					{
+						card2.suitType[0, 0] = 1;
+						card2.suitType[4, 0] = 1;
+						card2.suitType[1, 0] = 1;
+						card2.suitType[6, 0] = 1;
+						card3.suitType[0, 0] = 1;
+						card3.suitType[4, 0] = 1;
+						card3.suitType[1, 0] = 1;
+						card3.suitType[6, 0] = 1;
+						card4.suitType[0, 0] = 1;
+						card4.suitType[4, 0] = 1;
+						card4.suitType[1, 0] = 1;
+						card4.suitType[6, 0] = 1;
+						card5.suitType[0, 0] = 1;
+						card5.suitType[4, 0] = 1;
+						card5.suitType[1, 0] = 1;
+						card5.suitType[6, 0] = 1;
+						result = true;
+					}
+				}
+				bool flag3 = card2.suitType[4, 0] == 0 && k >= 2;
+				if (flag3)
+				{
+					Card card6 = cardlist[k - 1];
+					Card card7 = cardlist[k - 2];
+					bool flag4 = card2.number == card6.number && card6.number == card7.number;
+					if (flag4)
+					{
+						card2.suitType[0, 0] = 1;
+						card2.suitType[4, 0] = 1;
+						card2.suitType[1, 0] = 1;
+						card6.suitType[0, 0] = 1;
+						card6.suitType[4, 0] = 1;
+						card6.suitType[1, 0] = 1;
+						card7.suitType[0, 0] = 1;
+						card7.suitType[4, 0] = 1;
+						card7.suitType[1, 0] = 1;
+					}
+				}
+				bool flag5 = card2.suitType[1, 0] == 0 && k > 0;
+				if (flag5)
+				{
+					Card card8 = cardlist[k - 1];
+					bool flag6 = card2.number == card8.number;
+					if (flag6)
+					{
+						card2.suitType[0, 0] = 1;
+						card2.suitType[1, 0] = 1;
+						card8.suitType[0, 0] = 1;
+						card8.suitType[1, 0] = 1;
+					}
+				}
+				k--;
+			}
+			// Chain pass, run from the lowest card up. num counts distinct rank steps and num2
+			// counts every card spanned, duplicates included, so the marking loop reaches each
+			// card of the run. The number 12 is excluded from straights and ends a run.
+			int l = cardlist.Count - 1;
+			while (l >= 0)
+			{
+				Card card9 = cardlist[l];
+				bool flag7 = card9.suitType[2, 0] == 0 && card9.number != 12 && l >= 4;
+				if (flag7)
+				{
+					Card card10 = card9;
+					int num = 0;
+					int num2 = 0;
+					for (int m = l - 1; m >= 0; m--)
+					{
+						Card card11 = cardlist[m];
+						bool flag8 = card11.number == 12;
+						if (flag8)
+						{
+							break;
+						}
+						int num3 = card11.number - card10.number;
+						card10 = card11;
+						bool flag9 = num3 == 1;
+						if (flag9)
+						{
+							num++;
+							num2++;
+						}
+						else
+						{
+							bool flag10 = num3 == 0;
+							if (flag10)
+							{
+								num2++;
+							}
+							else
+							{
+								break;
+							}
+						}
+					}
+					// A straight needs 5 distinct numbers, that is 4 steps. For example,
+					// 3,4,4,5,6,7 gives num=4 and num2=5, so all six cards get length 5.
+					bool flag11 = num >= 4;
+					if (flag11)
+					{
+						while (num2 >= 0)
+						{
+							Card card12 = cardlist[l - num2];
+							card12.suitType[0, 0] = 1;
+							card12.suitType[2, 0] = 1;
+							card12.suitType[2, 1] = num + 1;
+							num2--;
+						}
+					}
+				}
+				// Consecutive triples: only cards already flagged as triple members are
+				// considered, and one step (two triples) is enough.
+				bool flag12 = card9.suitType[5, 0] == 0 && card9.suitType[4, 0] != 0 && l >= 5;
+				if (flag12)
+				{
+					Card card13 = card9;
+					int num4 = 0;
+					int num5 = 0;
+					for (int n = l - 1; n >= 0; n--)
+					{
+						Card card14 = cardlist[n];
+						int num6 = card14.number - card13.number;
+						card13 = card14;
+						bool flag13 = card14.suitType[4, 0] != 0;
+						if (!flag13)
+						{
+							break;
+						}
+						bool flag14 = num6 == 1;
+						if (flag14)
+						{
+							num4++;
+							num5++;
+						}
+						else
+						{
+							bool flag15 = num6 == 0;
+							if (flag15)
+							{
+								num5++;
+							}
+							else
+							{
+								break;
+							}
+						}
+					}
+					bool flag16 = num4 >= 1;
+					if (flag16)
+					{
+						while (num5 >= 0)
+						{
+							Card card15 = cardlist[l - num5];
+							card15.suitType[0, 0] = 1;
+							card15.suitType[5, 0] = 1;
+							card15.suitType[5, 1] = num4 + 1;
+							num5--;
+						}
+					}
+				}
+				// Consecutive pairs: built over pair-flagged cards, and one step (two pairs) is
+				// enough.
+				bool flag17 = card9.suitType[3, 0] == 0 && card9.suitType[1, 0] != 0 && l >= 3;
+				if (flag17)
+				{
+					Card card16 = card9;
+					int num7 = 0;
+					int num8 = 0;
+					for (int num9 = l - 1; num9 >= 0; num9--)
+					{
+						Card card17 = cardlist[num9];
+						int num10 = card17.number - card16.number;
+						card16 = card17;
+						bool flag18 = card17.suitType[1, 0] != 0;
+						if (!flag18)
+						{
+							break;
+						}
+						bool flag19 = num10 == 1;
+						if (flag19)
+						{
+							num7++;
+							num8++;
+						}
+						else
+						{
+							bool flag20 = num10 == 0;
+							if (flag20)
+							{
+								num8++;
+							}
+							else
+							{
+								break;
+							}
+						}
+					}
+					bool flag21 = num7 >= 1;
+					if (flag21)
+					{
+						while (num8 >= 0)
+						{
+							Card card18 = cardlist[l - num8];
+							card18.suitType[0, 0] = 1;
+							card18.suitType[3, 0] = 1;
+							card18.suitType[3, 1] = num7 + 1;
+							num8--;
+						}
+					}
+				}
+				l--;
+			}
+			return result;
+		}
+		
+		/// <summary>
+		/// True when the card has no type flag at index roun or above. chooseAloneCard and
+		/// chooseCardList raise roun step by step to loosen this test, first accepting cards that
+		/// form no higher combination at all.
+		/// </summary>
+		public static bool isChoose(Card card, int roun)
+		{
+			for (int i = roun; i < card.suitType.GetLength(0); i++)
+			{
+				bool flag = card.suitType[i, 0] == 1;
+				if (flag)
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+		
+		/// <summary>
+		/// Picks up to minCount low-value kicker cards and removes them from cardList, so the
+		/// caller must pass a copy. Preference order is plain singles below 12, then pairs, then
+		/// the spare tail of straights longer than 5, then the spare part of long pair chains, and
+		/// finally any card by rising isChoose level. The result may still be shorter than
+		/// minCount.
+		/// </summary>
+		public static List<Card> chooseAloneCard(List<Card> cardList, int round, int minCount)
+		{
+			List<CardList> list = PlayCardAis.groupCardType(cardList);
+			List<Card> list2 = new List<Card>();
+			bool flag = false;
+			Card card = new Card(1);
+			PublicUnits.sortList<CardList>(list, new string[]
+			{
+				"cardNumber:d"
+			});
+			for (int i = list.Count - 1; i >= 0; i--)
+			{
+				CardList cardList2 = list[i];
+				bool flag2 = cardList2.cardValue == 0 && list2.Count < minCount;
+				if (flag2)
+				{
+					Card card2 = cardList2.cardList[0];
+					bool flag3 = card2.number < 12;
+					if (flag3)
+					{
+						list2.Add(card2);
+						CardLogic.removeCard(card2, cardList);
+						flag = true;
+					}
+				}
+			}
+			// The loop below trims excess singles from the end. card is set to list2[0], the
+			// highest single kept, so it can be swapped out later if a lower pair would fill the
+			// last slot instead.
+			CardLogic.cardListSort(list2);
+			for (int j = list2.Count - 1; j >= 0; j--)
+			{
+				bool flag4 = list2.Count > minCount;
+				if (flag4)
+				{
+					Card card3 = list2[j];
+					list2.Remove(card3);
+				}
+				else
+				{
+					card = list2[0];
+					break;
+				}
+			}
+			bool flag5 = list2.Count < minCount;
+			if (flag5)
+			{
+				PublicUnits.sortList<CardList>(list, new string[]
+				{
+					"cardNumber:d"
+				});
+				for (int j = list.Count - 1; j >= 0; j--)
+				{
+					CardList cardList3 = list[j];
+					bool flag6 = cardList3.cardValue == 1;
+					if (flag6)
+					{
+						for (int k = 0; k < cardList3.cardList.Count; k++)
+						{
+							// With one slot left, a kept single higher than this pair's number is
+							// returned to cardList, letting the pair fill two slots with lower
+							// cards.
+							bool flag7 = minCount - list2.Count == 1 && k == 0 && flag && card.number > cardList3.cardList[0].number;
+							if (flag7)
+							{
+								list2.Remove(card);
+								cardList.Add(card);
+								flag = false;
+							}
+							bool flag8 = list2.Count >= minCount;
+							if (flag8)
+							{
+								break;
+							}
+							Card card4 = cardList3.cardList[k];
+							list2.Add(card4);
+							CardLogic.removeCard(card4, cardList);
+						}
+					}
+				}
+			}
+			bool flag9 = list2.Count < minCount;
+			if (flag9)
+			{
+				foreach (CardList current in list)
+				{
+					bool flag10 = current.cardValue == 2 && current.cardList.Count > 5;
+					if (flag10)
+					{
+						for (int k = current.cardList.Count - 1; k >= 5; k--)
+						{
+							bool flag11 = list2.Count < minCount;
+							if (!flag11)
+							{
+								break;
+							}
+							Card card5 = current.cardList[k];
+							list2.Add(card5);
+							CardLogic.removeCard(card5, cardList);
+						}
+					}
+				}
+			}
+			CardLogic.cardListSort(list2);
+			bool flag12 = list2.Count < minCount;
+			if (flag12)
+			{
+				PublicUnits.sortList<CardList>(list, new string[]
+				{
+					"cardNumber:d"
+				});
+				for (int k = list.Count - 1; k >= 0; k--)
+				{
+					CardList cardList4 = list[k];
+					bool flag13 = cardList4.cardValue == 3;
+					if (flag13)
+					{
+						bool flag14 = cardList4.cardList.Count > 3;
+						if (flag14)
+						{
+							for (int l = cardList4.cardList.Count - 1; l >= 4; l--)
+							{
+								bool flag15 = minCount - list2.Count == 1 && l % 2 == 1 && list2.Count > 0 && list2[0].number > cardList4.cardList[0].number;
+								if (flag15)
+								{
+									Card putBack = list2[0];
+									list2.Remove(putBack);
+									cardList.Add(putBack);
+								}
+								bool flag16 = list2.Count >= minCount;
+								if (flag16)
+								{
+									break;
+								}
+								Card card6 = cardList4.cardList[l];
+								list2.Add(card6);
+								CardLogic.removeCard(card6, cardList);
+							}
+						}
+					}
+				}
+			}
+			bool flag17 = list2.Count < minCount && cardList.Count > 0;
+			if (flag17)
+			{
+				// Last resort. Each round accepts cards flagged only in lower rows; the cap of 6
+				// matches the highest type row.
+				do
+				{
+					round++;
+					for (int l = cardList.Count - 1; l >= 0; l--)
+					{
+						Card card7 = cardList[l];
+						bool flag18 = CardLogic.isChoose(card7, round);
+						if (flag18)
+						{
+							list2.Add(card7);
+							CardLogic.removeCard(card7, cardList);
+						}
+					}
+				}
+				while (list2.Count < minCount && round < 6);
+			}
+			return list2;
+		}
+		
+		/// <summary>
+		/// Returns the index of the first candidate hand whose cards all pass isChoose at the
+		/// raised level, loosening up to level 6. Returns -1 when the list is empty or nothing
+		/// qualifies.
+		/// </summary>
+		public static int chooseCardList(List<CardList> cardLists, int round)
+		{
+			bool flag = false;
+			int result = -1;
+			bool flag2 = cardLists.Count > 0;
+			if (flag2)
+			{
+				do
+				{
+					round++;
+					for (int i = 0; i < cardLists.Count; i++)
+					{
+						CardList cardList = cardLists[i];
+						flag = true;
+						List<Card> cardList2 = cardList.cardList;
+						for (int j = 0; j < cardList2.Count; j++)
+						{
+							Card card = cardList2[j];
+							bool flag3 = !CardLogic.isChoose(card, round);
+							if (flag3)
+							{
+								flag = false;
+							}
+						}
+						bool flag4 = flag;
+						if (flag4)
+						{
+							result = i;
+							break;
+						}
+					}
+				}
+				while (!flag && round < 6);
+			}
+			return result;
+		}
+		
+		/// <summary>
+		/// Matches cards by both type and number, not by reference, so a copy of a card removes the
+		/// original.
+		/// </summary>
+		public static void removeCard(Card reCard, List<Card> cardList)
+		{
+			for (int i = 0; i < cardList.Count; i++)
+			{
+				Card card = cardList[i];
+				bool flag = card.type == reCard.type && card.number == reCard.number;
+				if (flag)
+				{
+					cardList.Remove(card);
+				}
+			}
+		}
+		
+		public static void removeCardList(List<Card> reCardList, List<Card> cardList)
+		{
+			for (int i = 0; i < reCardList.Count; i++)
+			{
+				Card reCard = reCardList[i];
+				CardLogic.removeCard(reCard, cardList);
+			}
+		}
+		
+		/// <summary>
+		/// Moves every bomb out of the working hand into playHandCardList so the per-type search
+		/// below cannot split it. It relies on Prompt having flagged the highest-index card of each
+		/// bomb, with the other three directly below it.
+		/// </summary>
+		public static void playHandBomb(List<CardList> playHandCardList, List<Card> userCardListClong)
+		{
+			for (int i = userCardListClong.Count - 1; i > 0; i--)
+			{
+				Card card = userCardListClong[i];
+				List<Card> list = new List<Card>();
+				bool flag = card.suitType[6, 0] == 1;
+				if (flag)
+				{
+					Card item = userCardListClong[i - 1];
+					Card item2 = userCardListClong[i - 2];
+					Card item3 = userCardListClong[i - 3];
+					list.Add(card);
+					list.Add(item);
+					list.Add(item2);
+					list.Add(item3);
+					userCardListClong.Remove(card);
+					userCardListClong.Remove(item);
+					userCardListClong.Remove(item2);
+					userCardListClong.Remove(item3);
+					CardList cardList = new CardList();
+					cardList.cardList = list;
+					cardList.cardValue = 6;
+					playHandCardList.Add(cardList);
+					i -= 3;
+				}
+			}
+		}
+		
+		/// <summary>
+		/// Builds every candidate play of cardType that beats cardNumber, for hints and computer
+		/// opponents. Count is the sequence length for chain types. Bombs are held aside while
+		/// searching other types and appended at the end, so they always follow the normal
+		/// candidates. user.cardList itself is read but never modified here.
+		/// </summary>
+		public static List<CardList> chooseCardAi(PlayerData user, int cardType, int cardNumber, int Count, bool isAlong = false)
+		{
+			List<CardList> list = new List<CardList>();
+			List<Card> cardlist = new List<Card>(user.cardList.ToArray());
+			CardLogic.cardListSort(cardlist);
+			CardLogic.Prompt(cardlist);
+			List<CardList> list2 = new List<CardList>();
+			bool flag = cardType != 6;
+			if (flag)
+			{
+				CardLogic.playHandBomb(list2, cardlist);
+			}
+			// Flags are rebuilt after the bombs are removed, so the remaining cards no longer show
+			// bomb membership.
+			CardLogic.Prompt(cardlist);
+			switch (cardType)
+			{
+			case 0:
+			{
+				int num = 0;
+				bool flag10 = isAlong;
+				if (flag10)
+				{
+					List<Card> list3 = new List<Card>();
+					// With isAlong set, only the single highest card is offered.
+					Card card = cardlist[0];
+					bool flag11 = card.number > cardNumber;
+					if (flag11)
+					{
+						list3.Add(card);
+						CardList cardList = new CardList();
+						cardList.cardList = list3;
+						cardList.cardValue = 0;
+						list.Add(cardList);
+					}
+				}
+				else
+				{
+					for (int i = cardlist.Count - 1; i >= 0; i--)
+					{
+						Card card2 = cardlist[i];
+						bool flag12 = card2.number > cardNumber && num != card2.number;
+						if (flag12)
+						{
+							num = card2.number;
+							List<Card> list4 = new List<Card>();
+							list4.Add(card2);
+							CardList cardList2 = new CardList();
+							cardList2.cardList = list4;
+							cardList2.cardValue = 0;
+							list.Add(cardList2);
+							cardlist.Remove(card2);
+						}
+					}
+				}
+				break;
+			}
+			case 1:
+			{
+				int num2 = -1;
+				for (int j = cardlist.Count - 1; j >= 0; j--)
+				{
+					Card card3 = cardlist[j];
+					List<Card> list5 = new List<Card>();
+					bool flag13 = card3.suitType[1, 0] == 1 && card3.number > cardNumber && card3.number != num2;
+					if (flag13)
+					{
+						num2 = card3.number;
+						Card item = cardlist[j - 1];
+						list5.Add(card3);
+						list5.Add(item);
+						CardList cardList3 = new CardList();
+						cardList3.cardList = list5;
+						cardList3.cardValue = 1;
+						list.Add(cardList3);
+						cardlist.Remove(card3);
+						cardlist.Remove(item);
+						j--;
+					}
+				}
+				break;
+			}
+			case 2:
+			{
+				int num3 = -1;
+				for (int k = cardlist.Count - 1; k >= 0; k--)
+				{
+					List<Card> list6 = new List<Card>();
+					Card card4 = cardlist[k];
+					bool flag14 = card4.suitType[2, 0] == 1 && card4.number > cardNumber && card4.suitType[2, 1] >= Count && card4.number > num3;
+					if (flag14)
+					{
+						list6.Add(card4);
+						Card card5 = card4;
+						// Extends the chain toward lower numbers first, then toward higher numbers
+						// if it is still short. Duplicate numbers are skipped rather than added,
+						// so each straight holds one card per number.
+						int num4 = Count - 1;
+						for (int l = k + 1; l < cardlist.Count; l++)
+						{
+							Card card6 = cardlist[l];
+							int num6 = card5.number - card6.number;
+							bool flag15 = num6 == 1 && card6.number != 12;
+							if (flag15)
+							{
+								num4--;
+								card5 = card6;
+								list6.Add(card6);
+								bool flag16 = num4 == 0;
+								if (flag16)
+								{
+									break;
+								}
+							}
+							else
+							{
+								bool flag17 = num6 == 0;
+								if (!flag17)
+								{
+									break;
+								}
+							}
+						}
+						bool flag21 = num4 > 0;
+						if (flag21)
+						{
+							card5 = card4;
+							for (int l = k - 1; l >= 0; l--)
+							{
+								Card card7 = cardlist[l];
+								int num7 = card7.number - card5.number;
+								bool flag23 = num7 == 1 && card7.number != 12;
+								if (flag23)
+								{
+									num4--;
+									list6.Add(card7);
+									card5 = card7;
+									bool flag24 = num4 == 0;
+									if (flag24)
+									{
+										break;
+									}
+								}
+								else
+								{
+									bool flag25 = num7 == 0;
+									if (!flag25)
+									{
+										break;
+									}
+								}
+							}
+						}
+						CardList cardList4 = new CardList();
+						cardList4.cardList = list6;
+						CardLogic.cardListSort(cardList4.cardList);
+						cardList4.cardValue = 2;
+						list.Add(cardList4);
+						// The list is sorted descending, so list6[0] is the straight's top card.
+						// Later starts must exceed it, which avoids suggesting overlapping
+						// straights.
+						num3 = list6[0].number;
+					}
+				}
+				break;
+			}
+			case 3:
+			{
+				int num8 = -1;
+				for (int m = cardlist.Count - 1; m >= 0; m--)
+				{
+					List<Card> list7 = new List<Card>();
+					Card card8 = cardlist[m];
+					bool flag28 = card8.suitType[3, 0] == 1 && card8.number > cardNumber && card8.suitType[3, 1] >= Count && card8.number > num8;
+					if (flag28)
+					{
+						Card card9 = card8;
+						int num9 = Count - 1;
+						int num10 = 0;
+						list7.Add(card8);
+						for (int n = m + 1; n < cardlist.Count; n++)
+						{
+							Card card10 = cardlist[n];
+							bool flag29 = card10.suitType[3, 0] == 1;
+							if (!flag29)
+							{
+								break;
+							}
+							int num11 = card9.number - card10.number;
+							bool flag30 = num11 == 1;
+							if (flag30)
+							{
+								bool flag31 = num9 == 0;
+								if (flag31)
+								{
+									break;
+								}
+								num10 = 0;
+								num9--;
+								card9 = card10;
+								list7.Add(card10);
+							}
+							else
+							{
+								bool flag32 = num11 == 0;
+								if (flag32)
+								{
+									// Allows at most one extra card of the same number per rank,
+									// giving exactly two cards per step of the pair chain.
+									bool flag33 = num10 < 1;
+									if (flag33)
+									{
+										num10++;
+										list7.Add(card10);
+									}
+								}
+								else
+								{
+									bool flag34 = num11 != 0;
+									if (flag34)
+									{
+										break;
+									}
+								}
+							}
+						}
+						bool flag35 = num9 > 0;
+						if (flag35)
+						{
+							card9 = card8;
+							num10 = 0;
+							for (int n = m - 1; n >= 0; n--)
+							{
+								Card card11 = cardlist[n];
+								bool flag36 = card11.suitType[3, 0] == 1;
+								if (!flag36)
+								{
+									break;
+								}
+								int num12 = card11.number - card9.number;
+								bool flag37 = num12 == 1;
+								if (flag37)
+								{
+									bool flag38 = num9 == 0;
+									if (flag38)
+									{
+										break;
+									}
+									num10 = 0;
+									num9--;
+									list7.Add(card11);
+									card9 = card11;
+								}
+								else
+								{
+									bool flag39 = num12 == 0;
+									if (flag39)
+									{
+										bool flag40 = num10 < 1;
+										if (flag40)
+										{
+											num10++;
+											list7.Add(card11);
+										}
+									}
+									else
+									{
+										bool flag41 = num12 != 0;
+										if (flag41)
+										{
+											break;
+										}
+									}
+								}
+							}
+						}
+						else
+						{
+							card9 = cardlist[m - 1];
+							list7.Add(card9);
+						}
+						CardList cardList5 = new CardList();
+						cardList5.cardList = list7;
+						cardList5.cardValue = 3;
+						CardLogic.cardListSort(cardList5.cardList);
+						list.Add(cardList5);
+						num8 = list7[0].number;
+					}
+				}
+				break;
+			}
+			case 4:
+			{
+				int num13 = -1;
+				for (int num14 = cardlist.Count - 1; num14 >= 0; num14--)
+				{
+					Card card12 = cardlist[num14];
+					List<Card> list8 = new List<Card>();
+					bool flag42 = card12.suitType[4, 0] == 1 && card12.number > cardNumber && card12.number != num13;
+					if (flag42)
+					{
+						num13 = card12.number;
+						Card card13 = cardlist[num14 - 1];
+						Card card14 = cardlist[num14 - 2];
+						list8.Add(card12);
+						list8.Add(card13);
+						list8.Add(card14);
+						// Kickers are taken from a copy with the triple removed, so the working
+						// hand keeps them for other candidates. A triple with fewer than two
+						// kickers is offered only when the player holds under 5 cards in total.
+						List<Card> cardList6 = new List<Card>(cardlist.ToArray());
+						CardLogic.removeCardList(list8, cardList6);
+						CardLogic.Prompt(cardList6);
+						List<Card> list9 = CardLogic.chooseAloneCard(cardList6, 0, 2);
+						for (int num15 = 0; num15 < list9.Count; num15++)
+						{
+							bool flag43 = list8.Count < 5;
+							if (flag43)
+							{
+								list8.Add(list9[num15]);
+							}
+						}
+						bool flag44 = list8.Count == 5 || user.cardList.Count < 5;
+						if (flag44)
+						{
+							CardList cardList7 = new CardList();
+							cardList7.cardList = list8;
+							cardList7.cardValue = 4;
+							list.Add(cardList7);
+						}
+					}
+				}
+				break;
+			}
+			case 5:
+			{
+				int num16 = -1;
+				// This case scans user.cardList rather than the working copy, so it relies on the
+				// flags Compare or Prompt left on the player's own cards.
+				for (int num17 = user.cardList.Count - 1; num17 >= 0; num17--)
+				{
+					Card card15 = user.cardList[num17];
+					List<Card> list10 = new List<Card>();
+					bool flag45 = card15.suitType[5, 0] == 1 && card15.number > cardNumber && card15.suitType[5, 1] >= Count && card15.number != num16;
+					if (flag45)
+					{
+						num16 = card15.number;
+						int num18 = Count - 1;
+						Card card16 = card15;
+						int num19 = 0;
+						list10.Add(card15);
+						for (int num20 = num17 - 1; num20 >= 0; num20--)
+						{
+							Card card17 = user.cardList[num20];
+							bool flag46 = card17.suitType[5, 0] == 1;
+							if (!flag46)
+							{
+								break;
+							}
+							int num21 = card17.number - card16.number;
+							bool flag47 = num21 == 0;
+							if (flag47)
+							{
+								bool flag48 = num19 < 2;
+								if (flag48)
+								{
+									num19++;
+									list10.Add(card17);
+								}
+							}
+							else
+							{
+								bool flag49 = num21 != 1;
+								if (flag49)
+								{
+									break;
+								}
+								bool flag50 = num18 <= 0;
+								if (flag50)
+								{
+									break;
+								}
+								num18--;
+								card16 = card17;
+								num19 = 0;
+								list10.Add(card17);
+							}
+						}
+						CardLogic.cardListSort(list10);
+						List<Card> cardList8 = new List<Card>(cardlist.ToArray());
+						CardLogic.removeCardList(list10, cardList8);
+						CardLogic.Prompt(cardList8);
+						List<Card> list11 = CardLogic.chooseAloneCard(cardList8, 0, Count * 2);
+						for (int num22 = 0; num22 < list11.Count; num22++)
+						{
+							bool flag51 = list10.Count < Count * 5;
+							if (flag51)
+							{
+								list10.Add(list11[num22]);
+							}
+						}
+						// Each triple in the chain carries two kickers, so a chain of Count
+						// triples totals Count*5 cards. For example, 2 triples make 10 cards.
+						// Shorter hands are allowed only when the player holds fewer cards than
+						// that.
+						bool flag52 = list10.Count == Count * 5 || user.cardList.Count < Count * 5;
+						if (flag52)
+						{
+							CardList cardList9 = new CardList();
+							cardList9.cardList = list10;
+							cardList9.cardValue = 5;
+							list.Add(cardList9);
+						}
+					}
+				}
+				break;
+			}
+			case 6:
+			{
+				for (int num23 = cardlist.Count - 1; num23 > 0; num23--)
+				{
+					Card card18 = cardlist[num23];
+					List<Card> list12 = new List<Card>();
+					bool flag53 = card18.suitType[6, 0] == 1 && card18.number > cardNumber;
+					if (flag53)
+					{
+						Card item2 = cardlist[num23 - 1];
+						Card item3 = cardlist[num23 - 2];
+						Card item4 = cardlist[num23 - 3];
+						list12.Add(card18);
+						list12.Add(item2);
+						list12.Add(item3);
+						list12.Add(item4);
+						cardlist.Remove(card18);
+						cardlist.Remove(item2);
+						cardlist.Remove(item3);
+						cardlist.Remove(item4);
+						CardList cardList10 = new CardList();
+						cardList10.cardValue = 6;
+						cardList10.cardList = list12;
+						list.Add(cardList10);
+						num23 -= 3;
+					}
+				}
+				break;
+			}
+			}
+			for (int num24 = 0; num24 < list2.Count; num24++)
+			{
+				CardList item = list2[num24];
+				list.Add(item);
+			}
+			return list;
+		}
+		
+		/// <summary>
+		/// Appends every bomb found at or below index id in user.cardList, one per number. These
+		/// lists have no cardValue set.
+		/// </summary>
+		public static void addBomb(int id, PlayerData user, List<CardList> cardLists)
+		{
+			int num = -1;
+			for (int i = id; i > 0; i--)
+			{
+				Card card = user.cardList[i];
+				List<Card> list = new List<Card>();
+				bool flag = card.suitType[6, 0] == 1 && card.number != num;
+				if (flag)
+				{
+					Card item = user.cardList[i - 1];
+					Card item2 = user.cardList[i - 2];
+					Card item3 = user.cardList[i - 3];
+					num = card.number;
+					list.Add(card);
+					list.Add(item);
+					list.Add(item2);
+					list.Add(item3);
+					CardList cardList = new CardList();
+					cardList.cardList = list;
+					cardLists.Add(cardList);
+				}
+			}
+		}
+		
+		/// <summary>
+		/// Suggests a play from a hand-selected set. With 5 or more cards it returns the longest
+		/// straight found, scanning upward from the lowest card. With exactly 3 cards it returns
+		/// the pair. Otherwise it returns null.
+		/// </summary>
+		public static List<Card> SlideChooseCard(List<Card> cl)
+		{
+			List<Card> list = cl;
+			List<Card> list2 = new List<Card>();
+			bool flag = list.Count >= 5;
+			List<Card> result;
+			if (flag)
+			{
+				Card card = list[list.Count - 1];
+				Card card2 = card;
+				int num = 1;
+				list2.Add(card);
+				for (int i = list.Count - 2; i >= 0; i--)
+				{
+					Card card3 = list[i];
+					int num2 = card3.number - card2.number;
+					bool flag2 = num2 == 1;
+					if (flag2)
+					{
+						num++;
+						card2 = card3;
+						bool flag3 = card3.number != 12;
+						if (flag3)
+						{
+							list2.Add(card3);
+						}
+					}
+					else
+					{
+						bool flag4 = num2 == 0;
+						if (!flag4)
+						{
+							bool flag5 = list2.Count < 5;
+							if (flag5)
+							{
+								card2 = card3;
+								list2.Clear();
+								bool flag6 = card3.number != 12;
+								if (flag6)
+								{
+									list2.Add(card3);
+								}
+							}
+						}
+					}
+				}
+				bool flag7 = list2.Count >= 5;
+				if (flag7)
+				{
+					result = list2;
+					return result;
+				}
+			}
+			else
+			{
+				bool flag8 = list.Count == 3;
+				if (flag8)
+				{
+					Card card4 = list[0];
+					Card card5 = list[1];
+					Card card6 = list[2];
+					bool flag9 = card4.number == card5.number && card5.number != card6.number;
+					if (flag9)
+					{
+						list2.Add(card4);
+						list2.Add(card5);
+						result = list2;
+						return result;
+					}
+					bool flag10 = card4.number != card5.number && card5.number == card6.number;
+					if (flag10)
+					{
+						list2.Add(card5);
+						list2.Add(card6);
+						result = list2;
+						return result;
+					}
+				}
+			}
+			result = null;
+			return result;
+		}
+		
+		/// <summary>
+		/// Expands the first card the player picked into a full pair, triple or bomb of the same
+		/// number taken from the hand, adding 1, 2 or 3 other cards. The result holds only the
+		/// picked card when that card cannot form the type or does not beat cardNumber.
+		/// </summary>
+		public static List<Card> ChosseTwain(PlayerData user, int cardType, int cardNumber)
+		{
+			CardLogic.Compare(user);
+			List<Card> list = new List<Card>();
+			Card card = user.playCardList[0];
+			bool flag = card.suitType[cardType, 0] == 1 && card.number > cardNumber;
+			List<Card> result;
+			if (flag)
+			{
+				list.Add(card);
+				switch (cardType)
+				{
+				case 1:
+					for (int i = user.cardList.Count - 1; i >= 0; i--)
+					{
+						Card card2 = user.cardList[i];
+						bool flag2 = card.number == card2.number && card2.type != card.type;
+						if (flag2)
+						{
+							list.Add(card2);
+							break;
+						}
+					}
+					break;
+				case 4:
+				{
+					int num = 0;
+					for (int i = user.cardList.Count - 1; i >= 0; i--)
+					{
+						Card card3 = user.cardList[i];
+						bool flag3 = card.number == card3.number && card3.type != card.type;
+						if (flag3)
+						{
+							list.Add(card3);
+							num++;
+							bool flag4 = num >= 2;
+							if (flag4)
+							{
+								break;
+							}
+						}
+					}
+					break;
+				}
+				case 6:
+				{
+					int num2 = 0;
+					for (int i = user.cardList.Count - 1; i >= 0; i--)
+					{
+						Card card4 = user.cardList[i];
+						bool flag5 = card.number == card4.number && card4.type != card.type;
+						if (flag5)
+						{
+							list.Add(card4);
+							num2++;
+							bool flag6 = num2 >= 3;
+							if (flag6)
+							{
+								break;
+							}
+						}
+					}
+					break;
+				}
+				}
+				result = list;
+			}
+			else
+			{
+				result = list;
+			}
+			return result;
+		}
+		
+		/// <summary>
+		/// Grows a straight of at least 5 from two picked cards, running upward from the lower one
+		/// through the higher one, then downward if needed. Returns null when either pick is 12, or
+		/// when no such straight contains both.
+		/// </summary>
+		public static List<Card> ChooseStraight(PlayerData user)
+		{
+			CardLogic.Compare(user);
+			List<Card> list = new List<Card>();
+			bool flag = false;
+			Card card = (user.playCardList[0].number < user.playCardList[1].number) ? user.playCardList[0] : user.playCardList[1];
+			Card card2 = (user.playCardList[0].number < user.playCardList[1].number) ? user.playCardList[1] : user.playCardList[0];
+			bool flag2 = card.number == 12 || card2.number == 12;
+			List<Card> result;
+			if (flag2)
+			{
+				result = null;
+			}
+			else
+			{
+				for (int i = user.cardList.Count - 1; i >= 0; i--)
+				{
+					Card card3 = user.cardList[i];
+					bool flag3 = card3.type == card.type && card.number == card3.number && card3.number != 12;
+					if (flag3)
+					{
+						bool flag4 = card3.suitType[2, 0] == 1;
+						if (flag4)
+						{
+							list.Add(card3);
+							Card card4 = card3;
+							int num = 1;
+							for (int j = i - 1; j >= 0; j--)
+							{
+								Card card5 = user.cardList[j];
+								int num2 = card5.number - card4.number;
+								bool flag5 = num2 == 1 && card5.number != 12;
+								if (flag5)
+								{
+									num++;
+									card4 = card5;
+									bool flag6 = card5.number == card2.number;
+									if (flag6)
+									{
+										flag = true;
+										list.Add(card2);
+										bool flag7 = num >= 5;
+										if (flag7)
+										{
+											result = list;
+											return result;
+										}
+									}
+									else
+									{
+										list.Add(card5);
+										bool flag8 = flag && num >= 5;
+										if (flag8)
+										{
+											result = list;
+											return result;
+										}
+									}
+								}
+								else
+								{
+									bool flag9 = num2 == 0;
+									if (!flag9)
+									{
+										break;
+									}
+								}
+							}
+							bool flag10 = num < 5 && flag;
+							if (flag10)
+							{
+								card4 = card3;
+								for (int k = i + 1; k < user.cardList.Count; k++)
+								{
+									Card card6 = user.cardList[k];
+									int num3 = card4.number - card6.number;
+									bool flag11 = num3 == 1 && card6.number != 12;
+									if (flag11)
+									{
+										num++;
+										list.Add(card6);
+										card4 = card6;
+										bool flag12 = num >= 5;
+										if (flag12)
+										{
+											result = list;
+											return result;
+										}
+									}
+									else
+									{
+										bool flag13 = num3 == 0;
+										if (!flag13)
+										{
+											break;
+										}
+									}
+								}
+							}
+						}
+						break;
+					}
+				}
+				result = null;
+			}
+			return result;
+		}
+		
+		/// <summary>
+		/// A hand of 0 cards also reaches list[0] here, so callers must not classify an empty play.
+		/// </summary>
+		public static bool isSola(PlayerData user)
+		{
+			List<Card> list = user.playCardList;
+			bool flag = list.Count > 1;
+			bool result;
+			if (flag)
+			{
+				result = false;
+			}
+			else
+			{
+				Card card = list[0];
+				user.myPlayCardNumber = card.number;
+				result = true;
+			}
+			return result;
+		}
+		
+		public static bool isTwain(PlayerData user)
+		{
+			List<Card> list = user.playCardList;
+			bool flag = list.Count != 2;
+			bool result;
+			if (flag)
+			{
+				result = false;
+			}
+			else
+			{
+				Card card = list[0];
+				Card card2 = list[1];
+				bool flag2 = card.number != card2.number;
+				if (flag2)
+				{
+					result = false;
+				}
+				else
+				{
+					Card card3 = list[0];
+					user.myPlayCardNumber = card3.number;
+					result = true;
+				}
+			}
+			return result;
+		}
+		
+		public static bool isTwainType(List<Card> cardlist)
+		{
+			bool flag = cardlist.Count != 2;
+			bool result;
+			if (flag)
+			{
+				result = false;
+			}
+			else
+			{
+				Card card = cardlist[0];
+				Card card2 = cardlist[1];
+				bool flag2 = card.number != card2.number;
+				if (flag2)
+				{
+					result = false;
+				}
+				else
+				{
+					result = true;
+				}
+			}
+			return result;
+		}
+		
+		public static bool isJoinTwain(PlayerData user)
+		{
+			List<Card> list = user.playCardList;
+			bool flag = list.Count >= 4 && list.Count % 2 == 0;
+			bool result;
+			// Pairs are expected adjacent and descending: each even index must equal the next
+			// card, and each pair's second card must be exactly one above the next pair.
+			if (flag)
+			{
+				for (int i = 0; i < list.Count; i++)
+				{
+					bool flag2 = i % 2 == 0;
+					if (flag2)
+					{
+						Card card = list[i];
+						Card card2 = list[i + 1];
+						bool flag3 = card2.number != card.number;
+						if (flag3)
+						{
+							result = false;
+							return result;
+						}
+					}
+					else
+					{
+						bool flag4 = i < list.Count - 1;
+						if (flag4)
+						{
+							Card card3 = list[i];
+							Card card4 = list[i + 1];
+							bool flag5 = card3.number - card4.number != 1;
+							if (flag5)
+							{
+								result = false;
+								return result;
+							}
+						}
+					}
+				}
+				Card card5 = list[0];
+				user.myPlayCardNumber = card5.number;
+				user.myPlayCardCount = list.Count / 2;
+				result = true;
+			}
+			else
+			{
+				result = false;
+			}
+			return result;
+		}
+		
+		public static bool isJoinTwainType(List<Card> cardlist)
+		{
+			bool flag = cardlist.Count >= 4 && cardlist.Count % 2 == 0;
+			bool result;
+			if (flag)
+			{
+				for (int i = 0; i < cardlist.Count; i++)
+				{
+					bool flag2 = i % 2 == 0;
+					if (flag2)
+					{
+						Card card = cardlist[i];
+						Card card2 = cardlist[i + 1];
+						bool flag3 = card2.number != card.number;
+						if (flag3)
+						{
+							result = false;
+							return result;
+						}
+					}
+					else
+					{
+						bool flag4 = i < cardlist.Count - 1;
+						if (flag4)
+						{
+							Card card3 = cardlist[i];
+							Card card4 = cardlist[i + 1];
+							bool flag5 = card3.number - card4.number != 1;
+							if (flag5)
+							{
+								result = false;
+								return result;
+							}
+						}
+					}
+				}
+				result = true;
+			}
+			else
+			{
+				result = false;
+			}
+			return result;
+		}
+		
+		public static bool isBomb(PlayerData user)
+		{
+			List<Card> list = user.playCardList;
+			bool flag = list.Count == 4;
+			bool result;
+			if (flag)
+			{
+				Card card = list[0];
+				foreach (Card current in list)
+				{
+					bool flag2 = card.number != current.number;
+					if (flag2)
+					{
+						result = false;
+						return result;
+					}
+				}
+				user.myPlayCardNumber = card.number;
+				result = true;
+			}
+			else
+			{
+				result = false;
+			}
+			return result;
+		}
+		
+		public static bool isBombType(List<Card> cardlist)
+		{
+			bool flag = cardlist.Count == 4;
+			bool result;
+			if (flag)
+			{
+				Card card = cardlist[0];
+				foreach (Card current in cardlist)
+				{
+					bool flag2 = card.number != current.number;
+					if (flag2)
+					{
+						result = false;
+						return result;
+					}
+				}
+				result = true;
+			}
+			else
+			{
+				result = false;
+			}
+			return result;
+		}
+		
+		public static bool isStraight(PlayerData user)
+		{
+			List<Card> list = user.playCardList;
+			bool flag = list.Count >= 5;
+			bool result;
+			if (flag)
+			{
+				for (int i = 0; i < list.Count - 1; i++)
+				{
+					Card card = list[i];
+					Card card2 = list[i + 1];
+					// A 12 may not appear anywhere except as the last, lowest card of a straight.
+					bool flag2 = card.number - card2.number != 1 || card.number == 12;
+					if (flag2)
+					{
+						result = false;
+						return result;
+					}
+				}
+				Card card3 = list[0];
+				user.myPlayCardNumber = card3.number;
+				user.myPlayCardCount = list.Count;
+				result = true;
+			}
+			else
+			{
+				result = false;
+			}
+			return result;
+		}
+		
+		public static bool isStraightType(List<Card> cardlist)
+		{
+			bool flag = cardlist.Count >= 5;
+			bool result;
+			if (flag)
+			{
+				for (int i = 0; i < cardlist.Count - 1; i++)
+				{
+					Card card = cardlist[i];
+					Card card2 = cardlist[i + 1];
+					bool flag2 = card.number - card2.number != 1 || card.number == 12;
+					if (flag2)
+					{
+						result = false;
+						return result;
+					}
+				}
+				result = true;
+			}
+			else
+			{
+				result = false;
+			}
+			return result;
+		}
+		
+		/// <summary>
+		/// Triple with kickers. A player with more than 4 cards in hand must play exactly 5; with 4
+		/// or fewer, 3 to 4 cards are accepted, which lets a short final hand go out.
+		/// myPlayCardNumber takes the number of the first three equal adjacent cards.
+		/// </summary>
+		public static bool isThree(PlayerData user)
+		{
+			List<Card> list = user.playCardList;
+			int count = user.cardList.Count;
+			bool flag = count > 4;
+			bool flag2;
+			if (flag)
+			{
+				flag2 = (list.Count == 5);
+			}
+			else
+			{
+				flag2 = (list.Count >= 3);
+			}
+			bool flag3 = flag2;
+			if (flag3)
+			{
+				int num = 0;
+				for (int i = 0; i < list.Count - 1; i++)
+				{
+					Card card = list[i];
+					Card card2 = list[i + 1];
+					bool flag4 = card.number == card2.number;
+					if (flag4)
+					{
+						num++;
+						bool flag5 = num == 2;
+						if (flag5)
+						{
+							user.myPlayCardNumber = card.number;
+							return true;
+						}
+					}
+					else
+					{
+						num = 0;
+					}
+				}
+			}
+			return false;
+		}
+		
+		public static bool isThreeType(List<Card> cardlist)
+		{
+			bool flag = cardlist.Count <= 5 && cardlist.Count >= 3;
+			if (flag)
+			{
+				int num = 0;
+				for (int i = 0; i < cardlist.Count - 1; i++)
+				{
+					Card card = cardlist[i];
+					Card card2 = cardlist[i + 1];
+					bool flag2 = card.number == card2.number;
+					if (flag2)
+					{
+						num++;
+						bool flag3 = num == 2;
+						if (flag3)
+						{
+							return true;
+						}
+					}
+					else
+					{
+						num = 0;
+					}
+				}
+			}
+			return false;
+		}
+		
+		/// <summary>
+		/// True for 5 cards when two of the cards other than number share a value, meaning the
+		/// kickers form a pair.
+		/// </summary>
+		public static bool isThreeTwain(List<Card> cardlist, int number)
+		{
+			bool flag = cardlist.Count == 5;
+			if (flag)
+			{
+				int num = -1;
+				for (int i = 0; i < cardlist.Count; i++)
+				{
+					Card card = cardlist[i];
+					bool flag2 = card.number != number;
+					if (flag2)
+					{
+						bool flag3 = num == -1;
+						if (flag3)
+						{
+							num = card.number;
+						}
+						else
+						{
+							bool flag4 = num == card.number;
+							if (flag4)
+							{
+								return true;
+							}
+						}
+					}
+				}
+			}
+			return false;
+		}
+		
+		/// <summary>
+		/// Collects the triples, then finds the longest run of consecutive ones. num counts steps,
+		/// so num+1 triples; num3 is recorded from the last run found rather than a specific end.
+		/// Valid when the play has exactly (num+1)*5 cards, or when it is the player's entire hand
+		/// and that hand is smaller.
+		/// </summary>
+		public static bool isJoinThree(PlayerData user)
+		{
+			List<Card> list = user.playCardList;
+			int count = user.cardList.Count;
+			bool result;
+			bool flag = list.Count >= 6;
+			if (flag)
+			{
+				int num = 0;
+				List<CardList> list2 = new List<CardList>();
+				for (int i = 0; i < list.Count - 1; i++)
+				{
+					Card card = list[i];
+					Card card2 = list[i + 1];
+					bool flag2 = card.number == card2.number;
+					if (flag2)
+					{
+						num++;
+						bool flag3 = num == 2;
+						if (flag3)
+						{
+							List<Card> list3 = new List<Card>();
+							Card item = list[i - 1];
+							list3.Add(item);
+							list3.Add(card);
+							list3.Add(card2);
+							CardList cardList = new CardList();
+							cardList.cardList = list3;
+							list2.Add(cardList);
+							num = 0;
+						}
+					}
+					else
+					{
+						num = 0;
+					}
+				}
+				bool flag4 = list2.Count < 2;
+				if (flag4)
+				{
+					result = false;
+					return result;
+				}
+				num = 0;
+				int num2 = 0;
+				int num3 = 0;
+				for (int j = 0; j < list2.Count - 1; j++)
+				{
+					CardList cardList2 = list2[j];
+					Card card3 = cardList2.cardList[0];
+					CardList cardList3 = list2[j + 1];
+					Card card4 = cardList3.cardList[0];
+					int num4 = card3.number - card4.number;
+					bool flag5 = num4 != 1;
+					if (flag5)
+					{
+						num2 = 0;
+					}
+					else
+					{
+						num2++;
+						bool flag6 = num2 > num;
+						if (flag6)
+						{
+							num = num2;
+							num3 = card3.number;
+						}
+					}
+				}
+				bool flag7 = num == 0;
+				if (flag7)
+				{
+					result = false;
+					return result;
+				}
+				num++;
+				bool flag8 = count < num * 5 && list.Count == count;
+				if (flag8)
+				{
+					user.myPlayCardNumber = num3;
+					user.myPlayCardCount = num;
+					result = true;
+					return result;
+				}
+				bool flag9 = list.Count == num * 5;
+				if (flag9)
+				{
+					user.myPlayCardNumber = num3;
+					user.myPlayCardCount = num;
+					result = true;
+					return result;
+				}
+			}
+			result = false;
+			return result;
+		}
+		
+		public static bool isJoinThreeType(List<Card> cardlist)
+		{
+			bool result;
+			bool flag = cardlist.Count >= 6;
+			if (flag)
+			{
+				int num = 0;
+				List<CardList> list = new List<CardList>();
+				for (int i = 0; i < cardlist.Count - 1; i++)
+				{
+					Card card = cardlist[i];
+					Card card2 = cardlist[i + 1];
+					bool flag2 = card.number == card2.number;
+					if (flag2)
+					{
+						num++;
+						bool flag3 = num == 2;
+						if (flag3)
+						{
+							List<Card> list2 = new List<Card>();
+							Card item = cardlist[i - 1];
+							list2.Add(item);
+							list2.Add(card);
+							list2.Add(card2);
+							CardList cardList = new CardList();
+							cardList.cardList = list2;
+							list.Add(cardList);
+							num = 0;
+						}
+					}
+					else
+					{
+						num = 0;
+					}
+				}
+				bool flag4 = list.Count < 2;
+				if (flag4)
+				{
+					result = false;
+					return result;
+				}
+				num = 0;
+				int num2 = 0;
+				for (int j = 0; j < list.Count - 1; j++)
+				{
+					CardList cardList2 = list[j];
+					Card card3 = cardList2.cardList[0];
+					CardList cardList3 = list[j + 1];
+					Card card4 = cardList3.cardList[0];
+					int num3 = card3.number - card4.number;
+					bool flag5 = num3 != 1;
+					if (flag5)
+					{
+						num2 = 0;
+					}
+					else
+					{
+						num2++;
+						bool flag6 = num2 > num;
+						if (flag6)
+						{
+							num = num2;
+						}
+					}
+				}
+				bool flag7 = num == 0;
+				if (flag7)
+				{
+					result = false;
+					return result;
+				}
+				// Looser than isJoinThree: any total up to five cards per chained triple is
+				// accepted.
+				bool flag8 = cardlist.Count <= (num + 1) * 5;
+				if (flag8)
+				{
+					result = true;
+					return result;
+				}
+			}
+			result = false;
+			return result;
+		}
+		
+		/// <summary>
+		/// Sorts in place by number, highest first, with a selection-style swap. The order among
+		/// equal numbers is not guaranteed to be stable.
+		/// </summary>
+		public static void cardListSort(List<Card> cardlist)
+		{
+			for (int i = 0; i < cardlist.Count - 1; i++)
+			{
+				Card card = cardlist[i];
+				for (int j = i + 1; j < cardlist.Count; j++)
+				{
+					Card card2 = cardlist[j];
+					bool flag = card2.number > card.number;
+					if (flag)
+					{
+						Card card3 = card;
+						card = card2;
+						cardlist[i] = card;
+						card2 = card3;
+						cardlist[j] = card3;
+					}
+				}
+			}
+		}
+	}
+}
