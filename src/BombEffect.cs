@@ -1,6 +1,5 @@
 using UnityEngine;
 using garnotix.units;
-using com.spring.hallcore;
 
 /// <summary>
 /// The blast animation plays first, then the shock wave. The object destroys itself when the shock

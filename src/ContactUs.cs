@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.spring.paohuzi.socket;
-using com.spring.paohuzi.proto;
 
 /// <summary>
 /// 联系客服

@@ -3,8 +3,6 @@ using System;
 using System.Collections;
 using System.IO;
 using YunvaIM;
-using garnotix.data;
-using garnotix.ui;
 using garnotix.units;
 
 /// <summary>

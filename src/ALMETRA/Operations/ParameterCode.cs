@@ -6,8 +6,8 @@ namespace ALMETRA.Operations
     /// Parameter keys are bytes (0 to 255) and must agree with the server's keys. Most values are
     /// explicit, but runs of unnumbered members count up from the last explicit one. Ranking to
     /// week take 89 to 94 after MatchOverInfo at 88, and GameList to IsUseAI take 97 to 101 after
-    /// AddVipExp at 96. Content is declared after them but fills 95. The unused values are 0, 55 to
-    /// 59, 82 and 161 to 199, and Start at 200 opens the block noted for friend rooms.
+    /// AddVipExp at 96. Content is declared after them but fills 95. The unused values are 0 and 163
+    /// to 199, and Start at 200 opens the block noted for friend rooms.
     /// </summary>
     public enum ParameterCode : byte
     {
@@ -275,6 +275,26 @@ namespace ALMETRA.Operations
         /// 游戏结束后额外奖励金币
         /// </summary>
         BomMoneyInfo = 54,
+        /// <summary>
+        /// 建房选项:每人发牌数
+        /// </summary>
+        cardListIndrawCount = 55,
+        /// <summary>
+        /// 建房选项:首出牌(-1为不指定)
+        /// </summary>
+        StartCard = 56,
+        /// <summary>
+        /// 建房选项:炸弹计分
+        /// </summary>
+        Killcardcount = 57,
+        /// <summary>
+        /// 建房选项:保底分
+        /// </summary>
+        hasBaodiScore = 58,
+        /// <summary>
+        /// 是否报单(1是)
+        /// </summary>
+        IsAlone = 59,
 
         /// <summary>
         /// 唯一编号
@@ -381,6 +401,10 @@ namespace ALMETRA.Operations
         /// 抢玩家编号
         /// </summary>
         OpCode = 81,
+        /// <summary>
+        /// 结束类型
+        /// </summary>
+        OverType = 82,
         //赢输状态
         WinFailStatus = 83,
        
@@ -695,6 +719,14 @@ namespace ALMETRA.Operations
         /// 物品编号。
         /// </summary>
         ItemId4 = 160,
+        /// <summary>
+        /// 心跳序号
+        /// </summary>
+        ActLength = 161,
+        /// <summary>
+        /// 数据2(支付串)
+        /// </summary>
+        Data2 = 162,
         // ~ 200 好友房间。
         /// <summary>
         /// 游戏时间。

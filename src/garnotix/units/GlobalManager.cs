@@ -1,5 +1,4 @@
 using System;
-using cn.lanronia.math;
 using UnityEngine;
 
 namespace garnotix.units

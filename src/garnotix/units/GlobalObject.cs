@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using cn.lanronia.math;
 using UnityEngine;
 
 namespace garnotix.units

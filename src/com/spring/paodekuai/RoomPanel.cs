@@ -6,7 +6,6 @@ using com.spring.paohuzi.units;
 using com.spring.paodekuai.card;
 using com.spring.paodekuai.prefab;
 using com.spring.garnotix.units;
-using com.spring.paohuzi.window;
 using com.spring;
 using garnotix.units;
 using ALMETRA.Operations;
@@ -563,7 +562,7 @@ namespace com.spring.paodekuai
             // through the disconnect status.
             if (curState < STATE_START_DEAL && game.curGameCount == 1)
             {
-                int userId = data.getInt(ParameterCode.UserIdParameterCode);
+                int userId = data.getInt(ParameterCode.ActorNr);
                 if (userId != myPlayer.UserId)
                 {
                     roomUi.playerFrameClaer(userId);
@@ -602,7 +601,7 @@ namespace com.spring.paodekuai
                 foreach (IDictionary info in actorProperties.Values)
                 {
                     Hashtable mplayer = new Hashtable(info);
-                    int key = (int)mplayer[(byte)ParameterCode.UserIdParameterCode];
+                    int key = (int)mplayer[(byte)ParameterCode.ActorNr];
                     PlayerData user = new PlayerData();
                     PhotonData playerInfo = PhotonData.get(mplayer);
                     user.parse(playerInfo);
@@ -630,7 +629,7 @@ namespace com.spring.paodekuai
                 Card card = new Card(cardList[i]);
                 myPlayer.cardList.Add(card);
             }
-            int userId = data.getInt(ParameterCode.NextActorNr);
+            int userId = data.getInt(ParameterCode.TrunActorNr);
             bool isPlay = data.getBool(ParameterCode.IsPlay);
             foreach (PlayerData user in playerDict.Values)
             {
@@ -645,7 +644,7 @@ namespace com.spring.paodekuai
             }
             mNextState = STATE_START_DEAL;
             bandId = userId;
-            playTime = data.getInt(ParameterCode.Timeout);
+            playTime = data.getInt(ParameterCode.TrunRemainTime);
         }
 
         IEnumerator sendPass(byte model, byte modelCount, byte faceSize)
@@ -660,14 +659,14 @@ namespace com.spring.paodekuai
         {
             bool isPass = false;
             int userId = data.getInt(ParameterCode.ActorNr);
-            int leftCount = data.getInt(ParameterCode.CardCount);
+            int leftCount = data.getInt(ParameterCode.SurplusCardCount);
             byte[] cardList = data.getBytes(ParameterCode.OutCardCodes);
             byte model = data.getByte(ParameterCode.Model);
             byte modelCount = data.getByte(ParameterCode.ModelCount);
             byte faceSize = data.getByte(ParameterCode.FaceSize);
-            int nextUserId = data.getInt(ParameterCode.NextActorNr);
+            int nextUserId = data.getInt(ParameterCode.TrunActorNr);
             bool isPlay = data.getBool(ParameterCode.IsPlay);
-            playTime = data.getInt(ParameterCode.Timeout);
+            playTime = data.getInt(ParameterCode.TrunRemainTime);
             prompCard.Clear();
             prompCardId = 0;
             roomUi.closeClocksFrameAll();
@@ -829,11 +828,11 @@ namespace com.spring.paodekuai
                 int userId = userIds[i];
                 Hashtable info = new Hashtable((IDictionary)gameOverInfo[userId]);
                 PlayerData user = playerDict[userId];
-                int score = (int)info[(byte)ParameterCode.SubTotal];
+                int score = (int)info[(byte)ParameterCode.AddExp];
                 byte isqingting = (byte)QingTingType.no;
-                if (info.ContainsKey((byte)ParameterCode.IsSweep))
+                if (info.ContainsKey((byte)ParameterCode.WinFailStatus))
                 {
-                    isqingting = (byte)info[(byte)ParameterCode.IsSweep];
+                    isqingting = (byte)info[(byte)ParameterCode.WinFailStatus];
                 }
                 if (myPlayer.UserId == userId)
                 {
@@ -857,9 +856,9 @@ namespace com.spring.paodekuai
                     }
                 }
                 int count = 0;
-                if (info.ContainsKey((byte)ParameterCode.Number))
+                if (info.ContainsKey((byte)ParameterCode.Card))
                 {
-                    byte[] countList = (byte[])info[(byte)ParameterCode.Number];
+                    byte[] countList = (byte[])info[(byte)ParameterCode.Card];
                     count = countList.Length;
                     int card = 0;
                     user.playCardList.Clear();
@@ -890,7 +889,7 @@ namespace com.spring.paodekuai
             {
                 int userId = userIds[i];
                 Hashtable info = new Hashtable((IDictionary)bomMoneyInfo[userId]);
-                int DeductMoney = (int)info[(byte)ParameterCode.DeductMoney];
+                int DeductMoney = (int)info[(byte)ParameterCode.BomMoney];
                 roomUi.bombScoreEffect(userId, DeductMoney);
             }
         }
@@ -900,7 +899,7 @@ namespace com.spring.paodekuai
             roomUi.loadingOb.SetActive(false);
             mNextState = STATE_ROUND_PLAYERING;
             Hashtable table = data.getHashtable(ParameterCode.ModelCount);
-            game.shareRoomdId = (int)table[(byte)ParameterCode.ShareId];
+            game.shareRoomdId = (int)table[(byte)ParameterCode.GameId];
             Hashtable shareRoomInfo = new Hashtable((IDictionary)table[(byte)ParameterCode.ActorProperties]);
             game.roomdUserId = (int)shareRoomInfo[(byte)0];
             game.gameCountMax = (int)shareRoomInfo[(byte)1];
@@ -938,20 +937,20 @@ namespace com.spring.paodekuai
                 {
                     user.Score = game.roomdScore[user.UserId];
                 }
-                user.seat = (int)info[(byte)ParameterCode.PlaySeat];
+                user.seat = (int)info[(byte)ParameterCode.SeatLocation];
                 user.NickName = (string)info[(byte)ParameterCode.NickName];
                 user.ip = (string)info[(byte)ParameterCode.Ip];
                 int score = (int)info[(byte)ParameterCode.Score];
                 user.Sex = (byte)score;
                 int isOne = (int)info[(byte)ParameterCode.IsAlone];
                 user.isAlone = (isOne == 1);
-                user.AvatarUrl = (string)info[(byte)ParameterCode.AvatarUrl];
+                user.AvatarUrl = (string)info[(byte)ParameterCode.Avatar];
                 user.broadcast();
             }
-            int seat = (int)table[(byte)ParameterCode.NextUserId];
+            int seat = (int)table[(byte)ParameterCode.ActiveNr];
             // The server sends 0 here to mean the seat to move is leading.
             bool isPlay = (int)table[(byte)ParameterCode.IsPlay] == 0;
-            rounds = (int)table[(byte)ParameterCode.Round];
+            rounds = (int)table[(byte)ParameterCode.RoundCount];
             foreach (PlayerData user in playerDict.Values)
             {
                 // Seat frames are set from the full info only when this is not a share-room
@@ -968,7 +967,7 @@ namespace com.spring.paodekuai
                 {
                     user.isPlay = isPlay;
                     bandId = user.UserId;
-                    playTime = (int)table[(byte)ParameterCode.UserTimeOutS];
+                    playTime = (int)table[(byte)ParameterCode.TrunRemainTime];
                     roomUi.showClocksFrame(user.UserId, playTime, true);
                 }
                 roomUi.userOneFrame(user.UserId, user.isAlone);
@@ -982,19 +981,19 @@ namespace com.spring.paodekuai
                 if (ActiveNr.ContainsKey(i))
                 {
                     Hashtable info = new Hashtable((IDictionary)ActiveNr[i]);
-                    int userId = (int)info[(byte)ParameterCode.UserId];
-                    byte[] playCard = (byte[])info[(byte)ParameterCode.OutCardIds];
+                    int userId = (int)info[(byte)ParameterCode.ActorNr];
+                    byte[] playCard = (byte[])info[(byte)ParameterCode.OutCardCodes];
                     PlayerData user = playerDict[userId];
                     if (playCard.Length > 0)
                     {
-                        user.myPlayCardType = (int)info[(byte)ParameterCode.CardGroupType];
+                        user.myPlayCardType = (int)info[(byte)ParameterCode.Model];
                         // The shared current-play fields take the values of the later of these
                         // replayed plays, which sets what must be beaten.
                         playCardType = user.myPlayCardType;
-                        byte number = (byte)info[(byte)ParameterCode.RepeatedCardGroupFlag];
+                        byte number = (byte)info[(byte)ParameterCode.FaceSize];
                         user.myPlayCardNumber = number;
                         playCardNumber = user.myPlayCardNumber;
-                        user.myPlayCardCount = (int)info[(byte)ParameterCode.CardGroupCount];
+                        user.myPlayCardCount = (int)info[(byte)ParameterCode.ModelCount];
                         playCardCount = user.myPlayCardCount;
                         user.playCardList.Clear();
                         int card = 0;
@@ -1027,7 +1026,7 @@ namespace com.spring.paodekuai
                 // rebuilt into the hand.
                 int number = userIds[i];
                 byte status = (byte)mycards[(byte)number];
-                if (status != (int)PhoneStatus.Out)
+                if (status != (int)PokerStatus.AlreadyOut)
                 {
                     Card card = new Card(number);
                     myPlayer.cardList.Add(card);
@@ -1068,21 +1067,21 @@ namespace com.spring.paodekuai
 
         private void eventChat(PhotonData data)
         {
-            int userId = data.getInt(ParameterCode.UserIdParameterCode);
+            int userId = data.getInt(ParameterCode.ActorNr);
             Hashtable mData = data.getHashtable(ParameterCode.Data);
             if (playerDict.ContainsKey(userId))
             {
-                if (mData.ContainsKey((byte)ParameterCode.TalkText))
+                if (mData.ContainsKey((byte)ParameterCode.Text))
                 {
-                    string str = (string)mData[(byte)ParameterCode.TalkText];
-                    string mid = (string)mData[(byte)ParameterCode.TalkTextID];
+                    string str = (string)mData[(byte)ParameterCode.Text];
+                    string mid = (string)mData[(byte)ParameterCode.ItemId];
                     roomUi.showTalkFrame(userId, str);
                     MyTools.PlaySound("Audio/sound/kjy_" + mid, 1f, 1f);
                 }
-                else if (mData.ContainsKey((byte)ParameterCode.TalkSpeechUrl))
+                else if (mData.ContainsKey((byte)ParameterCode.Type))
                 {
-                    string url = (string)mData[(byte)ParameterCode.TalkSpeechUrl];
-                    int seconds = (int)mData[(byte)ParameterCode.TalkSpeechSeconds];
+                    string url = (string)mData[(byte)ParameterCode.Type];
+                    int seconds = (int)mData[(byte)ParameterCode.Time];
                     ArrayList id = new ArrayList();
                     id.Add(userId);
                     id.Add(seconds);
@@ -1117,7 +1116,7 @@ namespace com.spring.paodekuai
 
         private void EventReadyShareRoom(PhotonData data)
         {
-            int userId = data.getInt(ParameterCode.UserIdParameterCode);
+            int userId = data.getInt(ParameterCode.ActorNr);
             roomUi.showReady(userId, true);
             if (myPlayer.UserId == userId)
             {
@@ -1133,7 +1132,7 @@ namespace com.spring.paodekuai
 
         private void EventCloseShareRoom(PhotonData data)
         {
-            int roomId = data.getInt(ParameterCode.ShareId);
+            int roomId = data.getInt(ParameterCode.GameId);
             isCloseShareRoom = true;
             roomUi.dissolutionFrame.gameObject.SetActive(false);
             // Before dealing, a close prompt is shown. In the first game it exits; later it goes
@@ -1174,8 +1173,8 @@ namespace com.spring.paodekuai
 
         private void EventApplyCloseRoome(PhotonData data)
         {
-            int userId = data.getInt(ParameterCode.UserIdParameterCode);
-            int timeout = data.getInt(ParameterCode.TalkSpeechSeconds);
+            int userId = data.getInt(ParameterCode.ActorNr);
+            int timeout = data.getInt(ParameterCode.Time);
             Hashtable info = data.getHashtable(ParameterCode.ActorProperties);
             if (!roomUi.dissolutionFrame.gameObject.activeInHierarchy)
             {

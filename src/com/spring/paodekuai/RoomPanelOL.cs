@@ -6,7 +6,6 @@ using com.spring.paodekuai.card;
 using com.spring.paohuzi.domain;
 using com.spring.paohuzi.prefab;
 using garnotix.units;
-using com.spring.paodekuai.listener;
 namespace com.spring.paodekuai
 {
     /// <summary>

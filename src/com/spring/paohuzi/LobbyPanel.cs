@@ -4,10 +4,8 @@ using System.Collections;
 using System.Collections.Generic;
 using com.spring.paohuzi.socket;
 using com.spring.paohuzi.domain;
-using com.spring.paohuzi.panel.component;
 using com.spring.paohuzi.effect;
 using ALMETRA.Operations;
-using Mango;
 using com.spring.garnotix.units;
 using Holoville.HOTween;
 using Holoville.HOTween.Core;
@@ -358,7 +356,7 @@ namespace com.spring.paohuzi
         /// <param name="data"></param>
         private void eventMessage(PhotonData data)
         {
-            string msg = data.getString(ParameterCode.Message);
+            string msg = data.getString(ParameterCode.Text);
 
             messageList.Add(msg);
 
@@ -847,8 +845,8 @@ namespace com.spring.paohuzi
         {
             if (code == 0)
             {
-                string orderSn = data.getString(ParameterCode.AgentCode);
-                string origin = data.getString(ParameterCode.hallMessage);
+                string orderSn = data.getString(ParameterCode.Data);
+                string origin = data.getString(ParameterCode.Data2);
 
                 WeiXingSDk.InitCallback().WxPay(origin);
             }

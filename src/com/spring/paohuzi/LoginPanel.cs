@@ -6,11 +6,7 @@ using System;
 using LitJson;
 using garnotix.units;
 using ALMETRA.Operations;
-using Mango;
-using mango;
-using com.spring.paohuzi.panel.component;
 using System.Collections.Generic;
-using HedgehogTeam.EasyTouch;
 using garnotix;
 using SimpleJson;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using com.spring.paohuzi.socket;
 using com.spring.paohuzi.domain;
 using ALMETRA;
-using ServerProto;
 using System.Collections.Generic;
 using ALMETRA.Operations;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using com.spring.paodekuai.initializing;
 
 namespace com.spring.paodekuai.card
 {

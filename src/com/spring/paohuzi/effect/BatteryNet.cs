@@ -1,5 +1,4 @@
 using UnityEngine;
-using com.spring.hallcore;
 using garnotix.units;
 
 namespace com.spring.paohuzi.effect

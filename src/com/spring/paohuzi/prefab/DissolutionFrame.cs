@@ -1,6 +1,5 @@
 using com.spring.garnotix.units;
 using com.spring.paohuzi.effect;
-using com.spring.paohuzi.manager;
 using com.spring.paohuzi.socket;
 using garnotix.units;
 using System;

@@ -5,7 +5,6 @@ using garnotix.units;
 using com.spring.garnotix.units;
 using com.spring.paohuzi.socket;
 using com.spring.paohuzi.domain;
-using com.spring.paohuzi.consts;
 using com.spring.paohuzi.effect;
 
 namespace com.spring.paohuzi.prefab

@@ -147,7 +147,7 @@ namespace com.spring.paohuzi.socket
 
         public void eventResponse(PhotonData data)
         {
-            string message = data.getString(ParameterCode.Message);
+            string message = data.getString(ParameterCode.Text);
             byte type = data.getByte(ParameterCode.Type);
             // Only type 1 is acted on: show the message, return to the cover screen and drop the
             // connection. Other types are ignored.

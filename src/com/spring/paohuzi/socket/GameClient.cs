@@ -17,7 +17,7 @@ namespace com.spring.paohuzi.socket
 
         public static void JoinRoom()
         {
-            PhotonClient.send(OperationCode.JoinRoom);
+            PhotonClient.send(OperationCode.Join);
         }
         /// <summary>
         /// 请求大厅分享房
@@ -34,7 +34,7 @@ namespace com.spring.paohuzi.socket
 
         public static void LeaveRoom()
         {
-            PhotonClient.send(OperationCode.LeaveRoom);
+            PhotonClient.send(OperationCode.Leave);
         }
 
         /// <summary>
@@ -50,7 +50,7 @@ namespace com.spring.paohuzi.socket
         /// </summary>
         public static void Reconnect()
         {
-            PhotonClient.send(OperationCode.Reconnect);
+            PhotonClient.send(OperationCode.GetCards);
         }
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace com.spring.paohuzi.socket
 
         public static void GetQuest()
         {
-            PhotonClient.send(OperationCode.GetQuestList);
+            PhotonClient.send(OperationCode.GetQuest);
         }
 
         public static void GetQuest(int questId)
@@ -131,7 +131,7 @@ namespace com.spring.paohuzi.socket
 
         public static void GetProduct()
         {
-            PhotonClient.send(OperationCode.Product);
+            PhotonClient.send(OperationCode.GetProduct);
         }
 
         public static void CreateOrder(int payId, int fee = 1)

@@ -77,7 +77,7 @@ public class UserClient
 	public static void sendToken(Hashtable hashToken)
 	{
 		// Sent under the ChatHistory operation code with the table stored as Properties.
-		PhotonClient.send (OperationCode.ChatHistory, new object[] {ParameterCode.Properties,hashToken});
+		PhotonClient.send (OperationCode.SetProperties, new object[] {ParameterCode.Properties,hashToken});
 	}
 
 
@@ -96,7 +96,7 @@ public class UserClient
         data.Add("deviceType", UnityEngine.SystemInfo.deviceType.ToString());
 
         int lId =(int) 170;
-        PhotonClient.send(OperationCode.Authenticate,
+        PhotonClient.send(OperationCode.LoginNew,
             ParameterCode.Password, token,
             ParameterCode.ItemId, lId,
             ParameterCode.ItemId2, 1,
@@ -109,7 +109,7 @@ public class UserClient
     {
         // Clearing isNeedConnect stops the client from auto-reconnecting after the server closes
         // the session.
-        PhotonClient.send(OperationCode.Logout);
+        PhotonClient.send(OperationCode.LogOut);
         PhotonClient.isNeedConnect = false;
     }
 
@@ -127,15 +127,15 @@ public class UserClient
         // and avatar together, 0 for avatar, 2 for sex, 5 for language.
         byte nickameCode = (byte)4;
         // The avatar is sent as the sex value turned into a string, and the area is always "0".
-        PhotonClient.send(OperationCode.Editing, ParameterCode.Code, nickameCode, ParameterCode.NickName,
+        PhotonClient.send(OperationCode.SetUser, ParameterCode.Code, nickameCode, ParameterCode.NickName,
             nickName, ParameterCode.Sex, sex, ParameterCode.Avatar, sex + string.Empty, ParameterCode.Area, "0");
     }
 
     public static void eidAvatar(byte name)
     {
-        garnotix.units.LogManager.info("修改头像:", name);
+        global::garnotix.units.LogManager.info("修改头像:", name);
         byte nickameCode = (byte)0;
-        PhotonClient.send(OperationCode.Editing, ParameterCode.Code, nickameCode,ParameterCode.Avatar, name+string.Empty);
+        PhotonClient.send(OperationCode.SetUser, ParameterCode.Code, nickameCode,ParameterCode.Avatar, name+string.Empty);
     }
 
     /// <summary>
@@ -143,19 +143,19 @@ public class UserClient
     /// </summary>
     public static void eidtArea(string area)
     {
-        PhotonClient.send(OperationCode.Editing, ParameterCode.Area, area);
+        PhotonClient.send(OperationCode.SetUser, ParameterCode.Area, area);
     }
 
     public static void eidLanguge(int languge)
     {
         byte codes = (byte)5;
-        PhotonClient.send(OperationCode.Editing, ParameterCode.Code, codes, ParameterCode.Count, languge);
+        PhotonClient.send(OperationCode.SetUser, ParameterCode.Code, codes, ParameterCode.Count, languge);
     }
 
     public static void eidSex(int sex)
     {
         byte nickameCode = (byte)2;
-        PhotonClient.send(OperationCode.Editing, ParameterCode.Code, nickameCode, ParameterCode.Sex, sex);
+        PhotonClient.send(OperationCode.SetUser, ParameterCode.Code, nickameCode, ParameterCode.Sex, sex);
     }
 
     public static void login()
@@ -193,19 +193,19 @@ public class UserClient
 
     public static void createOrder(int payId,int productId)
     {
-        PhotonClient.send(OperationCode.Pay, ParameterCode.PayId, payId, ParameterCode.ProductId, productId);
+        PhotonClient.send(OperationCode.CreateOrder, ParameterCode.PayId, payId, ParameterCode.ProductId, productId);
     }
 
     public static void verifyReceipt(string productId,byte[] receiptData)
     {
         // Receipt verification goes through the ReportDevice operation code, with the product id
         // as ItemId.
-        PhotonClient.send(OperationCode.ReportDevice, ParameterCode.ItemId, productId, ParameterCode.Data, receiptData);
+        PhotonClient.send(OperationCode.VerifyReceipt, ParameterCode.ItemId, productId, ParameterCode.Data, receiptData);
     }
 
     public static void notifyOrder(int payId, int productId, string orderId)
     {
-        PhotonClient.send(OperationCode.ConfirmPayment, ParameterCode.PayId, payId, ParameterCode.ProductId, productId, ParameterCode.OrderId, orderId);
+        PhotonClient.send(OperationCode.NotifyOrder, ParameterCode.PayId, payId, ParameterCode.ProductId, productId, ParameterCode.OrderId, orderId);
     }
 
     #region Shop
@@ -218,27 +218,27 @@ public class UserClient
     {
         // The shop list is requested through the Spin operation code. Purchases go through
         // ClearInventory.
-        PhotonClient.send(OperationCode.Spin);
+        PhotonClient.send(OperationCode.GetShop);
 
     }
 
     public static void BuyShop(int shopid)
     {
-        PhotonClient.send(OperationCode.ClearInventory, ParameterCode.ShopId, shopid);
+        PhotonClient.send(OperationCode.BuyShop, ParameterCode.ShopId, shopid);
     }
     #endregion
 
     #region Mail
     public static void GetItems()
     {
-        PhotonClient.send(OperationCode.Items);
+        PhotonClient.send(OperationCode.GetItems);
     }
     #endregion
 
     #region Mail
     public static void SendMail(String text,String data)
     {
-        PhotonClient.send(OperationCode.MailLobby, ParameterCode.Text, text, ParameterCode.Data, data);
+        PhotonClient.send(OperationCode.SendMail, ParameterCode.Text, text, ParameterCode.Data, data);
     }
 
     /// <summary>
@@ -247,7 +247,7 @@ public class UserClient
     public static void GetNickName()
     {
         // The nickname list is requested through the FindFriend operation code.
-        PhotonClient.send(OperationCode.FindFriend);
+        PhotonClient.send(OperationCode.GetNickName);
 
     }
     #endregion
