@@ -36,6 +36,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> comps = new List<Component>();
         internal bool offScene, activeFlag = true;
+        internal int level;
         readonly Transform mTransform;
         public string tag = "Untagged";
         public int layer;
@@ -53,6 +54,10 @@ namespace UnityEngine
 
         public Transform transform { get { return mTransform; } }
         public bool activeSelf { get { return activeFlag; } }
+        internal bool inScene
+        {
+            get { Transform t = mTransform; while (t.parentT != null) t = t.parentT; return !t.go.offScene && !destroyed; }
+        }
         public bool activeInHierarchy
         {
             get { return activeFlag && !destroyed && (mTransform.parentT != null ? mTransform.parentT.go.activeInHierarchy : !offScene); }
@@ -129,7 +134,7 @@ namespace UnityEngine
     public class Component : Object
     {
         internal GameObject go;
-        internal bool awoken, started, on;
+        internal bool awoken, started, on, filled;
 
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go == null ? null : go.transform; } }

@@ -25,7 +25,6 @@ namespace UnityEngine
         internal static GameObject hover, pressed;
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         const BindingFlags Inst = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-        static int depth;
         static double nextTick;
 
         /// <summary>Set by `quit` and Application.Quit; Run returns once it is set.</summary>
@@ -42,7 +41,7 @@ namespace UnityEngine
             if (act && !c.awoken)
             {
                 c.awoken = true;
-                if (depth < 4) { depth++; try { Fill(c); } finally { depth--; } }
+                Fill(c);
                 Send(c, "Awake");
                 act = g.activeInHierarchy && !c.destroyed;
             }
@@ -52,15 +51,35 @@ namespace UnityEngine
             Send(c, on ? "OnEnable" : "OnDisable");
         }
 
+        /// <summary>After an object's activity may have changed: fills its tree's fields first, then wakes or sleeps each component.</summary>
         internal static void Refresh(GameObject g)
         {
-            foreach (Component c in g.comps.ToArray()) Life(c);
-            foreach (Transform t in g.transform.children.ToArray()) Refresh(t.go);
+            if (g.activeInHierarchy) Prepare(g);
+            Wake(g);
         }
 
-        /// <summary>The scene stand-in: null public or [SerializeField] fields of an object type get a new child named after the field.</summary>
+        static void Prepare(GameObject g)
+        {
+            foreach (Component c in g.comps.ToArray()) Fill(c);
+            foreach (Transform t in g.transform.children.ToArray()) Prepare(t.go);
+        }
+
+        static void Wake(GameObject g)
+        {
+            foreach (Component c in g.comps.ToArray()) Life(c);
+            foreach (Transform t in g.transform.children.ToArray()) Wake(t.go);
+        }
+
+        /// <summary>
+        /// The scene stand-in, once per component before its Awake (or at the next frame for one in the scene
+        /// but asleep): null public or [SerializeField] fields of an object type get a new child named after
+        /// the field. Made objects are at most four levels deep.
+        /// </summary>
         static void Fill(Component c)
         {
+            if (c.filled) return;
+            c.filled = true;
+            if (c.go.level >= 4) return;
             Type own = c.GetType();
             for (Type t = own; t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Inst))
@@ -70,7 +89,7 @@ namespace UnityEngine
                     bool comp = typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && !ft.ContainsGenericParameters
                         && ft != typeof(Component) && ft != typeof(Behaviour) && ft != typeof(MonoBehaviour);
                     if (!(comp || ft == typeof(GameObject)) || f.GetValue(c) != null) continue;
-                    GameObject child = new GameObject(f.Name);
+                    GameObject child = new GameObject(f.Name) { level = c.go.level + 1 };
                     child.transform.SetParent(c.transform);
                     f.SetValue(c, ft == typeof(GameObject) ? child : ft == typeof(Transform) ? child.transform : child.AddComponent(ft));
                 }
@@ -202,6 +221,7 @@ namespace UnityEngine
             Time.deltaTime = Time.frameCount == 0 ? 0f : now - Time.time;
             Time.time = now;
             Time.frameCount++;
+            for (int i = 0; i < all.Count; i++) if (!all[i].filled && all[i].go.inScene) Fill(all[i]);
             Tick("FixedUpdate");
             Tick("Update");
             foreach (Coroutine co in routines.ToArray())
