@@ -44,7 +44,7 @@ public class UIGrid : MonoBehaviour
         {
             int a = i % per, b = i / per;
             if (arrangement == Arrangement.Vertical) { int c = a; a = b; b = c; }
-            list[i].localPosition = new Vector3(cellWidth * a, -cellHeight * b, list[i].localPosition.z);
+            list[i].localPosition = new Vector3(cellWidth * a, cellHeight * -b, list[i].localPosition.z);
         }
     }
 }

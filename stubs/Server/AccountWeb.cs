@@ -95,9 +95,9 @@ namespace Server
                     }
                     else
                     {
-                        if (F("username") == "") return "{\"ReturnCode\":-1}";
+                        if (F("username") == "") return "{\"ReturnCode\":33}"; // ErrorCode.InvalidUserName
                         a = server.Accounts.Find(x => x.Name == F("username")) ?? server.NewAccount(F("username"), F("password"), null);
-                        if (a.Password != F("password")) return "{\"ReturnCode\":-2}";
+                        if (a.Password != F("password")) return "{\"ReturnCode\":29}"; // ErrorCode.InvalidPassword
                     }
                     return "{\"ReturnCode\":0,\"Token\":{\"Id\":\"" + server.IssueToken(a) + "\"}}";
                 // The other *.aspx that AccountHttp calls (SignUp, ChangePassword, serverlist, ...) come here later.

@@ -140,7 +140,7 @@ namespace UnityEngine
             {
                 Bury(g);
                 g.transform.Attach(null);
-                Player.roots.Remove(g);
+                roots.Remove(g);
             }
             else if (o is Component c)
             {
