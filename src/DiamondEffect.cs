@@ -6,7 +6,7 @@ using Holoville.HOTween;
 
 /// <summary>
 /// Spawns a twinkling star sprite around this object every ninth frame and removes the whole effect
-/// once the GlobalManager timeout set in Start fires.
+/// once the GlobalManager timeout set in Start fires or the object is disabled.
 /// </summary>
 public class DiamondEffect : MonoBehaviour {
     public UILabel diamondLabel;
@@ -86,7 +86,7 @@ public class DiamondEffect : MonoBehaviour {
         GlobalManager.removeTimeout(DeleteMy);
         Destroy(this.gameObject);
     }
-    void OndOnDisable() {
+    void OnDisable() {
         DeleteMy();
     }
 }

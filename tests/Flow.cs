@@ -104,7 +104,11 @@ public class Bot : IDisposable
         string json = http.PostAsync(Flow.Web + "login.aspx", form).Result.Content.ReadAsStringAsync().Result;
         string token = System.Text.Json.JsonDocument.Parse(json).RootElement.GetProperty("Token").GetProperty("Id").ToString();
         tcp.Connect("127.0.0.1", Flow.Server.GamePort);
-        new Thread(() => { Wire.Frame f; while ((f = Wire.Receive(tcp.GetStream())) != null) lock (frames) frames.Add(f); }) { IsBackground = true }.Start();
+        new Thread(() =>
+        {
+            try { Wire.Frame f; while ((f = Wire.Receive(tcp.GetStream())) != null) lock (frames) frames.Add(f); }
+            catch (Exception) { } // the bot was disposed
+        }) { IsBackground = true }.Start();
         Id = Convert.ToInt32(Ask(OperationCode.LoginNew, ParameterCode.Password, token).Parameters[(byte)ParameterCode.ActorNr]);
     }
 

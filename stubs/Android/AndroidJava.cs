@@ -6,12 +6,12 @@ namespace UnityEngine
 {
     /// <summary>
     /// A Java object off-device. Every call and field read goes through handlers by its name (the
-    /// native plug-ins' behaviour registers there). Each is logged; an unhandled one answers default
+    /// native plug-ins' behaviour, Phone.cs, is there). Each is logged; an unhandled one answers default
     /// (a fresh AndroidJavaObject where an object is asked, so chained calls never throw).
     /// </summary>
     public class AndroidJavaObject : IDisposable
     {
-        public static readonly Dictionary<string, Func<AndroidJavaObject, object[], object>> handlers = new Dictionary<string, Func<AndroidJavaObject, object[], object>>();
+        public static readonly Dictionary<string, Func<AndroidJavaObject, object[], object>> handlers = Phone.Plugins();
         public readonly string className;
 
         public AndroidJavaObject(string className) { this.className = className; }

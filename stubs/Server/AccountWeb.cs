@@ -1,4 +1,4 @@
-// Stand-in for the game's account web service (own code): login.aspx over a small HTTP/1.1 handler, accounts in memory.
+// Stand-in for the game's account web service (own code): login.aspx and the other *.aspx over a small HTTP/1.1 handler, accounts in memory.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,6 +15,9 @@ namespace Server
     {
         readonly GameServer server;
         readonly TcpListener listener;
+        /// <summary>What accounts have bound ("Phone", "Email", "DeviceUniqueIdentifier" → value, one each) and the forum's threads (server, name, subject, message).</summary>
+        readonly Dictionary<(Account, string), string> bound = new Dictionary<(Account, string), string>();
+        readonly List<string[]> threads = new List<string[]>();
 
         public AccountWeb(GameServer server, int port)
         {
@@ -80,6 +83,11 @@ namespace Server
         string Answer(string path, Dictionary<string, string> f)
         {
             string F(string k) => f.TryGetValue(k, out string v) ? v : "";
+            Account u = server.Accounts.Find(x => x.Name == F("Username"));
+            string kind = path.Contains("Phone") ? "Phone" : path.Contains("Email") ? "Email" : "DeviceUniqueIdentifier";
+            bool device = kind == "DeviceUniqueIdentifier";
+            int Bad(int deviceCode) => kind == "Phone" ? 58 : kind == "Email" ? 30 : deviceCode;
+            string Bound() => u != null && bound.TryGetValue((u, kind), out string v) ? v : null;
             switch (path)
             {
                 case "login.aspx":
@@ -100,9 +108,47 @@ namespace Server
                         if (a.Password != F("password")) return "{\"ReturnCode\":29}"; // ErrorCode.InvalidPassword
                     }
                     return "{\"ReturnCode\":0,\"Token\":{\"Id\":\"" + server.IssueToken(a) + "\"}}";
-                // The other *.aspx that AccountHttp calls (SignUp, ChangePassword, serverlist, ...) come here later.
+                case "sns/oauth2/access_token": case "sns/oauth2/refresh_token": return OAuth.Answer(path, F); // the messaging app's (WWW_HOSTS maps its host here)
+                // The other *.aspx that AccountHttp calls. No text or mail goes out here, so any non-empty verification code passes.
+                // Codes: ErrorCode's (27 name taken, 29 password, 30 mail, 33 name, 40 verification code, 58 phone), and those
+                // AccountHttp names itself: ChangePassword 3 wrong password; devices -2 wrong password, -6 bad device, -11 not bound.
+                case "serverlist.aspx":
+                    return F("appname") == "Lite" ? "[{\"ip\":\"127.0.0.1\",\"port\":" + server.GamePort + "}]" : "[]";
+                case "CheckUserName.aspx":
+                case "SignUp.aspx":
+                    string name = F("username");
+                    int bad = name == "" ? 33 : server.Accounts.Any(x => x.Name == name) ? 27 : path == "SignUp.aspx" && F("password") == "" ? 29 : 0;
+                    if (bad != 0 || path == "CheckUserName.aspx") return R(bad);
+                    a = server.NewAccount(name, F("password"), null);
+                    if (F("email") != "") bound[(a, "Email")] = F("email");
+                    return "{\"ReturnCode\":0,\"Token\":{\"Id\":\"" + server.IssueToken(a) + "\"}}";
+                case "NewThread.aspx":
+                    if (u == null || u.Password != F("Password")) return R(u == null ? 33 : 29);
+                    threads.Add(new[] { F("ServerId"), u.Name, F("Subject"), F("Message") });
+                    return R(0);
+                case "MyThread.aspx":
+                    return JsonSerializer.Serialize(threads.Where(t => t[0] == F("ServerId") && t[1] == F("Username")).Select(t => new { Subject = t[2], Message = t[3] }));
+                case "ChangePassword.aspx":
+                    if (u == null || u.Password != F("Password")) return R(u == null ? 33 : 3);
+                    u.Password = F("NewPassword");
+                    return R(0);
+                case "AddPhone.aspx": case "AddEmail.aspx": case "AddDevice.aspx": case "DelDevice.aspx":
+                    if (u == null || u.Password != F("Password")) return R(u == null ? 33 : device ? -2 : 29);
+                    if (F(kind) == "" || kind == "Email" && !F(kind).Contains('@') || path == "DelDevice.aspx" && Bound() != F(kind)) return R(Bad(-6));
+                    if (!device && F("Code") == "") return R(40);
+                    if (path == "DelDevice.aspx") bound.Remove((u, kind)); else bound[(u, kind)] = F(kind);
+                    return R(0);
+                case "RestPhone.aspx": case "RestEmail.aspx": case "RestDevice.aspx":
+                    // A new password through what the account has bound.
+                    if (u == null) return R(33);
+                    if (F(kind) == "" || Bound() != F(kind)) return R(Bad(-11));
+                    if (!device && F("Code") == "") return R(40);
+                    u.Password = F("Password");
+                    return R(0);
             }
             return null;
         }
+
+        static string R(int code) => "{\"ReturnCode\":" + code + "}";
     }
 }

@@ -22,9 +22,12 @@ namespace Server
         /// <summary>The player's own invitation code (another player binds it with SetAgentCode).</summary>
         public string MyCode => Id.ToString();
 
+        /// <summary>The keys a profile edit (SetUser) has set: Sex, Avatar, Area, Count3 (language).</summary>
+        public readonly Dictionary<byte, object> Profile = new Dictionary<byte, object>();
+
         /// <summary>The keys PlayerData.parse reads.</summary>
-        public Dictionary<byte, object> Props() => GameServer.P(ParameterCode.ActorNr, Id, ParameterCode.NickName, NickName,
-            ParameterCode.Ip, Ip, ParameterCode.Money, Money, ParameterCode.Code, AgentCode, ParameterCode.ItemId4, MyCode);
+        public Dictionary<byte, object> Props() => new Dictionary<byte, object>(GameServer.P(ParameterCode.ActorNr, Id, ParameterCode.NickName, NickName,
+            ParameterCode.Ip, Ip, ParameterCode.Money, Money, ParameterCode.Code, AgentCode, ParameterCode.ItemId4, MyCode).Concat(Profile));
     }
 
     /// <summary>
@@ -172,7 +175,9 @@ namespace Server
         internal void Dropped(Session s)
         {
             sessions.Remove(s);
-            if (s.Account != null && s.Account.Session == s) s.Account.Session = null;
+            if (s.Account == null || s.Account.Session != s) return;
+            s.Account.Session = null;
+            s.Account.Room?.Online(s.Account, false);
         }
 
         /// <summary>Answers a request under the code it came in with; the room handles what the lobby does not.</summary>
@@ -219,6 +224,7 @@ namespace Server
             if (p.ContainsKey((byte)ParameterCode.Ip)) a.Ip = Str(p, ParameterCode.Ip);
             foreach (var e in a.Props()) r[e.Key] = e.Value;
             if (a.Room != null && a.Room.InHand) r[(byte)ParameterCode.GameId] = a.Room.Id;
+            if (a.Room != null) After = () => a.Room?.Online(a, true);
             return 0;
         }
 
@@ -246,6 +252,17 @@ namespace Server
                     return 0;
                 case OperationCode.CreateShareRoom:
                     int rounds = Int(p, ParameterCode.Count);
+                    Room own = rounds == 0 ? Rooms.Values.FirstOrDefault(m => m.Owner == a) : null;
+                    if (own != null)
+                    {
+                        // Count 0 takes the owner back into the room he made.
+                        short back = own.Join(a);
+                        if (back != 0) return back;
+                        r[(byte)ParameterCode.ActorNr] = own.Id;
+                        r[(byte)ParameterCode.GameProperties] = own.GameProperties();
+                        After = own.SendJoin;
+                        return 0;
+                    }
                     if (!Prices.ContainsKey(rounds)) return (short)ErrorCode.InvalidCount;
                     int cost = (int)Prices[rounds];
                     if (a.Money < cost) return (short)ErrorCode.GoldNotEnough;
@@ -289,6 +306,58 @@ namespace Server
                     if (agent == a.MyCode || !Accounts.Any(x => x.MyCode == agent)) return 19;
                     a.AgentCode = agent;
                     Charge(a, 10);
+                    return 0;
+                // The requests no screen sends yet, answered plainly. Nothing is sold, held, owed or paid in-game here
+                // (mango is bought through CreateOrder and the phone's pay, which answers unpaid): empty lists and refusals.
+                case OperationCode.SetUser:
+                    // A profile edit (UserClient's eid*): the keys sent change; the language (Count) comes back as Count3.
+                    if (p.ContainsKey((byte)ParameterCode.NickName) && Str(p, ParameterCode.NickName).Trim() == "") return (short)ErrorCode.InvalidNickName;
+                    if (p.ContainsKey((byte)ParameterCode.NickName)) a.NickName = Str(p, ParameterCode.NickName);
+                    foreach (ParameterCode k in new[] { ParameterCode.Sex, ParameterCode.Avatar, ParameterCode.Area, ParameterCode.Count })
+                        if (p.TryGetValue((byte)k, out object v)) a.Profile[(byte)(k == ParameterCode.Count ? ParameterCode.Count3 : k)] = v;
+                    Charge(a, 0); // PropertiesChanged
+                    return 0;
+                case OperationCode.GetProperties:
+                    foreach (var e in a.Props()) r[e.Key] = e.Value;
+                    return 0;
+                case OperationCode.SetProperties:
+                    // sendToken's device token table: taken; nothing here pushes to phones.
+                    return p[(byte)ParameterCode.Properties] is IDictionary ? (short)0 : (short)ErrorCode.InvalidOperationParameter;
+                case OperationCode.GetOnlineCount:
+                    r[(byte)ParameterCode.Count] = Accounts.Count(x => x.Session != null);
+                    return 0;
+                case OperationCode.GetNickName:
+                    r[(byte)ParameterCode.Data] = Accounts.Select(x => x.NickName).ToArray();
+                    return 0;
+                case OperationCode.GetShop: case OperationCode.GetItems: case OperationCode.FindReward: case OperationCode.GetQuest:
+                    if (p.ContainsKey((byte)ParameterCode.QuestId)) return (short)ErrorCode.InvalidOperationParameter;
+                    r[(byte)ParameterCode.Data] = new Hashtable();
+                    return 0;
+                case OperationCode.GetReward: return (short)ErrorCode.NotGetRewardTime;
+                case OperationCode.BuyShop: return (short)ErrorCode.InvalidShop;
+                case OperationCode.NotifyOrder: return (short)ErrorCode.InvalidOrderID;
+                case OperationCode.VerifyReceipt: return (short)ErrorCode.InvalidReceipt;
+                case OperationCode.Join when a.Room != null:
+                    After = a.Room.SendJoin;
+                    return 0;
+                case OperationCode.GetShareActorProperties when a.Room != null:
+                    r[(byte)ParameterCode.ActorProperties] = new Hashtable(a.Room.Seats.Keys.ToDictionary(x => x.Id, x => x.Props()));
+                    return 0;
+                case OperationCode.Kickedout when a.Room != null:
+                    // The owner puts a player out before game 1: Leave to the others, CloseShareRoom to him (his screen leaves).
+                    Account kicked = Accounts.Find(x => x.Id == Int(p, ParameterCode.ActorNr));
+                    if (a != a.Room.Owner || kicked == a || kicked?.Room != a.Room) return (short)ErrorCode.OperationDenied;
+                    if (!a.Room.Leave(kicked)) return (short)ErrorCode.IsPlaying;
+                    kicked.Session?.Event(EventCode.CloseShareRoom, P(ParameterCode.GameId, a.Room.Id));
+                    return 0;
+                case OperationCode.CreateOrder:
+                case OperationCode.GetProduct:
+                    // An order: Data its id, Data2 what the phone's pay SDK is handed. Paying is the phone's; nothing pays here.
+                    int fee = Int(p, p.ContainsKey((byte)ParameterCode.Amount) ? ParameterCode.Amount : ParameterCode.ProductId), pay = Int(p, ParameterCode.PayId);
+                    if (op == OperationCode.CreateOrder && (fee < 1 || fee > 1000 || pay < 1 || pay > 2)) return (short)ErrorCode.InvalidOperationParameter;
+                    string order = Guid.NewGuid().ToString("N");
+                    r[(byte)ParameterCode.Data] = order;
+                    r[(byte)ParameterCode.Data2] = "{\"orderId\":\"" + order + "\",\"payId\":" + pay + ",\"amount\":" + fee + "}";
                     return 0;
             }
             if (a.Room == null) return (short)(op == OperationCode.Leave ? 33 : (int)ErrorCode.NoJoinRoom);

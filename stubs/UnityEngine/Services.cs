@@ -312,6 +312,17 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
+        readonly List<string> shots = new List<string>();
+        int shotFrame;
+        public void PlayOneShot(AudioClip clip, float volumeScale)
+        {
+            if (shotFrame != Time.frameCount) shots.Clear();
+            shotFrame = Time.frameCount;
+            shots.Add(FormattableString.Invariant($"{clip.name} at {volume * volumeScale}{(mute ? " muted" : "")}"));
+            Debug.Log("plays " + shots[^1]);
+        }
+        /// <summary>What `show` prints: the clip, playing or not, its volume, mute and loop, and the one-shots of the latest frame that had any.</summary>
+        public string text => FormattableString.Invariant($"{(clip ? clip.name : "-")} {(isPlaying ? "playing" : "stopped")}{(loop ? " loop" : "")} volume {volume}{(mute ? " muted" : "")}")
+            + (shots.Count > 0 ? ", last " + string.Join(", ", shots) : "");
     }
 }

@@ -23,6 +23,8 @@ namespace com.spring.StartScene {
 			// This kills every tween MyTween knows about, not just this object's.
 			CancelInvoke("BoatTween");
 			MyTween.KillAllTween();
+			// The stars go too; OnEnable makes new ones.
+			for (int i = 0; i < starObject.transform.childCount; i++) Destroy(starObject.transform.GetChild(i).gameObject);
 		}
 
 		private void BoatTween(){

@@ -2212,6 +2212,7 @@ namespace com.spring.paodekuai
 
         public void stopRecord()
         {
+            GlobalManager.removeTimeout(mpStartRecor);
             roomUi.recordAudioSprite.fillAmount = 0;
             roomUi.recordAudioSprite.transform.parent.gameObject.SetActive(false);
             YayaPhoneInput.getInstance().uploadFileBack = uploadFileBack;

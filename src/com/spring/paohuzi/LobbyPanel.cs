@@ -829,6 +829,7 @@ namespace com.spring.paohuzi
 
         public void createOrder()
         {
+            PhotonClient.addOpListener(OperationCode.GetProduct, responseCreateOrder);
             GameClient.GetProduct();
         }
 

@@ -49,6 +49,7 @@ namespace com.spring.paohuzi
         void OnEnable()
         {
             int ste = 0;
+            game = Game.game;
             waitShop.SetActive(false);
         }
 

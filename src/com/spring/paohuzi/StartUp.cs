@@ -18,6 +18,8 @@ namespace com.spring.paohuzi
             Application.runInBackground = true;
             GlobalManager.onApplicationPause.addEvent(msg => {
                 LogManager.debug(msg.args);
+                // While paused, a background thread keeps the heartbeat going.
+                PhotonClient.runInBackground((bool)msg.args[0]);
             });
         }
 

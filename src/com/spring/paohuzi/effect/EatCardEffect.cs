@@ -13,8 +13,8 @@ namespace com.spring.paohuzi.effect
         public UISprite textSprite;
 
     	/// <summary>
-    	/// The type selects the sprite, so type 3 shows "effect_3". The object shrinks to 0.8 over
-    	/// 0.3 s and schedules its own removal.
+    	/// The type selects the sprite, so type 3 shows "effect_3". The object pulses to 1.5 and back,
+    	/// 0.3 s each way, until its removal one second later.
     	/// </summary>
     	public void setInit (byte type)
     	{
@@ -23,9 +23,7 @@ namespace com.spring.paohuzi.effect
             tp.Prop("localScale", new Vector3(1.5f, 1.5f,1f));
             tp.Ease(EaseType.Linear);
             tp.Loops(-1, LoopType.Yoyo);
-            HOTween.To(this.transform, 0.3f, new TweenParms()
-    								.Prop("localScale", new Vector3(0.8f, 0.8f, 1f))
-                                    .OnComplete(delegate { })); 
+            HOTween.To(this.transform, 0.3f, tp);
              GlobalManager.setTimeout(DestroyMy, 1000);
         }
         /// <summary>
@@ -45,7 +43,7 @@ namespace com.spring.paohuzi.effect
             GlobalManager.removeTimeout(DestroyMy);
             Destroy(this.gameObject);
         }
-        void OndOnDisable() {
+        void OnDisable() {
             DestroyMy();
         }
     }

@@ -9,8 +9,8 @@ namespace com.spring.paohuzi.prefab
 		public bool isOn;
 
 		/// <summary>
-		/// Each instance holds one state; only the instance that does not match the current setting
-		/// stays visible, so the pair acts as a toggle.
+		/// Each instance shows one state; only the instance that matches the current setting stays
+		/// visible, and a tap switches to the other state, so the pair acts as a toggle.
 		/// </summary>
 		void Awake()
 		{
@@ -26,7 +26,7 @@ namespace com.spring.paohuzi.prefab
 		}
 		public void OnChange()
 		{
-			MyTools.isOnVibrate = isOn;
+			MyTools.isOnVibrate = !isOn;
 		}
 
 

@@ -234,6 +234,9 @@ namespace com.spring.paohuzi.socket
                         }
                     }
                 }
+                // The first room of each list is the one the lobby's create/join buttons return to.
+                createRoomdId = createdRoomList.Count > 0 ? createdRoomList[0].roomdId : 0;
+                joinRoomdId = jionRoomList.Count > 0 ? jionRoomList[0].roomdId : 0;
                 // Listeners are notified only after all three tables have been rebuilt, and only
                 // on success.
                 myPlayer.broadcast();

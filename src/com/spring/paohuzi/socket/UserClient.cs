@@ -76,7 +76,7 @@ public class UserClient
 
 	public static void sendToken(Hashtable hashToken)
 	{
-		// Sent under the ChatHistory operation code with the table stored as Properties.
+		// Sent under the SetProperties operation code with the table stored as Properties.
 		PhotonClient.send (OperationCode.SetProperties, new object[] {ParameterCode.Properties,hashToken});
 	}
 
@@ -123,7 +123,7 @@ public class UserClient
 
     public static void eidtNickName(string nickName, int sex)
     {
-        // The Code parameter selects which Editing variant the server applies: 4 for nickname, sex
+        // The Code parameter selects which SetUser variant the server applies: 4 for nickname, sex
         // and avatar together, 0 for avatar, 2 for sex, 5 for language.
         byte nickameCode = (byte)4;
         // The avatar is sent as the sex value turned into a string, and the area is always "0".
@@ -139,7 +139,7 @@ public class UserClient
     }
 
     /// <summary>
-    /// Sends no Code parameter, unlike the other Editing requests.
+    /// Sends no Code parameter, unlike the other SetUser requests.
     /// </summary>
     public static void eidtArea(string area)
     {
@@ -198,7 +198,7 @@ public class UserClient
 
     public static void verifyReceipt(string productId,byte[] receiptData)
     {
-        // Receipt verification goes through the ReportDevice operation code, with the product id
+        // Receipt verification goes through the VerifyReceipt operation code, with the product id
         // as ItemId.
         PhotonClient.send(OperationCode.VerifyReceipt, ParameterCode.ItemId, productId, ParameterCode.Data, receiptData);
     }
@@ -216,8 +216,8 @@ public class UserClient
     /// </summary>
     public static void GetShop()
     {
-        // The shop list is requested through the Spin operation code. Purchases go through
-        // ClearInventory.
+        // The shop list is requested through the GetShop operation code. Purchases go through
+        // BuyShop.
         PhotonClient.send(OperationCode.GetShop);
 
     }
@@ -246,7 +246,7 @@ public class UserClient
     /// </summary>
     public static void GetNickName()
     {
-        // The nickname list is requested through the FindFriend operation code.
+        // The nickname list is requested through the GetNickName operation code.
         PhotonClient.send(OperationCode.GetNickName);
 
     }
