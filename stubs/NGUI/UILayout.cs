@@ -16,7 +16,7 @@ public static class NGUITools
     }
 }
 
-/// <summary>Lays out its active children in cells, maxPerLine to a line (0 = one line), when enabled; then disables itself.</summary>
+/// <summary>Lays out its children (only the active ones with hideInactive) in cells, maxPerLine to a line (0 = one line), when enabled; then disables itself.</summary>
 public class UIGrid : MonoBehaviour
 {
     public enum Arrangement { Horizontal, Vertical }
@@ -26,6 +26,7 @@ public class UIGrid : MonoBehaviour
     public float cellHeight = 200f;
     public int maxPerLine;
     public bool sorting;
+    public bool hideInactive;
 
     void Start() { Reposition(); enabled = false; }
     void Update() { Reposition(); enabled = false; }
@@ -36,7 +37,7 @@ public class UIGrid : MonoBehaviour
         for (int i = 0; i < transform.childCount; i++)
         {
             Transform t = transform.GetChild(i);
-            if (t.gameObject.activeSelf) list.Add(t);
+            if (!hideInactive || t.gameObject.activeSelf) list.Add(t);
         }
         if (sorting) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
         int per = maxPerLine > 0 ? maxPerLine : int.MaxValue;

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's player: life cycle, frame loop, scene stand-in and typed commands (not the real engine).
 using System;
+using System.Collections;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -184,6 +185,13 @@ namespace UnityEngine
                     {
                         if (f.IsInitOnly || f.IsLiteral) continue;
                         object v = f.GetValue(s);
+                        if (v is IList l && v.GetType().IsGenericType)
+                        {
+                            // A list is copied as Unity serializes it, its items pointing into the copy.
+                            IList n = (IList)Activator.CreateInstance(v.GetType());
+                            foreach (object e in l) n.Add(e != null && map.TryGetValue(e, out object m) ? m : e);
+                            v = n;
+                        }
                         f.SetValue(d, v != null && map.TryGetValue(v, out object r) ? r : v);
                     }
             }
