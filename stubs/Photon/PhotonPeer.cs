@@ -81,8 +81,9 @@ namespace ExitGames.Client.Photon
         {
             try
             {
-                int colon = address.LastIndexOf(':');
-                c.Connect(address.Substring(0, colon), int.Parse(address.Substring(colon + 1)));
+                // WWW_HOSTS points a fixed host that the code names at this machine, as it does for WWW.
+                Uri u = UnityEngine.WWW.Map("tcp://" + address);
+                c.Connect(u.Host, u.Port);
                 Post(c, () => { PeerState = PeerStateValue.Connected; listener.OnStatusChanged(StatusCode.Connect); });
             }
             catch (Exception e)

@@ -239,7 +239,7 @@ namespace UnityEngine
             });
         }
 
-        static Uri Map(string url)
+        internal static Uri Map(string url)
         {
             if (hosts == null)
             {
