@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using com.spring.paohuzi;
 using UnityEngine;
 using Xunit;
@@ -9,12 +8,6 @@ public class AccountTests
 {
     static AccountHttp http;
 
-    /// <summary>The fixed forum host goes to the server stand-in (set before WWW first reads the setting, or read again).</summary>
-    static AccountTests()
-    {
-        Environment.SetEnvironmentVariable("WWW_HOSTS", Environment.GetEnvironmentVariable("WWW_HOSTS") + ",login.cardgame.example=127.0.0.1:" + Flow.Server.WebPort);
-        typeof(WWW).GetField("hosts", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-    }
 
     /// <summary>Makes the call on an AccountHttp aimed at the stand-in and runs frames until its callback answers.</summary>
     static T Ask<T>(Action<AccountHttp, Action<T>> call)

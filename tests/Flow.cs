@@ -30,6 +30,8 @@ public static class Flow
             {
                 server = new GameServer(0, 0);
                 server.Start();
+                // The fixed hosts of the messaging app and the forum go to the server stand-in.
+                Environment.SetEnvironmentVariable("WWW_HOSTS", "api.weixin.qq.com=127.0.0.1:" + server.WebPort + ",login.cardgame.example=127.0.0.1:" + server.WebPort);
                 Application.persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "flow-" + Environment.ProcessId);
                 Program.Build();
             }

@@ -2,7 +2,6 @@ extern alias srv;
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using ALMETRA.Operations;
 using com.spring.paohuzi.effect;
 using UnityEngine;
@@ -16,12 +15,6 @@ public class PhoneTests
 
     static WeiXingSDk Wx => WeiXingSDk.InitCallback();
 
-    /// <summary>The messaging app's fixed host goes to the server stand-in (set before WWW first reads the setting, or read again).</summary>
-    static PhoneTests()
-    {
-        Environment.SetEnvironmentVariable("WWW_HOSTS", Environment.GetEnvironmentVariable("WWW_HOSTS") + ",api.weixin.qq.com=127.0.0.1:" + Flow.Server.WebPort);
-        typeof(WWW).GetField("hosts", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-    }
 
     /// <summary>The login screen with the server's fields filled in and no stored token.</summary>
     static void ToLogin()
