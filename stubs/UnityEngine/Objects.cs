@@ -71,10 +71,17 @@ namespace UnityEngine
         }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-        public Component AddComponent(Type t)
+        public Component AddComponent(Type t) { return Add(t, !(activeInHierarchy && inScene)); }
+
+        /// <summary>
+        /// A component added to a live object, as code does at run time, keeps its fields as they are; the scene
+        /// stand-in fills only what a scene or prefab would hold (Fill).
+        /// </summary>
+        Component Add(Type t, bool fill)
         {
             if (t == typeof(Transform)) return mTransform;
             Component c = (Component)Activator.CreateInstance(t, true);
+            c.filled = !fill;
             c.go = this;
             comps.Add(c);
             Player.all.Add(c);
@@ -88,7 +95,7 @@ namespace UnityEngine
             foreach (Component c in comps) if (t.IsInstanceOfType(c) && !c.destroyed) return c;
             if (t == typeof(Collider)) t = typeof(BoxCollider);
             if (destroyed || t.IsAbstract || t.IsInterface || !typeof(Component).IsAssignableFrom(t)) return null;
-            return AddComponent(t);
+            return Add(t, true);
         }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
