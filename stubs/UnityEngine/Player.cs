@@ -379,6 +379,7 @@ namespace UnityEngine
                     }
                     Frame();
                     Release();
+                    Frame(); // the swipe's end is handled in the next frame, as a finger's lift is
                     return;
                 case "type":
                     g = Need(w, 1, 0, out end);
@@ -442,6 +443,8 @@ namespace UnityEngine
         {
             if (!g.activeInHierarchy || (g.hideFlags & HideFlags.HideInHierarchy) != 0) return;
             sb.Append(' ', level * 2).Append(g.name);
+            // A raised or lowered object (a selected card) shows its height.
+            if (g.transform.localPosition.y != 0) sb.Append(FormattableString.Invariant($" (y={g.transform.localPosition.y:0.#})"));
             foreach (Component c in g.comps.ToArray())
             {
                 StringBuilder part = new StringBuilder();
