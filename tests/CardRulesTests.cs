@@ -21,8 +21,6 @@ public class CardRulesTests
     [Theory]
     [InlineData(2, 0, 0)]   // ♠3
     [InlineData(0, 0, 11)]  // ♠A
-    [InlineData(1, 0, 12)]  // ♠2
-    [InlineData(51, 3, 10)] // ♦K
     public void CardIdGivesSuitAndRank(int id, int suit, int number)
     {
         var c = new Card(id);

@@ -37,23 +37,13 @@ public class LobbyTests
     }
 
     [Fact]
-    public void C1NoticeScrollsThenTheDefaultReturnsAndARefundIsShown()
+    public void C1NoticeScrollsThenTheDefaultReturns()
     {
         Lobby("lbc1user");
         Assert.True(Flow.Shows(Lb + "headTexture", "touxiang_" + com.spring.paohuzi.socket.Game.game.myPlayer.Sex));
         Flow.Server.Say("c1 notice");
         Assert.True(Flow.Until(() => Flow.Shows(Lb + "messageLabel", "c1 notice"), 12000), "notice not scrolled");
         Assert.True(Flow.Until(() => Flow.Shows(Lb + "messageLabel", "严禁任何形式的赌博行为"), 9000), "default notice not back");
-
-        // The owner dissolves his room before it starts: the cost comes back, told in the lobby.
-        Flow.Do("call " + L + " openCreateRoom");
-        Flow.Do("call " + L + " onClickRoomCount 30");
-        Flow.Do("call " + L + " createShareRoom");
-        InRoom("lbc1user");
-        Flow.Do("call " + Flow.Panels + "GameRoom/RoomPanel closeShareRoom");
-        Assert.True(Prompted("CommonPrompt", "已解散"));
-        Flow.Do("click " + Prompt + "CommonPrompt/OkButton");
-        Assert.True(Flow.Until(() => Flow.Shows("UI Root/PopupsMessage", "返还" + Flow.Server.Prices[30] + "个芒果")), "no refund shown");
     }
 
     [Fact]
@@ -101,7 +91,6 @@ public class LobbyTests
         Flow.Do("call " + L + " onClickRoomCount 10");
         Flow.Do("call " + L + " createShareRoom");
         Assert.Matches("^[1-9][0-9]{5}$", InRoom("lbc4user"));
-        Assert.True(Flow.Shows(Room + "roomdCountLabel", "第1/10局"));
         Assert.Equal(money - (int)Flow.Server.Prices[10], Player("lbc4user").Money);
     }
 

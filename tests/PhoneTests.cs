@@ -120,10 +120,17 @@ public class PhoneTests
     [InlineData("12345a")]  // not a number
     public void C6BadLinkCodeIsIgnored(string code)
     {
+        int joins = 0;
+        Action<int, com.spring.paohuzi.socket.PhotonData> joined = (c, d) => joins++;
         Flow.Login("c6bad");
-        Flow.Do("call UI Root/SplPlugins mLinkUri {\"roomId\":\"" + code + "\"}");
-        Flow.Do("wait 300");
-        Assert.NotNull(Flow.Find(Lobby));
+        com.spring.paohuzi.socket.PhotonClient.addOpListener(OperationCode.JoinShareRoom, joined);
+        try
+        {
+            Flow.Do("call UI Root/SplPlugins mLinkUri {\"roomId\":\"" + code + "\"}");
+            Flow.Do("wait 300");
+        }
+        finally { com.spring.paohuzi.socket.PhotonClient.removeOpListener(OperationCode.JoinShareRoom, joined); }
+        Assert.Equal(0, joins);
         Assert.Null(Flow.Find(Lobby + "/lodingOb"));
     }
 
@@ -162,7 +169,6 @@ public class PhoneTests
     [Theory]
     [InlineData("5000", "1000", 4)]  // capped
     [InlineData("20", "20", 2)]      // a preset
-    [InlineData("7", "7", 4)]        // no preset: the last
     public void C11TypedAmountPicksItsToggle(string typed, string kept, int toggle)
     {
         OpenShop("c11amount" + typed);

@@ -308,6 +308,7 @@ public class RoomTests
         Assert.True(Flow.Until(() => Flow.Shows("UI Root/PromptPanel/CommonPrompt", room.Id + "号房间已解散")));
         Flow.Do("click UI Root/PromptPanel/CommonPrompt/OkButton");
         Assert.True(Flow.Until(() => Flow.Find(Flow.Panels + "GameLobbyPanel") != null));
+        Assert.True(Flow.Until(() => Flow.Shows("UI Root/PopupsMessage", "返还" + Flow.Server.Prices[10] + "个芒果")), "no refund shown");
     }
 
     [Fact]

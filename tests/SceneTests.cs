@@ -14,6 +14,35 @@ public class SceneTests
     const string Effects = Flow.Panels + "GameRoom/RoomPanel/effectPanel";
     readonly List<string> seen = new List<string>();
 
+    /// <summary>Starts the client program on a fresh data folder, types the lines and gives what it printed until it ended.</summary>
+    static string Client(params string[] lines)
+    {
+        var start = new System.Diagnostics.ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
+        start.ArgumentList.Add(typeof(Program).Assembly.Location);
+        start.ArgumentList.Add(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "boot-" + Guid.NewGuid()));
+        start.Environment["WWW_HOSTS"] = "s1.pdk.gamehost.example=" + Flow.Address + ",ucenter.gamehost.example=127.0.0.1:" + Flow.Server.WebPort;
+        using var client = System.Diagnostics.Process.Start(start);
+        var output = client.StandardOutput.ReadToEndAsync();
+        foreach (string line in lines) client.StandardInput.WriteLine(line);
+        Assert.True(client.WaitForExit(30000), "the client did not end");
+        return output.Result;
+    }
+
+    [Fact]
+    public void A1TheClientStartsOnTheLoginScreen()
+    {
+        string shown = Client("wait 300", "show UI Root/Panels", "quit");
+        Assert.Contains("versionLabel [UILabel text=\"V1.7\"]", shown);
+        Assert.DoesNotContain("GameLobbyPanel", shown);
+    }
+
+    [Fact]
+    public void A3EscapeAsksThenYesQuits()
+    {
+        string shown = Client("wait 300", "key Escape", "wait 100", "show UI Root/PromptPanel/ChoosePrompt", "click UI Root/PromptPanel/ChoosePrompt/YesButton");
+        Assert.Contains("你确认要退出游戏？", shown);
+    }
+
     [Fact]
     public void StartScreenMakesItsStarsAnewOnEachReturn()
     {
