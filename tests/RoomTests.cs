@@ -282,6 +282,24 @@ public class RoomTests
     }
 
     [Fact]
+    public void D17_LeaveDuringAHandAndComeBackThroughTheLobby()
+    {
+        Open();
+        Assert.Null(Play(2));
+        Act(a, false, 32);
+        Flow.Do("call " + P + " exitRoom");
+        Assert.True(Flow.Until(() => Flow.Find(Flow.Panels + "GameLobbyPanel") != null));
+        Flow.Do("call " + Flow.Panels + "GameLobbyPanel openJoinRoom");
+        foreach (char d in room.Id.ToString()) Flow.Do("call " + Flow.Panels + "GameLobbyPanel onClickNumble " + d);
+        Assert.True(Flow.Until(() => Flow.Find(R + "cardGrid") != null && Panel.roomUi.cardGrid.childCount == 15), "no hand");
+        Assert.True(Flow.Shows(R + "playCardTransforms_1", "7b-s"));
+        Act(b, false);
+        Assert.True(Flow.Until(() => Flow.Find(R + "buttonGridPlay") != null));
+        Assert.Null(Play(21));
+        Assert.True(Flow.Until(() => room.Turn.Id == a.Id));
+    }
+
+    [Fact]
     public void D18_D19_ARefusalKeepsTheRoomAndAllAgreeingDissolvesIt()
     {
         Open();

@@ -260,7 +260,7 @@ namespace Server
                         if (back != 0) return back;
                         r[(byte)ParameterCode.ActorNr] = own.Id;
                         r[(byte)ParameterCode.GameProperties] = own.GameProperties();
-                        After = own.SendJoin;
+                        After = () => own.Entered(a);
                         return 0;
                     }
                     if (!Prices.ContainsKey(rounds)) return (short)ErrorCode.InvalidCount;
@@ -283,7 +283,7 @@ namespace Server
                     short code = j.Join(a);
                     if (code != 0) return code;
                     r[(byte)ParameterCode.GameProperties] = j.GameProperties();
-                    After = j.SendJoin;
+                    After = () => j.Entered(a);
                     return 0;
                 case OperationCode.GetShareLog:
                     int roomId = Int(p, ParameterCode.ItemId), days = Int(p, ParameterCode.Count2), n = Int(p, ParameterCode.Count);

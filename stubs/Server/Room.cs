@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json;
+using System.Threading.Tasks;
 using ALMETRA.Operations;
 
 namespace Server
@@ -95,6 +96,32 @@ namespace Server
                 ParameterCode.ActorProperties, props));
         }
 
+        /// <summary>
+        /// After a join from the lobby: the Join event; then, to the one who came, the seats that are ready and, if he left
+        /// during this hand, the table (as GetCards gives it). The client keeps the Join event until its room screen's first
+        /// frame and takes at once what arrives with it (PhotonClient.update runs every 100 ms), so these follow a moment later.
+        /// </summary>
+        public void Entered(Account a)
+        {
+            SendJoin();
+            bool back = away.Remove(a);
+            Later(500, () =>
+            {
+                foreach (Account b in ready) a.Session?.Event(EventCode.ReadyShareRoom, GameServer.P(ParameterCode.ActorNr, b.Id));
+                if (back && InHand) Resume(a);
+            });
+        }
+
+        /// <summary>Runs the action under the server's lock after ms milliseconds.</summary>
+        void Later(int ms, Action action) => Task.Delay(ms).ContinueWith(_ => { lock (Server) action(); });
+
+        /// <summary>The table to a returning player: GameAllInfoEvent, then who is online (Disconnect).</summary>
+        void Resume(Account a)
+        {
+            a.Session?.Event(EventCode.GameAllInfoEvent, AllInfo(a));
+            a.Session?.Event(EventCode.Disconnect, GameServer.P(ParameterCode.IsOnline, new Hashtable(Seats.Keys.ToDictionary(b => b.Id, b => b.Session != null))));
+        }
+
         /// <summary>Frees the seat before game 1 (Leave event to the others); false once started (the seat is kept).</summary>
         public bool Leave(Account a)
         {
@@ -124,7 +151,7 @@ namespace Server
             switch (op)
             {
                 case OperationCode.Leave:
-                    Leave(a);
+                    if (!Leave(a)) away.Add(a);
                     return 0;
                 case OperationCode.RaiseEvent:
                     if (GameServer.Int(p, ParameterCode.Code) == (int)EventCode.Chat)
@@ -151,25 +178,23 @@ namespace Server
                     return Play(a, (byte[])p[(byte)ParameterCode.CardCodes]);
                 case OperationCode.GetCards:
                     if (!InHand) return (short)ErrorCode.OperationDisabled;
-                    Server.After = () =>
-                    {
-                        a.Session?.Event(EventCode.GameAllInfoEvent, AllInfo(a));
-                        a.Session?.Event(EventCode.Disconnect, GameServer.P(ParameterCode.IsOnline, new Hashtable(Seats.Keys.ToDictionary(b => b.Id, b => b.Session != null))));
-                    };
+                    away.Remove(a);
+                    Server.After = () => Resume(a);
                     return 0;
             }
             return (short)ErrorCode.OperationDisabled;
         }
 
-        // The hand: who is ready, the cards held, the play to beat (model, count, face; null = free lead)
-        // and by whom, the plays and passes so far; per player: wins, draws, bombs, springs, best hand, hands played.
-        readonly HashSet<Account> ready = new HashSet<Account>();
+        // The hand: who is ready, who left it (seat kept), the cards held, the play to beat (model, count, face; null = free
+        // lead) and by whom, the plays and passes so far; per player: wins, draws, bombs, springs, best hand, hands played.
+        readonly HashSet<Account> ready = new HashSet<Account>(), away = new HashSet<Account>();
         readonly Dictionary<Account, List<byte>> hands = new Dictionary<Account, List<byte>>();
         readonly List<Hashtable> actions = new List<Hashtable>();
         readonly Dictionary<Account, int[]> stats = new Dictionary<Account, int[]>();
         Account lastBy, winner;
-        /// <summary>The player to act.</summary>
+        /// <summary>The player to act, since when.</summary>
         public Account Turn;
+        DateTime turnSince;
         /// <summary>When set, the next deals give these cards in seat order (a stacked deck) instead of a shuffled one.</summary>
         public List<byte> Deck;
         int[] table;
@@ -177,7 +202,7 @@ namespace Server
         Hashtable votes;
         Account applicant;
         ShareLog log;
-        const int TurnSeconds = 15, BombMoney = 10;
+        const int TurnSeconds = 15, BombMoney = 10, VoteSeconds = 60;
 
         /// <summary>Card id → number 0 ("3") .. 12 ("2"), as the client's Card reads it.</summary>
         static int N(byte id) => (id % 13 + 11) % 13;
@@ -194,6 +219,7 @@ namespace Server
             foreach (Account a in Seats.Keys) hands[a] = deck.GetRange(CardsPerHand * k++, CardsPerHand);
             bool first = Remaining == Rounds;
             Turn = first || winner == null || !Seats.ContainsKey(winner) ? hands.First(h => h.Value.Contains(2)).Key : winner;
+            turnSince = DateTime.Now;
             spadeThree = first && Option(ParameterCode.StartCard, -1) == 2;
             table = null;
             InHand = true;
@@ -244,6 +270,7 @@ namespace Server
                 if (kind[0] == 6) stats[a][2]++;
             }
             Turn = Next(a);
+            turnSince = DateTime.Now;
             if (Turn == lastBy) table = null;
             int[] t = kind ?? table ?? new int[3];
             actions.Add(new Hashtable { { (byte)ParameterCode.ActorNr, a.Id }, { (byte)ParameterCode.OutCardCodes, cards },
@@ -315,7 +342,8 @@ namespace Server
                     { (byte)10, st[1] }, { (byte)11, 0 }, { (byte)12, 0 }, { (byte)13, st[2] }, { (byte)14, st[3] } });
                 log.Details.Add(new Hashtable { { (byte)0, Id }, { (byte)1, b.Id }, { (byte)2, b.NickName }, { (byte)3, DateTime.Now.ToString("HH:mm") },
                     { (byte)4, sub[b] }, { (byte)5, Scores[b.Id] }, { (byte)6, (byte)(b == w ? 1 : 0) }, { (byte)7, (byte)(Rounds - Remaining) },
-                    { (byte)8, hands[b].Count }, { (byte)9, st[2] }, { (byte)10, st[3] } });
+                    { (byte)8, hands[b].Count }, { (byte)9, actions.Count(x => (int)x[(byte)ParameterCode.ActorNr] == b.Id && (int)x[(byte)ParameterCode.Model] == 6
+                        && ((byte[])x[(byte)ParameterCode.OutCardCodes]).Length > 0) }, { (byte)10, st[3] } });
             }
             Send(EventCode.GameOver, GameServer.P(ParameterCode.OverType, 0, ParameterCode.GameOverInfo, info));
             Send(EventCode.ShareRoomChanged, GameServer.P(ParameterCode.GameProperties, GameProperties()));
@@ -323,23 +351,37 @@ namespace Server
         }
 
         /// <summary>A dissolve vote (0 asks, 1 agrees, 2 refuses), with three seated: ApplyCloseRoome to all after each;
-        /// a refusal ends the vote, three agreements end the hand (if any) and the room.</summary>
+        /// a refusal ends the vote, three agreements end the hand (if any) and the room. When the countdown runs out,
+        /// those who have not chosen agree.</summary>
         void Vote(Account a, int code)
         {
             if (Seats.Count < 3 || (votes == null) != (code == 0)) return;
             votes ??= new Hashtable();
-            if (code == 0) applicant = a;
+            if (code == 0)
+            {
+                applicant = a;
+                Hashtable open = votes;
+                Later(VoteSeconds * 1000, () =>
+                {
+                    if (votes != open) return;
+                    foreach (Account b in Seats.Keys) if (!votes.ContainsKey(b.Id)) votes[b.Id] = (byte)1;
+                    Tally(votes);
+                });
+            }
             votes[a.Id] = (byte)(code == 0 ? 1 : code);
             Hashtable shown = votes;
             if (code == 2) votes = null;
-            Server.After = () =>
-            {
-                Send(EventCode.ApplyCloseRoome, GameServer.P(ParameterCode.ActorNr, applicant.Id, ParameterCode.Time, 60, ParameterCode.ActorProperties, shown));
-                if (votes == null || votes.Count < 3) return;
-                votes = null;
-                if (InHand) HandOver(null);
-                if (Server.Rooms.ContainsKey(Id)) Dissolve(false);
-            };
+            Server.After = () => Tally(shown);
+        }
+
+        /// <summary>The votes so far to all; with three agreements, the end of the hand (if any) and the room.</summary>
+        void Tally(Hashtable shown)
+        {
+            Send(EventCode.ApplyCloseRoome, GameServer.P(ParameterCode.ActorNr, applicant.Id, ParameterCode.Time, VoteSeconds, ParameterCode.ActorProperties, shown));
+            if (votes == null || votes.Count < 3) return;
+            votes = null;
+            if (InHand) HandOver(null);
+            if (Server.Rooms.ContainsKey(Id)) Dissolve(false);
         }
 
         /// <summary>The hand as GameAllInfoEvent gives it to a returning player: room, seats, the plays so far, his cards.</summary>
@@ -355,7 +397,7 @@ namespace Server
             foreach (byte c in hands[a]) held[c] = (byte)0;
             return GameServer.P(ParameterCode.ModelCount, new Hashtable { { (byte)ParameterCode.GameId, Id }, { (byte)ParameterCode.ActorProperties, GameProperties() },
                 { (byte)ParameterCode.ActiveNr, Seats[Turn] }, { (byte)ParameterCode.IsPlay, table == null ? 0 : 1 },
-                { (byte)ParameterCode.RoundCount, actions.Count }, { (byte)ParameterCode.TrunRemainTime, TurnSeconds } },
+                { (byte)ParameterCode.RoundCount, actions.Count }, { (byte)ParameterCode.TrunRemainTime, Math.Max(0, TurnSeconds - (int)(DateTime.Now - turnSince).TotalSeconds) } },
                 ParameterCode.Card, players, ParameterCode.ActiveNr, done, ParameterCode.Phone, held);
         }
 
