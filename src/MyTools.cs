@@ -19,7 +19,7 @@ public class MyTools
 	
 	public static void Vibrate()
     {
-        if (mIsOnVibrate)Handheld.Vibrate();
+        if (isOnVibrate)Handheld.Vibrate();
     }
 
     public static bool isOnVibrate

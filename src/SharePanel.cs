@@ -65,6 +65,7 @@ public class SharePanel : MonoBehaviour
     public void shareText(string str)
     {
         shareContent = str;
+        shareAction = wxShareText;
         WeiXingSDk.InitCallback().shareText(shareContent,"1");
     }
    
@@ -74,6 +75,7 @@ public class SharePanel : MonoBehaviour
         Application.CaptureScreenshot("shareShot.PNG");
 
         shareContent = Application.persistentDataPath + "/shareShot.PNG";
+        shareAction = wxShareImg;
         StartCoroutine(showChildOb());
 
 

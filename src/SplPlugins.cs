@@ -11,6 +11,7 @@ public class SplPlugins : MonoBehaviour
     public static string roomId;
 
     public static System.Action<string> mLinksBack;
+    public static System.Action<int> mPayBack;
 
 
     /// <summary>
@@ -81,11 +82,13 @@ public class SplPlugins : MonoBehaviour
     void PayZhifubao(string str)
     {
         int index = int.Parse(str);
+        if (mPayBack != null) mPayBack(index);
     }
 
     void weixing(string str)
     {
         LogManager.debug("=====weixing=====", str);
+        if (mPayBack != null) mPayBack(int.Parse(str));
     }
 
     /// <summary>

@@ -153,7 +153,9 @@ public class PhoneTests
         Flow.Do("type " + Shop + "/codeInput 6");
         Printed("call " + Shop + " PayZhifubao", "\"payId\":1,\"amount\":6}: unpaid");
         Assert.Null(Flow.Find(Shop + "/waitShop"));
+        Assert.True(Flow.Shows("UI Root/PromptPanel/CommonPrompt", "充值失败"));
         Printed("call " + Lobby + " createOrder", "unpaid");
+        Flow.Do("click " + Ok);
         Flow.Do("wait 200");
         Assert.Equal(money, buyer.Money);
         Assert.True(Flow.Shows(Lobby + "/moneyLabel", "\"" + money + "\""));
@@ -186,7 +188,9 @@ public class PhoneTests
     public void D5ScreenshotIsCapturedThenShared()
     {
         OwnRoom("d5user");
-        Printed("call " + Room + " shareImg", "Shared to 1: " + Application.persistentDataPath + "/shareShot.PNG | 0 bytes");
+        string shot = Application.persistentDataPath + "/shareShot.PNG | 0 bytes";
+        Printed("call " + Room + " shareImg", "Shared to 1: " + shot);
+        Printed("call UI Root/sharePanel chooseShareType 0", "Shared to 0: " + shot);
     }
 
     [Fact]

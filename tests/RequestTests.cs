@@ -52,16 +52,16 @@ public class RequestTests
         Assert.Equal<(object, object)>((Player("req3").Id, 100L), (props[(byte)ParameterCode.ActorNr], props[(byte)ParameterCode.Money]));
         Assert.Equal(0, Reply(OperationCode.GetOnlineCount, GameClient.GetOnlineCount, d => online = d));
         Assert.True((int)online[(byte)ParameterCode.Count] >= 1);
-        Assert.Equal(0, Reply(OperationCode.GetNickName, UserClient.GetNickName, d => names = d));
+        Assert.Equal(0, Reply(OperationCode.FindFriend, UserClient.GetNickName, d => names = d));
         Assert.Contains("req3", (string[])names[(byte)ParameterCode.Data]);
         foreach (var (send, op, code) in new (Action, OperationCode, ErrorCode)[]
         {
-            (UserClient.GetShop, OperationCode.GetShop, 0), (UserClient.GetItems, OperationCode.GetItems, 0),
+            (UserClient.GetShop, OperationCode.Spin, 0), (UserClient.GetItems, OperationCode.GetItems, 0),
             (GameClient.FindReward, OperationCode.FindReward, 0), (GameClient.GetQuest, OperationCode.GetQuest, 0),
-            (() => UserClient.sendToken(new Hashtable { { "token", "t1" } }), OperationCode.SetProperties, 0),
+            (() => UserClient.sendToken(new Hashtable { { "token", "t1" } }), OperationCode.ChatHistory, 0),
             (() => GameClient.GetQuest(7), OperationCode.GetQuest, ErrorCode.InvalidOperationParameter),
             (() => GameClient.GetReward(1), OperationCode.GetReward, ErrorCode.NotGetRewardTime),
-            (() => UserClient.BuyShop(1), OperationCode.BuyShop, ErrorCode.InvalidShop),
+            (() => UserClient.BuyShop(1), OperationCode.ClearInventory, ErrorCode.InvalidShop),
             (GameClient.JoinRoom, OperationCode.Join, ErrorCode.NoJoinRoom), (GameClient.GetShareActorProperties, OperationCode.GetShareActorProperties, ErrorCode.NoJoinRoom),
         })
             Assert.Equal((op, (int)code), (op, Reply(op, send)));
@@ -75,7 +75,7 @@ public class RequestTests
         Assert.Equal(0, Reply(OperationCode.CreateOrder, () => UserClient.createOrder(1, 6), d => order = (string)d[(byte)ParameterCode.Data]));
         Assert.Equal((int)ErrorCode.InvalidOrderID, Reply(OperationCode.NotifyOrder, () => UserClient.notifyOrder(1, 6, order)));
         Assert.Equal((int)ErrorCode.InvalidOrderID, Reply(OperationCode.NotifyOrder, () => GameClient.NotifyOrder(order)));
-        Assert.Equal((int)ErrorCode.InvalidReceipt, Reply(OperationCode.VerifyReceipt, () => UserClient.verifyReceipt("p6", new byte[] { 1 })));
+        Assert.Equal((int)ErrorCode.InvalidReceipt, Reply(OperationCode.ReportDevice, () => UserClient.verifyReceipt("p6", new byte[] { 1 })));
         Assert.Equal((int)ErrorCode.InvalidReceipt, Reply(OperationCode.VerifyReceipt, () => GameClient.VerifyReceipt("p6", new byte[] { 1 })));
         Assert.Equal((100L, 100L), (Player("req4").Money, Game.game.myPlayer.Gold));
     }

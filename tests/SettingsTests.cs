@@ -88,6 +88,9 @@ public class SettingsTests
         a.Ask(OperationCode.Play, ParameterCode.CardCodes, six);
         Assert.True(Flow.Until(() => Handheld.vibrateCount == n + 1), "no vibration");
         Tap(S + "VibrateOn");
+        // A new start with the same data: MyTools has not read the saved setting yet, as in a fresh process.
+        foreach (var (field, value) in new[] { ("mVibrateLoaded", false), ("mIsOnVibrate", true) })
+            typeof(MyTools).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, value);
         Assert.True(Flow.Until(() => r.Turn?.Id == b.Id));
         b.Ask(OperationCode.Contact, ParameterCode.CardCodes, new byte[0]);
         Assert.True(Flow.Until(() => r.Turn?.Id == a.Id));

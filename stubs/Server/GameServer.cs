@@ -320,23 +320,23 @@ namespace Server
                 case OperationCode.GetProperties:
                     foreach (var e in a.Props()) r[e.Key] = e.Value;
                     return 0;
-                case OperationCode.SetProperties:
+                case OperationCode.ChatHistory:
                     // sendToken's device token table: taken; nothing here pushes to phones.
                     return p[(byte)ParameterCode.Properties] is IDictionary ? (short)0 : (short)ErrorCode.InvalidOperationParameter;
                 case OperationCode.GetOnlineCount:
                     r[(byte)ParameterCode.Count] = Accounts.Count(x => x.Session != null);
                     return 0;
-                case OperationCode.GetNickName:
+                case OperationCode.FindFriend:
                     r[(byte)ParameterCode.Data] = Accounts.Select(x => x.NickName).ToArray();
                     return 0;
-                case OperationCode.GetShop: case OperationCode.GetItems: case OperationCode.FindReward: case OperationCode.GetQuest:
+                case OperationCode.Spin: case OperationCode.GetItems: case OperationCode.FindReward: case OperationCode.GetQuest:
                     if (p.ContainsKey((byte)ParameterCode.QuestId)) return (short)ErrorCode.InvalidOperationParameter;
                     r[(byte)ParameterCode.Data] = new Hashtable();
                     return 0;
                 case OperationCode.GetReward: return (short)ErrorCode.NotGetRewardTime;
-                case OperationCode.BuyShop: return (short)ErrorCode.InvalidShop;
+                case OperationCode.ClearInventory: return (short)ErrorCode.InvalidShop;
                 case OperationCode.NotifyOrder: return (short)ErrorCode.InvalidOrderID;
-                case OperationCode.VerifyReceipt: return (short)ErrorCode.InvalidReceipt;
+                case OperationCode.VerifyReceipt: case OperationCode.ReportDevice: return (short)ErrorCode.InvalidReceipt;
                 case OperationCode.Join when a.Room != null:
                     After = a.Room.SendJoin;
                     return 0;

@@ -5,7 +5,7 @@ namespace ALMETRA.Operations
     /// uses for the same request. Every member has an explicit value, so adding or reordering
     /// members shifts nothing. Declaration order is not numeric order, though: Heart is 0 yet sits
     /// after Ping at 63, and Echo at 57 comes just before GetGlamours at 65. The values in use are
-    /// 0 to 5, 11 to 15, 17 to 70 and 100 to 109, which leaves 6 to 10 and 16 free. Several names
+    /// 0 to 15, 17 to 70 and 100 to 109, which leaves 16 free. Several names
     /// also appear in EventCode with other numbers. For example, Join is 58 here and 1 there, and
     /// Signup is 48 here and 29 there, so a request code must never be read as an event code.
     /// </summary>
@@ -75,6 +75,31 @@ namespace ALMETRA.Operations
         /// 登出。
         /// </summary>
         LogOut = 5,
+
+        /// <summary>
+        /// 发送令牌表。
+        /// </summary>
+        ChatHistory = 6,
+
+        /// <summary>
+        /// 验证票据。
+        /// </summary>
+        ReportDevice = 7,
+
+        /// <summary>
+        /// 获取商品列表。
+        /// </summary>
+        Spin = 8,
+
+        /// <summary>
+        /// 购买商品。
+        /// </summary>
+        ClearInventory = 9,
+
+        /// <summary>
+        /// 获取昵称列表。
+        /// </summary>
+        FindFriend = 10,
 
         /// <summary>
         /// 获取玩家信息。

@@ -51,6 +51,7 @@ namespace com.spring.paohuzi
             int ste = 0;
             game = Game.game;
             waitShop.SetActive(false);
+            SplPlugins.mPayBack = eventPay;
         }
 
         public void PayZhifubao()

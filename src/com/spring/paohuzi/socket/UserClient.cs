@@ -76,8 +76,8 @@ public class UserClient
 
 	public static void sendToken(Hashtable hashToken)
 	{
-		// Sent under the SetProperties operation code with the table stored as Properties.
-		PhotonClient.send (OperationCode.SetProperties, new object[] {ParameterCode.Properties,hashToken});
+		// Sent under the ChatHistory operation code with the table stored as Properties.
+		PhotonClient.send (OperationCode.ChatHistory, new object[] {ParameterCode.Properties,hashToken});
 	}
 
 
@@ -198,9 +198,9 @@ public class UserClient
 
     public static void verifyReceipt(string productId,byte[] receiptData)
     {
-        // Receipt verification goes through the VerifyReceipt operation code, with the product id
+        // Receipt verification goes through the ReportDevice operation code, with the product id
         // as ItemId.
-        PhotonClient.send(OperationCode.VerifyReceipt, ParameterCode.ItemId, productId, ParameterCode.Data, receiptData);
+        PhotonClient.send(OperationCode.ReportDevice, ParameterCode.ItemId, productId, ParameterCode.Data, receiptData);
     }
 
     public static void notifyOrder(int payId, int productId, string orderId)
@@ -216,15 +216,15 @@ public class UserClient
     /// </summary>
     public static void GetShop()
     {
-        // The shop list is requested through the GetShop operation code. Purchases go through
-        // BuyShop.
-        PhotonClient.send(OperationCode.GetShop);
+        // The shop list is requested through the Spin operation code. Purchases go through
+        // ClearInventory.
+        PhotonClient.send(OperationCode.Spin);
 
     }
 
     public static void BuyShop(int shopid)
     {
-        PhotonClient.send(OperationCode.BuyShop, ParameterCode.ShopId, shopid);
+        PhotonClient.send(OperationCode.ClearInventory, ParameterCode.ShopId, shopid);
     }
     #endregion
 
@@ -246,8 +246,8 @@ public class UserClient
     /// </summary>
     public static void GetNickName()
     {
-        // The nickname list is requested through the GetNickName operation code.
-        PhotonClient.send(OperationCode.GetNickName);
+        // The nickname list is requested through the FindFriend operation code.
+        PhotonClient.send(OperationCode.FindFriend);
 
     }
     #endregion
