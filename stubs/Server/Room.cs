@@ -343,7 +343,7 @@ namespace Server
                 log.Details.Add(new Hashtable { { (byte)0, Id }, { (byte)1, b.Id }, { (byte)2, b.NickName }, { (byte)3, DateTime.Now.ToString("HH:mm") },
                     { (byte)4, sub[b] }, { (byte)5, Scores[b.Id] }, { (byte)6, (byte)(b == w ? 1 : 0) }, { (byte)7, (byte)(Rounds - Remaining) },
                     { (byte)8, hands[b].Count }, { (byte)9, actions.Count(x => (int)x[(byte)ParameterCode.ActorNr] == b.Id && (int)x[(byte)ParameterCode.Model] == 6
-                        && ((byte[])x[(byte)ParameterCode.OutCardCodes]).Length > 0) }, { (byte)10, st[3] } });
+                        && ((byte[])x[(byte)ParameterCode.OutCardCodes]).Length > 0) }, { (byte)10, b == w && spring ? 1 : 0 } });
             }
             Send(EventCode.GameOver, GameServer.P(ParameterCode.OverType, 0, ParameterCode.GameOverInfo, info));
             Send(EventCode.ShareRoomChanged, GameServer.P(ParameterCode.GameProperties, GameProperties()));
