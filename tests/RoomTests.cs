@@ -1,5 +1,6 @@
 extern alias srv;
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -7,6 +8,7 @@ using ALMETRA.Operations;
 using com.spring.paodekuai;
 using com.spring.paodekuai.prefab;
 using com.spring.paohuzi.socket;
+using ExitGames.Client.Photon;
 using srv::Server;
 using UnityEngine;
 using Xunit;
@@ -317,6 +319,23 @@ public class RoomTests
         Flow.Do("call " + P + " showIp 1");
         Assert.True(Flow.Shows(R + "IPFrame/IPLabel", "IP地址：127.0.0.1"));
         Assert.True(Flow.Shows(R + "IPFrame/IPLabelName", "ShowIpGivesTheSeatsNameAndAddressA"));
+    }
+
+    [Fact]
+    public void D2_PauseShowsTheSeatBusyToTheOthers()
+    {
+        Open(1, false);
+        int me = Panel.myPlayer.UserId;
+        // The client's status in the latest relay that the other player got (-1 before any).
+        int Status()
+        {
+            int n = a.Count(Wire.Event, (byte)EventCode.CustomStatus);
+            return n == 0 ? -1 : (int)((Hashtable)a.Event(EventCode.CustomStatus, n - 1).Parameters[(byte)ParameterCode.Data])[me];
+        }
+        Flow.Do("pause true");
+        try { Assert.True(Flow.Until(() => Status() == 1), "not busy"); Flow.Do("wait 100"); }
+        finally { Flow.Do("pause false"); }
+        Assert.True(Flow.Until(() => Status() == 0), "still busy");
     }
 
     [Fact]

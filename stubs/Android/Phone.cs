@@ -7,14 +7,16 @@ namespace UnityEngine
 {
     /// <summary>
     /// The Java side of the plug-ins, by method name. Answers go back as UnitySendMessage does (a message to the
-    /// object of that name); shares are printed; there is no pay service, so every payment answers unpaid (1).
+    /// object of that name, at the next frame); shares are printed; there is no pay service, so every payment answers unpaid (1).
     /// </summary>
     static class Phone
     {
         internal static Dictionary<string, Func<AndroidJavaObject, object[], object>> Plugins() => new Dictionary<string, Func<AndroidJavaObject, object[], object>>
         {
-            // The messaging app's user (this device's) authorises the game: the code names the user, once.
-            ["getWxCode"] = (o, a) => Send("(WeiXingSDk)", "getWxCodeCallBack", SystemInfo.deviceUniqueIdentifier + "." + Guid.NewGuid().ToString("N")),
+            // The messaging app's user (this device's) authorises the game: the code names the user, once. With
+            // PHONE_CANCEL_LOGIN=1 the user cancels in the app instead, which answers -1.
+            ["getWxCode"] = (o, a) => Send("(WeiXingSDk)", "getWxCodeCallBack", Environment.GetEnvironmentVariable("PHONE_CANCEL_LOGIN") == "1"
+                ? "-1" : SystemInfo.deviceUniqueIdentifier + "." + Guid.NewGuid().ToString("N")),
             ["shareText"] = Share,
             ["shareUrl"] = Share,
             ["shareImg"] = (o, a) => Share(o, new[] { a[0], a[1], File.Exists((string)a[1]) ? new FileInfo((string)a[1]).Length + " bytes" : "no file" }),
@@ -31,8 +33,11 @@ namespace UnityEngine
 
         static object Send(string to, string method, string message)
         {
-            GameObject go = GameObject.Find(to);
-            if (go) go.SendMessage(method, message); else Debug.LogError("UnitySendMessage: no object " + to);
+            Player.messages.Add(() =>
+            {
+                GameObject go = GameObject.Find(to);
+                if (go) go.SendMessage(method, message); else Debug.LogError("UnitySendMessage: no object " + to);
+            });
             return null;
         }
 

@@ -22,11 +22,14 @@ namespace UnityEngine
         internal static readonly List<Object> doomed = new List<Object>();
         internal static readonly List<Coroutine> routines = new List<Coroutine>();
         internal static readonly List<Pending> invokes = new List<Pending>();
+        /// <summary>Messages from the phone's native side (UnitySendMessage), delivered at the next frame.</summary>
+        internal static readonly List<Action> messages = new List<Action>();
         internal static readonly Stopwatch clock = Stopwatch.StartNew();
         internal static GameObject hover, pressed;
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         const BindingFlags Inst = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         static double nextTick;
+        static bool paused;
 
         /// <summary>Set by `quit` and Application.Quit; Run returns once it is set.</summary>
         public static volatile bool quitRequested;
@@ -222,14 +225,18 @@ namespace UnityEngine
 
         // ---- frames ----
 
-        /// <summary>One frame: Start, FixedUpdate, Update, coroutines, Invokes, LateUpdate, then the destroys.</summary>
+        /// <summary>One frame: native messages, Start, FixedUpdate, Update, coroutines, Invokes, LateUpdate, then the destroys; none while paused.</summary>
         public static void Frame()
         {
+            if (paused) return;
             float now = (float)clock.Elapsed.TotalSeconds;
             Time.deltaTime = Time.frameCount == 0 ? 0f : now - Time.time;
             Time.time = now;
             Time.frameCount++;
             for (int i = 0; i < all.Count; i++) if (!all[i].filled && all[i].go.inScene) Fill(all[i]);
+            Action[] sent = messages.ToArray();
+            messages.Clear();
+            foreach (Action m in sent) m();
             Tick("FixedUpdate");
             Tick("Update");
             foreach (Coroutine co in routines.ToArray())
@@ -320,7 +327,7 @@ namespace UnityEngine
 
         static string Rest(string[] w, int from) { return string.Join(" ", w, from, w.Length - from); }
 
-        /// <summary>Runs one typed command (show, call, click, press, release, drag, type, key, wait, quit) and returns what it prints.</summary>
+        /// <summary>Runs one typed command (show, call, click, press, release, drag, type, key, pause, wait, quit) and returns what it prints.</summary>
         public static string Command(string line)
         {
             line = line.Trim();
@@ -397,6 +404,12 @@ namespace UnityEngine
                 case "key":
                     Input.keys.Add((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true));
                     return;
+                case "pause":
+                    // The app goes to the background (true) or comes back (false); no frames run while it is away.
+                    bool away = bool.Parse(w[1]);
+                    foreach (Component c in all.ToArray()) if (c && c.on) Send(c, "OnApplicationPause", away);
+                    paused = away;
+                    return;
                 case "wait":
                     double stop = clock.Elapsed.TotalMilliseconds + double.Parse(w[1], CultureInfo.InvariantCulture);
                     while (clock.Elapsed.TotalMilliseconds < stop && !quitRequested) { Pace(); Frame(); }
@@ -437,7 +450,7 @@ namespace UnityEngine
             Input.up = true;
         }
 
-        static readonly string[] shown = { "text", "value", "spriteName", "mainTexture" };
+        static readonly string[] shown = { "text", "value", "spriteName", "mainTexture", "fillAmount" };
 
         static void Show(StringBuilder sb, GameObject g, int level)
         {
@@ -455,6 +468,7 @@ namespace UnityEngine
                     object v;
                     try { v = m is PropertyInfo p ? p.GetValue(c) : ((FieldInfo)m).GetValue(c); }
                     catch (Exception) { continue; }
+                    if (n == "fillAmount" && v is float f && f == 1f) continue; // a full bar (or a plain sprite) shows no fill
                     part.Append(' ').Append(n).Append('=').Append(Format(v));
                 }
                 if (part.Length > 0) sb.Append(" [").Append(c.GetType().Name).Append(part).Append(']');

@@ -165,7 +165,10 @@ namespace UnityEngine
 
     public class Texture : Object { }
     public class Texture2D : Texture { }
-    public class AudioClip : Object { }
+    public class AudioClip : Object
+    {
+        public float length { get; internal set; }
+    }
     public class Material : Object
     {
         public int renderQueue = 3000;
@@ -196,7 +199,7 @@ namespace UnityEngine
             else if (type == typeof(Texture) || type == typeof(Texture2D) || type == null && path.StartsWith("Textures/"))
                 o = new Texture2D { name = name };
             else if (type == typeof(AudioClip) || type == null && path.StartsWith("Audio/"))
-                o = new AudioClip { name = name };
+                o = new AudioClip { name = name, length = 3f }; // a few seconds of silence
             else if (type == null || type == typeof(GameObject) || type == typeof(Object))
                 o = new GameObject(name, true);
             else return null;
@@ -309,9 +312,12 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1f, pitch = 1f;
         public bool mute, loop;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        bool playing;
+        float startTime;
+        /// <summary>Until Stop, or, unless it loops, until the clip's end.</summary>
+        public bool isPlaying { get { return playing && (loop || clip && Time.time < startTime + clip.length); } }
+        public void Play() { playing = true; startTime = Time.time; }
+        public void Stop() { playing = false; }
         readonly List<string> shots = new List<string>();
         int shotFrame;
         public void PlayOneShot(AudioClip clip, float volumeScale)

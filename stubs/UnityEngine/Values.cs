@@ -99,8 +99,8 @@ namespace UnityEngine
     public static class Random
     {
         static readonly System.Random rng = new System.Random();
-        /// <summary>min inclusive, max exclusive (max when min == max).</summary>
-        public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
+        /// <summary>min inclusive, max exclusive (min when min == max); with the bounds reversed, a value in (max, min].</summary>
+        public static int Range(int min, int max) { return max == min ? min : max > min ? rng.Next(min, max) : min - rng.Next(min - max); }
         /// <summary>min and max inclusive.</summary>
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
         public static float value { get { return (float)rng.NextDouble(); } }
