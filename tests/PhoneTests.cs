@@ -162,8 +162,8 @@ public class PhoneTests
         Assert.Null(Flow.Find(Shop + "/waitShop"));
         Assert.True(Flow.Shows("UI Root/PromptPanel/CommonPrompt", "充值失败"));
         Printed("call " + Lobby + " createOrder", "unpaid");
-        Flow.Do("click " + Ok);
         Flow.Do("wait 200");
+        Flow.Do("click " + Ok);
         Assert.Equal(money, buyer.Money);
         Assert.True(Flow.Shows(Lobby + "/moneyLabel", "\"" + money + "\""));
     }
