@@ -295,6 +295,7 @@ public class RoomTests
         foreach (char d in room.Id.ToString()) Flow.Do("call " + Flow.Panels + "GameLobbyPanel onClickNumble " + d);
         Assert.True(Flow.Until(() => Flow.Find(R + "cardGrid") != null && Panel.roomUi.cardGrid.childCount == 15), "no hand");
         Assert.True(Flow.Shows(R + "playCardTransforms_1", "7b-s"));
+        Assert.Null(Flow.Find(R + "readyButton"));
         Act(b, false);
         Assert.True(Flow.Until(() => Flow.Find(R + "buttonGridPlay") != null));
         Assert.Null(Play(21));
@@ -326,6 +327,7 @@ public class RoomTests
         Flow.Do("call " + P + " applyCloseRoome");
         Flow.Do("click UI Root/PromptPanel/ChoosePrompt/YesButton");
         Assert.True(Flow.Until(() => Flow.Shows("UI Root/PromptPanel/CommonPrompt", room.Id + "号房间已解散")));
+        Assert.True(Flow.Until(() => Game.game.backMoney > 0), "no refund came");
         Flow.Do("click UI Root/PromptPanel/CommonPrompt/OkButton");
         Assert.True(Flow.Until(() => Flow.Find(Flow.Panels + "GameLobbyPanel") != null));
         Assert.True(Flow.Until(() => Flow.Shows("UI Root/PopupsMessage", "返还" + Flow.Server.Prices[10] + "个芒果")), "no refund shown");

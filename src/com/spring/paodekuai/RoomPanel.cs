@@ -897,6 +897,8 @@ namespace com.spring.paodekuai
         private void eventGameAllInfoEvent(PhotonData data)
         {
             roomUi.loadingOb.SetActive(false);
+            roomUi.invitationButton.SetActive(false);
+            roomUi.readyButton.SetActive(false);
             mNextState = STATE_ROUND_PLAYERING;
             Hashtable table = data.getHashtable(ParameterCode.ModelCount);
             game.shareRoomdId = (int)table[(byte)ParameterCode.GameId];
