@@ -8,7 +8,6 @@ public class AccountTests
 {
     static AccountHttp http;
 
-
     /// <summary>Makes the call on an AccountHttp aimed at the stand-in and runs frames until its callback answers.</summary>
     static T Ask<T>(Action<AccountHttp, Action<T>> call)
     {

@@ -15,7 +15,6 @@ public class PhoneTests
 
     static WeiXingSDk Wx => WeiXingSDk.InitCallback();
 
-
     /// <summary>The login screen with the server's fields filled in and no stored token.</summary>
     static void ToLogin()
     {
