@@ -26,7 +26,7 @@ public class MyTools
     {
         set
         {
-            if (mIsOnVibrate == value)
+            if (isOnVibrate == value)
 				return;
 			
 			mVibrateLoaded = true;
@@ -118,7 +118,7 @@ public class MyTools
 		set
         {
 			// An unchanged value returns early, so nothing is written to PlayerPrefs.
-			if (mSoundVolume == value) return;
+			if (soundVolume == value) return;
 			mSoundLoaded = true;
 			mSoundVolume = value;
 			// Applied to the live source only if the audio object already exists.
@@ -143,7 +143,7 @@ public class MyTools
 	/// <value>The music volume.</value>
 	public static float musicVolume{
 		set{
-			if (mMusicVolume == value) return;
+			if (musicVolume == value) return;
 			mMusiLoaded = true;
 			mMusicVolume = value;
 			if (audioMgr != null) audioMgr.volume = mMusicVolume;
@@ -170,8 +170,9 @@ public class MyTools
 			audioMgr = obj.AddComponent<AudioSource>();
 			audioSound = obj.AddComponent<AudioSource>();
 			audioListener = obj.AddComponent<AudioListener>();
-			audioMgr.volume = musicVolume;
 		}
+		// Set here, not only on creation: PlaySound or PlayVoice may have made the object first.
+		audioMgr.volume = musicVolume;
 		// Asking for the current track returns without restarting it, and isLoop is ignored.
 		if(fileName.Equals (curMusicName))
 			return;

@@ -52,6 +52,21 @@ public class SettingsTests
     }
 
     [Fact]
+    public void MusicAfterAFirstSoundPlaysAtTheSavedVolume()
+    {
+        _ = Flow.Server;
+        MyTools.musicVolume = 0;
+        MyTools.soundVolume = 1;
+        // A new start whose first audio is a sound: the sound makes the "Music" object.
+        UnityEngine.Object.DestroyImmediate(GameObject.Find("Music"));
+        MyTools.curMusicName = string.Empty;
+        MyTools.PlaySound("Audio/sound/choose");
+        MyTools.PlayMusic("Audio/Music/cover_1", true);
+        Assert.True(Flow.Shows("Music", "cover_1 playing loop volume 0"));
+        MyTools.musicVolume = 1;
+    }
+
+    [Fact]
     public void BackgroundToggleChangesTheTableAtOnce()
     {
         OpenInRoom("e2set");
