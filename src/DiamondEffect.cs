@@ -42,7 +42,7 @@ public class DiamondEffect : MonoBehaviour {
             diamondObj.transform.parent = this.transform;
             // Each star starts at zero scale, and the looping yoyo tween grows it.
             diamondObj.transform.localScale = new Vector3(0f,0f,0f);
-            float v = UnityEngine.Random.Range(1, 2);
+            float v = UnityEngine.Random.Range(1f, 2f);
 
              HOTween.To(diamondObj.transform, 0.5f,
                                    new TweenParms().Prop("localScale", new Vector3(v, v, 1f))

@@ -47,9 +47,8 @@ public class SharePanel : MonoBehaviour
     }
     void Start()
     {
-        // Needs at least one child; a panel created by InitCallback has none, so this throws
-        // there.
-        childOb = transform.GetChild(0).gameObject;
+        // A panel created by InitCallback has no child, and so no childOb.
+        if (transform.childCount > 0) childOb = transform.GetChild(0).gameObject;
     }
 
     public void chooseShareType(string type)
@@ -59,7 +58,7 @@ public class SharePanel : MonoBehaviour
         {
             shareAction();
         }
-        childOb.SetActive(false);
+        if (childOb != null) childOb.SetActive(false);
     }
 
     public void shareText(string str)

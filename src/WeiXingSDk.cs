@@ -32,10 +32,10 @@ public class WeiXingSDk : MonoBehaviour
     private AndroidJavaObject jo;
 
     /// <summary>
-    /// Runs when Unity creates the component, so it assumes an Android player: the native activity
+    /// Runs when the component is added, so it assumes an Android player: the native activity
     /// is fetched here and the app id is pushed to it before any other SDK call.
     /// </summary>
-    public WeiXingSDk()
+    void Awake()
     {
         using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {

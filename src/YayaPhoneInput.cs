@@ -86,6 +86,8 @@ public class YayaPhoneInput : MonoBehaviour
 		// path, while isRecordAudio is cleared at once.
 		MonoSingleton<YunVaImSDK>.instance.RecordStopRequest(StopRecordResponse);
 		isRecordAudio = false;
+		// Ends the seconds count, so a new recording's count is the only one.
+		StopAllCoroutines();
 	}
 	/// <summary>
 	/// 播放语音
