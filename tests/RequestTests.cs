@@ -2,6 +2,7 @@ extern alias srv;
 using System;
 using System.Collections;
 using ALMETRA.Operations;
+using com.spring.paohuzi;
 using com.spring.paohuzi.socket;
 using ExitGames.Client.Photon;
 using srv::Server;
@@ -65,6 +66,8 @@ public class RequestTests
             (GameClient.JoinRoom, OperationCode.Join, ErrorCode.NoJoinRoom), (GameClient.GetShareActorProperties, OperationCode.GetShareActorProperties, ErrorCode.NoJoinRoom),
         })
             Assert.Equal((op, (int)code), (op, Reply(op, send)));
+        // The refused item reads as such, not as another error of the same number.
+        Assert.Equal("无效的商品", ((ErrorCode)Reply(OperationCode.ClearInventory, () => UserClient.BuyShop(1))).GetEnumDescription());
     }
 
     [Fact]

@@ -290,13 +290,13 @@ namespace ALMETRA.Operations
         /// 无效的应用程序标识
         /// </summary>
         [System.ComponentModel.Description("无效的应用程序标识")]
-        InvalidAppId = 43,
+        InvalidAppId = 94,
 
         /// <summary>
         /// 无效商品
         /// </summary>
         [System.ComponentModel.Description("无效的商品")]
-        InvalidShop = 43,
+        InvalidShop = 95,
 
         /// <summary>
         /// 游戏币不够。
