@@ -62,8 +62,14 @@ public class RulesTests
         GlobalManager.setInterval(twiceF, 50, 2);
         GlobalManager.setTimeout(removedF, 50);
         GlobalManager.removeTimeout(removedF);
+        // A timeout that sets itself again when it fires, and cancels that at once, fires once.
+        int again = 0;
+        Action againF = null;
+        againF = () => { if (again++ == 0) { GlobalManager.setTimeout(againF, 50); GlobalManager.removeTimeout(againF); } };
+        GlobalManager.setTimeout(againF, 50);
         RunFor(400);
         Assert.Equal(1, once);
+        Assert.Equal(1, again);
         Assert.Equal(2, twice);
         Assert.Equal(0, removed);
         Assert.True(every >= 3);

@@ -68,8 +68,8 @@ namespace garnotix.units
         /// 移除全局定时
         public static void removeTimeout(Action<object[]> func)
         {
-            // Type 1 marks timeouts and 2 marks intervals. Only the first matching entry is
-            // flagged, and it is dropped during Update.
+            // Type 1 marks timeouts and 2 marks intervals. Only the first matching entry not yet
+            // flagged is flagged, and it is dropped during Update.
             go.removeTimeBase(func, 1);
         }
 

@@ -185,8 +185,8 @@ namespace garnotix.units
             for(int i=0,count = timeList.Count; i<count; i++)
             {
                 // Delegates are equal when their target and method match. The loop stops at the
-                // first match.
-                if(timeList[i].type == type && timeList[i].func.Equals(func))
+                // first match that is not already flagged.
+                if(!timeList[i].isRemove && timeList[i].type == type && timeList[i].func.Equals(func))
                 {
                     // Entries are only flagged here and removed in Update, so the list is not
                     // shrunk while Update walks it.
