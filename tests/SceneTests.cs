@@ -135,6 +135,7 @@ public class SceneTests
         Flow.Do("wait 150");
         Assert.Equal(new[] { 44f, 0f }, new[] { popups.GetChild(n).localPosition.y, popups.GetChild(n + 1).localPosition.y });
         Assert.True(Flow.Until(() => !Flow.Shows("UI Root/PopupsMessage", "msgObj")));
+        Assert.Equal(0, popups.childCount); // a popup that has left is gone, not kept hidden
         PopupsMessage.PopupsMsg("popup two", 0.1f);
         Assert.True(Flow.Shows("UI Root/PopupsMessage", "popup two"));
     }

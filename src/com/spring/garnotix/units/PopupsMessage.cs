@@ -47,6 +47,7 @@ namespace com.spring.garnotix.units
 				{
 					Transform child = this.parentTransform.GetChild(i);
 					child.gameObject.SetActive(false);
+					UnityEngine.Object.Destroy(child.gameObject);
 				}
 			}
 		}
@@ -55,11 +56,11 @@ namespace com.spring.garnotix.units
 		{
 			if (this.previousMessage != msgStr)
 			{
+				this.previousMessage = msgStr;
 				if (cStr != string.Empty)
 				{
 					msgStr = cStr + msgStr + "[-]";
 				}
-				this.previousMessage = msgStr;
 				this.residenceTime = rTime;
 				this.AddMsgObj(msgStr);
 			}
@@ -177,6 +178,7 @@ namespace com.spring.garnotix.units
 			UILabel uilabel = eObj as UILabel;
 			GameObject gameObject = uilabel.gameObject.transform.parent.gameObject;
 			gameObject.SetActive(false);
+			UnityEngine.Object.Destroy(gameObject);
 		}
 
 		private void CloseMsgPanel(object eObj)
