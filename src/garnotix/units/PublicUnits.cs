@@ -66,7 +66,7 @@ namespace garnotix.units
                             }
                             else
                             {
-                                num = field.GetValue(t1).ToString().CompareTo(field.GetValue(t2).ToString());
+                                num = Convert.ToString(field.GetValue(t1)).CompareTo(Convert.ToString(field.GetValue(t2)));
                             }
                         }
                         else
@@ -74,9 +74,10 @@ namespace garnotix.units
                             PropertyInfo property = typeFromHandle.GetProperty(array[0]);
                             if (property.CanRead)
                             {
-                                num = property.GetValue(t1, null).ToString().CompareTo(property.GetValue(t2, null).ToString());
+                                num = Convert.ToString(property.GetValue(t1, null)).CompareTo(Convert.ToString(property.GetValue(t2, null)));
                             }
                         }
+                        flag = true;
                         if (array.Length > 1)
                         {
                             flag = (array[1] == "a");
