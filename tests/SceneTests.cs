@@ -127,6 +127,7 @@ public class SceneTests
     {
         _ = Flow.Server;
         Transform popups = GameObject.Find("PopupsMessage").transform;
+        Flow.Until(() => !Flow.Shows("UI Root/PopupsMessage", "msgObj")); // an earlier test's popup leaves first
         int n = popups.childCount;
         PopupsMessage.PopupsMsg("popup one", 0.1f);
         PopupsMessage.PopupsMsg("popup two", 0.1f);
