@@ -79,13 +79,23 @@ public class CardRulesTests
         Assert.Equal(11, Assert.Single(hints).cardList.Single().number);
     }
 
+    [Fact]
+    public void WhenTheNextSeatHasOneCardAndTheHandIsOneBombTheBombIsOffered()
+    {
+        var hints = CardLogic.chooseCardAi(User(7, 7, 7, 7), 0, 4, 1, true);
+        Assert.Equal(4, Assert.Single(hints).cardList.Count);
+    }
+
     [Theory]
     [InlineData(1, 4, new[] { 4, 4, 6, 6, 9, 9 }, new[] { 6, 9 })]        // pairs above the table's, not its equal
     [InlineData(2, 3, new[] { 0, 1, 2, 3, 4, 8 }, new[] { 4 })]          // 3..7 tops a straight topped by 6
     [InlineData(6, 7, new[] { 7, 7, 7, 7, 10, 10, 10, 10 }, new[] { 10 })] // a bomb beats a bomb only by number
+    [InlineData(4, 1, new[] { 3, 3, 3, 4, 5, 6, 7, 8, 8, 8, 0, 1 }, new[] { 3, 8 })] // the triple of J also sits in the straight 6..J
+    [InlineData(5, 5, new[] { 5, 5, 5, 6, 6, 6, 0, 1, 2, 3 }, new[] { 6 })]           // triples 8, 9 top triples 7, 8
+    [InlineData(5, 2, new[] { 3, 3, 3, 4, 4, 4, 5, 5, 5, 0, 1, 2 }, new[] { 5, 5 })] // 6, 7 (with an 8) and 7, 8, not 8 alone
     public void HintsOfTheTableTypeBeatIt(int type, int face, int[] hand, int[] tops)
     {
-        var hints = CardLogic.chooseCardAi(User(hand), type, face, type == 2 ? 5 : 1);
+        var hints = CardLogic.chooseCardAi(User(hand), type, face, type == 2 ? 5 : type == 5 ? 2 : 1);
         Assert.Equal(tops, hints.Select(h => h.cardList.Max(c => c.number)));
         Assert.All(hints, h => Assert.Equal(type, CardLogic.PlayCardTypes(h.cardList.OrderByDescending(c => c.number).ToList())));
     }
@@ -94,10 +104,19 @@ public class CardRulesTests
     [InlineData(new[] { 0, 1, 2, 3, 4, 7, 7 }, 2)]           // a straight and a pair
     [InlineData(new[] { 5, 5, 5, 0, 9 }, 1)]                  // a triple carries two singles
     [InlineData(new[] { 0, 1, 2, 3, 4, 5, 5, 6, 6, 10 }, 3)]  // 3..7 straight, pairs 8 and 9 as a run, a single
+    [InlineData(new[] { 0, 0, 0, 1, 1, 1, 3, 3, 3, 4, 4, 4 }, 2)] // two runs of triples, 3 and 4, 6 and 7
     public void GroupingSplitsAHandIntoTheFewestHands(int[] numbers, int hands)
     {
         var groups = PlayCardAis.groupCardType(Cards(numbers));
         Assert.Equal(hands, PlayCardAis.hands);
         Assert.Equal(numbers.Length, groups.Sum(g => g.cardList.Count));
+    }
+
+    [Fact]
+    public void APulledPairJoinsOnlyOneOfThePairsBesideIt()
+    {
+        // Without the straight 5..9, the pulled pair of 4 has a pair of 3 below it and a pair of 5 above it.
+        int[] numbers = { 0, 0, 1, 1, 2, 2, 2, 3, 4, 5, 6 };
+        Assert.Equal(numbers.Length, PlayCardAis.groupCardType(Cards(numbers)).Sum(g => g.cardList.Count));
     }
 }

@@ -46,6 +46,14 @@ public class RulesTests
         Assert.Equal(-1, CardLogic.PlayCardType(Hand(10, C(5), C(5, 1), C(5, 2), C(2))));
     }
 
+    [Fact]
+    public void AChainOfTriplesIsNamedByItsTopTriple()
+    {
+        var user = Hand(15, new[] { 7, 7, 7, 6, 6, 6, 5, 5, 5, 3, 3, 2, 2, 1, 0 }.Select((n, i) => C(n, i % 4)).ToArray());
+        Assert.Equal(5, CardLogic.PlayCardType(user));
+        Assert.Equal((3, 7), (user.myPlayCardCount, user.myPlayCardNumber));
+    }
+
     static void RunFor(int ms)
     {
         var end = DateTime.Now.AddMilliseconds(ms);

@@ -920,7 +920,8 @@ namespace com.spring.paodekuai.card
 			case 0:
 			{
 				int num = 0;
-				bool flag10 = isAlong;
+				// A hand of bombs only leaves the working copy empty; its bombs follow below.
+				bool flag10 = isAlong && cardlist.Count > 0;
 				if (flag10)
 				{
 					List<Card> list3 = new List<Card>();
@@ -1214,6 +1215,9 @@ namespace com.spring.paodekuai.card
 						CardLogic.removeCardList(list8, cardList6);
 						CardLogic.Prompt(cardList6);
 						List<Card> list9 = CardLogic.chooseAloneCard(cardList6, 0, 2);
+						// Prompt and chooseAloneCard rebuilt the flags of the cards shared with the
+						// working hand, so they are set again for the next triple.
+						CardLogic.Prompt(cardlist);
 						for (int num15 = 0; num15 < list9.Count; num15++)
 						{
 							bool flag43 = list8.Count < 5;
@@ -1238,12 +1242,13 @@ namespace com.spring.paodekuai.card
 			{
 				int num16 = -1;
 				// This case scans user.cardList rather than the working copy, so it relies on the
-				// flags Compare or Prompt left on the player's own cards.
+				// flags Compare or Prompt left on the player's own cards. The chain grows upward
+				// from card15, so its top, Count - 1 above card15, is what must beat the table.
 				for (int num17 = user.cardList.Count - 1; num17 >= 0; num17--)
 				{
 					Card card15 = user.cardList[num17];
 					List<Card> list10 = new List<Card>();
-					bool flag45 = card15.suitType[5, 0] == 1 && card15.number > cardNumber && card15.suitType[5, 1] >= Count && card15.number != num16;
+					bool flag45 = card15.suitType[5, 0] == 1 && card15.number + Count - 1 > cardNumber && card15.suitType[5, 1] >= Count && card15.number != num16;
 					if (flag45)
 					{
 						num16 = card15.number;
@@ -1293,6 +1298,9 @@ namespace com.spring.paodekuai.card
 						CardLogic.removeCardList(list10, cardList8);
 						CardLogic.Prompt(cardList8);
 						List<Card> list11 = CardLogic.chooseAloneCard(cardList8, 0, Count * 2);
+						// Prompt and chooseAloneCard rebuilt the flags of the cards shared with the
+						// hand, so they are set again for the next start.
+						CardLogic.Prompt(cardlist);
 						for (int num22 = 0; num22 < list11.Count; num22++)
 						{
 							bool flag51 = list10.Count < Count * 5;
@@ -1304,8 +1312,9 @@ namespace com.spring.paodekuai.card
 						// Each triple in the chain carries two kickers, so a chain of Count
 						// triples totals Count*5 cards. For example, 2 triples make 10 cards.
 						// Shorter hands are allowed only when the player holds fewer cards than
-						// that.
-						bool flag52 = list10.Count == Count * 5 || user.cardList.Count < Count * 5;
+						// that. A chain that ran out before Count triples (num18 still above 0)
+						// is not offered.
+						bool flag52 = num18 == 0 && (list10.Count == Count * 5 || user.cardList.Count < Count * 5);
 						if (flag52)
 						{
 							CardList cardList9 = new CardList();
@@ -2056,7 +2065,7 @@ namespace com.spring.paodekuai.card
 		
 		/// <summary>
 		/// Collects the triples, then finds the longest run of consecutive ones. num counts steps,
-		/// so num+1 triples; num3 is recorded from the last run found rather than a specific end.
+		/// so num+1 triples; num3 is the top triple of the longest run, num2-1 steps above card3.
 		/// Valid when the play has exactly (num+1)*5 cards, or when it is the player's entire hand
 		/// and that hand is smaller.
 		/// </summary>
@@ -2125,7 +2134,7 @@ namespace com.spring.paodekuai.card
 						if (flag6)
 						{
 							num = num2;
-							num3 = card3.number;
+							num3 = card3.number + num2 - 1;
 						}
 					}
 				}

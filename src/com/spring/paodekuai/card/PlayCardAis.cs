@@ -143,7 +143,8 @@ namespace com.spring.paodekuai.card
                     temp.cardList.Add(card);
                     templist.Remove(card);
                     // suitType[5,1] counts the distinct numbers in the run, so 2 numbers give 6
-                    // cards. The inner loop takes num-1 further cards below i.
+                    // cards. The inner loop takes num-1 further cards below i, so skipping num-1
+                    // more lands on the card just below them.
                     int num = card.suitType[5, 1] * 3;
                     for (int j = i - 1; j > i - num; j--)
                     {
@@ -151,7 +152,7 @@ namespace com.spring.paodekuai.card
                         temp.cardList.Add(card2);
                         templist.Remove(card2);
                     }
-                    i -= num;
+                    i -= num - 1;
 
                     temp.cardValue = 5;
                     temp.cardNumber = card.number;
@@ -374,16 +375,18 @@ namespace com.spring.paodekuai.card
                                     obj.cardList.Insert(0, card0);
                                     obj.cardList.Insert(0, card3);
                                     obj.cardValue = 3;
-                                    dcard.cardNumber = obj.cardList[0].number;
+                                    obj.cardNumber = obj.cardList[0].number;
                                     isAdd = false;
+                                    break;
                                 }
                                 else if (card1.number - card0.number == 1)
                                 {
                                     obj.cardList.Add(card0);
                                     obj.cardList.Add(card3);
                                     obj.cardValue = 3;
-                                    dcard.cardNumber = obj.cardList[0].number;
+                                    obj.cardNumber = obj.cardList[0].number;
                                     isAdd = false;
+                                    break;
                                 }
                             }
                         }
