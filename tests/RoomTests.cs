@@ -303,6 +303,15 @@ public class RoomTests
     }
 
     [Fact]
+    public void D17_ClearingTheRoomOnExitEmptiesThePlayAreas()
+    {
+        Open(0, false);
+        new GameObject("card").transform.parent = Panel.roomUi.playCardTransforms[0];
+        Panel.roomUi.clearExit();
+        Assert.True(Flow.Until(() => Panel.roomUi.playCardTransforms[0].childCount == 0, 1000));
+    }
+
+    [Fact]
     public void D18_D19_ARefusalKeepsTheRoomAndAllAgreeingDissolvesIt()
     {
         Open();

@@ -70,11 +70,11 @@ namespace com.spring.paodekuai
             balanceFrameOb.SetActive(false);
             dissolutionFrame.gameObject.SetActive(false);
 
+            // Must run before playerFrameClaerAll, which takes the seats out of playCardDict, since
+            // it only reaches the play areas still registered there.
+            reMovePlayCardAll();
             playerFrameClaerAll();
 
-            // Must run before playCardDict is cleared, since it only reaches the play areas still
-            // registered there.
-            reMovePlayCardAll();
             reMoveHandCard();
             playerFrameDict.Clear();
             playCardDict.Clear();
