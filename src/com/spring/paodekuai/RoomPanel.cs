@@ -1885,7 +1885,7 @@ namespace com.spring.paodekuai
                     }
                     else
                     {
-                        if (!tfGo.getIsChecked)
+                        if (tfGo.getIsChecked)
                         {
                             isChecked = true;
                         }

@@ -29,9 +29,9 @@ namespace com.spring.paodekuai.prefab
 
 
             string timeStr = string.Empty;
-            if (ts.Hours > 0)
+            if ((int)ts.TotalHours > 0)
             {
-                timeStr = ts.Hours.ToString() + "小时";
+                timeStr = ((int)ts.TotalHours).ToString() + "小时";
             }
             else if(ts.Hours == 0&& ts.Minutes > 0)
             {
