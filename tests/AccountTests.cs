@@ -80,6 +80,20 @@ public class AccountTests
     }
 
     [Fact]
+    public void RequestsThatFailStillAnswer()
+    {
+        Ask<bool>((h, k) => h.checkAccount("acc5", k));
+        http.url = "http://127.0.0.1:1/"; // nothing listens there
+        try
+        {
+            Assert.False(Ask<bool>((h, k) => h.checkAccount("acc5", k)));
+            Assert.Equal(-100, Ask<int>((h, k) => h.loginU8("34", "{}", t => k(0), (c, t) => k(c))));
+            Assert.Empty(Ask<System.Collections.ArrayList>((h, k) => h.getServerlist(k)));
+        }
+        finally { http.url = Flow.Web; }
+    }
+
+    [Fact]
     public void TheServerListFillsTheLoginScreensServerField()
     {
         if (Flow.Find(Flow.Panels + "LoginPanel") == null) Flow.Logout();

@@ -475,8 +475,8 @@ namespace com.spring.paohuzi
 
         private IEnumerator _getVersionInformation(string channe, Action<ArrayList> doVersion)
         {
-            WWW www = new WWW("http://www.update.example/update/mangopdk.ini?time=" + DateTime.Now.ToFileTime());
-            LogManager.debug("http://www.update.example/update/mangopdk.ini?time=" + DateTime.Now.ToFileTime());
+            WWW www = new WWW("https://www.update.example/update/mangopdk.ini?time=" + DateTime.Now.ToFileTime());
+            LogManager.debug("https://www.update.example/update/mangopdk.ini?time=" + DateTime.Now.ToFileTime());
             yield return www;
             LogManager.debug("www.error=", www.error);
             if (www.error == null)
@@ -515,6 +515,9 @@ namespace com.spring.paohuzi
             if (www.error != null)
             {
                 LogManager.fail("检测用户名错误:", www.error);
+                if (doCheck != null)
+                    doCheck(false);
+                yield break;
             }
             else
             {
@@ -662,6 +665,9 @@ namespace com.spring.paohuzi
             if (www.error != null)
             {
                 LogManager.fail("登录错误:", www.error);
+                if (doError != null)
+                    doError(-100, null);
+                yield break;
             }
             else
             {
@@ -693,6 +699,8 @@ namespace com.spring.paohuzi
             if (www.error != null)
             {
                 LogManager.fail("获取服务器列表返回错误:", www.error);
+                if (doAc != null)
+                    doAc(new ArrayList());
             }
             else
             {
