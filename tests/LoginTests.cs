@@ -121,6 +121,42 @@ public class LoginTests
     }
 
     [Fact]
+    public void A4DisconnectDropsTheScheduledRetry()
+    {
+        int port = FreePort();
+        var first = new GameServer(port, 0);
+        var back = new GameServer(port, 0);
+        first.Start();
+        try
+        {
+            Flow.Login("a4warm");
+            Flow.Logout();
+            Flow.Do("type " + Login + "/ipInput 127.0.0.1:" + port);
+            Flow.Do("type " + Login + "/ipInputAccountType http://127.0.0.1:" + first.WebPort + "/");
+            Flow.Do("type " + Login + "/ipInput2 a4drop");
+            Flow.Do("call " + Login + " loginaa");
+            Assert.True(Flow.Until(() => Flow.Find(Lobby) != null));
+            first.Stop();
+            Assert.True(Flow.Until(() => Flow.Find(Prompt + "Loading") != null), "no retry");
+            PhotonClient.disConnect();
+            back.Accounts.AddRange(first.Accounts);
+            foreach (var t in first.Tokens) back.Tokens[t.Key] = t.Value;
+            back.Start();
+            Flow.Until(() => false, 6500);
+            Assert.False(PhotonClient.isConnected);
+            Assert.Null(back.Accounts.Find(x => x.Name == "a4drop").Session);
+        }
+        finally
+        {
+            // Nothing answers a deliberate disconnect of a dropped link, so the spinner and the lobby stay.
+            Game.game.connectloding(false);
+            Game.game.loginPanel.goCover();
+            first.Stop();
+            back.Stop();
+        }
+    }
+
+    [Fact]
     public void A4SecondLoginPushesTheFirstOut()
     {
         Flow.Login("a4twice");

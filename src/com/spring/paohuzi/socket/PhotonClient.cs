@@ -161,8 +161,9 @@ namespace com.spring.paohuzi.socket
                 LogManager.debug("client.Disconnect");
                 // Clearing isNeedConnect before Disconnect makes the resulting
                 // StatusCode.Disconnect take the plain path (doDisConnect) instead of scheduling a
-                // reconnect.
+                // reconnect; a retry already scheduled is dropped.
                 isNeedConnect = false;
+                GlobalManager.removeTimeout(reConnect);
                 instance.peer.Disconnect();
                 instance.currentStage = State.disconnect;
             }
@@ -497,6 +498,8 @@ namespace com.spring.paohuzi.socket
             if ((backgroundThread != null) && backgroundThread.IsAlive)
             {
                 backgroundThread.Interrupt();
+                // Waits for the loop to end, so it no longer sends while the caller goes on.
+                backgroundThread.Join();
             }
         }
 
