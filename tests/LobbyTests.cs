@@ -209,6 +209,29 @@ public class LobbyTests
     }
 
     [Fact]
+    public void C7AFourthDayLeavesTheThirdDaysSectionAlone()
+    {
+        Lobby("lbc7days");
+        Account me = Player("lbc7days");
+        lock (Flow.Server)
+        {
+            int seq = Flow.Server.Logs.Count + 2000;
+            for (int d = 0; d < 4; d++)
+            {
+                var log = new ShareLog { SeqId = seq + d, RoomId = 333330 + d };
+                log.Rows.Add(Row(333330 + d, me, "12-1" + d, 1, 1, d + 1, seq + d));
+                Flow.Server.Logs.Add(log);
+            }
+        }
+        Flow.Do("call " + L + " OpenRecordPanel_1");
+        Assert.True(Flow.Until(() => Flow.Find(Lb + "recordPanel_1") != null && Flow.Shows(Lb + "recordPanel_1", "12-13")), "no records");
+        string shown = Flow.Do("show " + Lb + "recordPanel_1");
+        Assert.Contains("timeLables_2 [UILabel text=\"12-11\"]", shown);
+        var days = UnityEngine.GameObject.Find(Lb + "recordPanel_1").GetComponent<com.spring.paohuzi.RecordPanel>();
+        Assert.Equal(("2", 1), (days.scoreLables[2].text, days.transformList[2].childCount));
+    }
+
+    [Fact]
     public void C9C10InvitationCodeIsBoundOnceThenTheShopOpens()
     {
         Bot agent = new Bot("lbc9agent");

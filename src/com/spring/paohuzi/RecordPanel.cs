@@ -88,6 +88,13 @@ namespace com.spring.paohuzi
 					// is zero.
 					if(timeStr != sd.timeStr)
 					{
+						// There are three day sections; the games of a fourth day and later
+						// are not listed, so the third day keeps its rows, header and total.
+						if(transformIndexCount>2)
+						{
+							UnityEngine.Object.Destroy(go);
+							break;
+						}
 						lab.text = score+string.Empty;
 						score = 0;
 						timeStr = sd.timeStr;
@@ -97,12 +104,6 @@ namespace com.spring.paohuzi
 						lab.text = sd.timeStr;
 						lab = scoreLables[transformIndexCount];
 						transformIndexCount++;
-						// Sections past the third keep using the last one, so later days are added
-						// to section index 2 and their rows restart at number 0.
-						if(transformIndexCount>2)
-						{
-							transformIndexCount = 2;
-						}
 						number = 0;
 					}
 					go.transform.parent = t;
