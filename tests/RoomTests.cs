@@ -122,6 +122,19 @@ public class RoomTests
     }
 
     [Fact]
+    public void D2_ASeatFrameLeavesItsEarlierPlayer()
+    {
+        Open(0, false);
+        var frame = Panel.roomUi.myFrame;
+        var first = new com.spring.paohuzi.domain.PlayerData { NickName = "D2first" };
+        frame.Init(first);
+        frame.Init(new com.spring.paohuzi.domain.PlayerData { NickName = "D2second" });
+        frame.clear();
+        first.broadcast();
+        Assert.False(Flow.Shows(R + "myFrame/nameLabel", "D2second"));
+    }
+
+    [Fact]
     public void D3_ReadyMarksTheSeat()
     {
         Open(1, false);

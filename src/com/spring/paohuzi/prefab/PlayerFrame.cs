@@ -47,8 +47,10 @@ namespace com.spring.paohuzi.prefab
 		public void Init(PlayerData player)
 		{
 
-			// The player is stored before clear runs, so clear removes the listener of the new
-			// player, not the previous one; the listener is then added again below.
+			// The previous player's listener is removed first; the player is stored before clear
+			// runs, so clear removes the listener of the new player, which is added again below.
+			if (this.player != null)
+				this.player.removeListener(PlayerUpDate);
 			this.player = player;
 
 			this.isAddScoreEffect = false;
