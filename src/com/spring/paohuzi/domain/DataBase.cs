@@ -72,13 +72,18 @@ namespace com.spring.paohuzi.domain
             // without being called.
             for (int i = listeners.Count - 1; i >= 0; i--)
             {
-
-                if (listeners[i].isAction)
+                // A listener may remove itself or others while it runs.
+                if (i >= listeners.Count)
                 {
-                    listeners[i].listener();
-                    if (listeners[i].runOnce)
+                    continue;
+                }
+                Listener l = listeners[i];
+                if (l.isAction)
+                {
+                    l.listener();
+                    if (l.runOnce)
                     {
-                        listeners.RemoveAt(i);
+                        listeners.Remove(l);
                     }
                 }
                 else

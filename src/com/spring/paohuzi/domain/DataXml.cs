@@ -36,9 +36,8 @@ namespace com.spring.paohuzi.domain
                 // No resolver, so external entities and DTDs are never fetched while parsing.
                 doc.XmlResolver = null;
                 doc.LoadXml(dataText);
-                XmlNodeList list = doc.SelectSingleNode(nodeStr).ChildNodes;
-                // The cast to XmlElement throws on comment or text nodes under the section, which
-                // ends the read early.
+                XmlNodeList list = doc.SelectSingleNode(nodeStr).SelectNodes("*");
+                // Only the section's elements are listed, so comments and text under it are skipped.
                 foreach (XmlElement item in list)
                 {
                     string content = item.GetAttribute("content");
@@ -65,7 +64,7 @@ namespace com.spring.paohuzi.domain
                 XmlDocument doc = new XmlDocument();
                 doc.XmlResolver = null;
                 doc.LoadXml(dataText);
-                XmlNodeList list = doc.SelectSingleNode(nodeStr).ChildNodes;
+                XmlNodeList list = doc.SelectSingleNode(nodeStr).SelectNodes("*");
                 foreach (XmlElement item in list)
                 {
                     string content = item.GetAttribute("content");
@@ -98,7 +97,7 @@ namespace com.spring.paohuzi.domain
                 XmlDocument doc = new XmlDocument();
                 doc.XmlResolver = null;
                 doc.LoadXml(dataText);
-                XmlNodeList list = doc.SelectSingleNode(nodeStr).ChildNodes;
+                XmlNodeList list = doc.SelectSingleNode(nodeStr).SelectNodes("*");
                 foreach (XmlElement item in list)
                 {
                     string content = item.GetAttribute("content");
@@ -130,7 +129,7 @@ namespace com.spring.paohuzi.domain
                 XmlDocument doc = new XmlDocument();
                 doc.XmlResolver = null;
                 doc.LoadXml(dataText);
-                XmlNodeList list = doc.SelectSingleNode(nodeStr).ChildNodes;
+                XmlNodeList list = doc.SelectSingleNode(nodeStr).SelectNodes("*");
                 foreach (XmlElement item in list)
                 {
                     string content = item.GetAttribute("content");
@@ -157,7 +156,7 @@ namespace com.spring.paohuzi.domain
                 XmlDocument doc = new XmlDocument();
                 doc.XmlResolver = null;
                 doc.LoadXml(dataText);
-                XmlNodeList list = doc.SelectSingleNode(nodeStr).ChildNodes;
+                XmlNodeList list = doc.SelectSingleNode(nodeStr).SelectNodes("*");
                 // The array is sized by the node count, so ids must run 0 to count-1; a larger id
                 // throws and makes the method return null.
                 string[] lab = new string[list.Count];
@@ -194,7 +193,7 @@ namespace com.spring.paohuzi.domain
                 XmlDocument doc = new XmlDocument();
                 doc.XmlResolver = null;
                 doc.LoadXml(dataText);
-                XmlNodeList list = doc.SelectSingleNode(nodeStr).ChildNodes;
+                XmlNodeList list = doc.SelectSingleNode(nodeStr).SelectNodes("*");
                 foreach (XmlElement item in list)
                 {
 
@@ -234,7 +233,7 @@ namespace com.spring.paohuzi.domain
                 XmlDocument doc = new XmlDocument();
                 doc.XmlResolver = null;
                 doc.LoadXml(dataText);
-                XmlNodeList list = doc.SelectSingleNode(nodeStr).ChildNodes;
+                XmlNodeList list = doc.SelectSingleNode(nodeStr).SelectNodes("*");
                 string[] lab = new string[list.Count];
                 foreach (XmlElement item in list)
                 {
@@ -268,7 +267,7 @@ namespace com.spring.paohuzi.domain
                 XmlDocument doc = new XmlDocument();
                 doc.XmlResolver = null;
                 doc.LoadXml(dataText);
-                XmlNodeList list = doc.SelectSingleNode(nodeStr).ChildNodes;
+                XmlNodeList list = doc.SelectSingleNode(nodeStr).SelectNodes("*");
                 ArrayList tipArray = new ArrayList();
                 foreach (XmlElement item in list)
                 {

@@ -56,7 +56,7 @@ namespace com.spring.paohuzi.effect
         /// Disabling stops the toggling and snaps the label back to the origin without a tween.
         /// </summary>
         void OnDisable() {
-            isName = true;
+            isName = false;
             isEffect = false;
             transform.localPosition = Vector3.zero;
             times = 0;

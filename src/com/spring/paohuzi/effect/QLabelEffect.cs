@@ -118,6 +118,7 @@ namespace com.spring.paohuzi.effect
                             else
                             {
                                 state = 0;
+                                break;
                             }
                             printerChar += temp;
                             state = 3;

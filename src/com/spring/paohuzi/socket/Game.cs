@@ -446,6 +446,7 @@ namespace com.spring.paohuzi.socket
                     tex.mainTexture = Resources.Load("Textures/head/touxiang_" + sexId) as Texture;
                 }
             }
+            www.Dispose();
         }
     }
 }
