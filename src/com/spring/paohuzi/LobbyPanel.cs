@@ -734,7 +734,7 @@ namespace com.spring.paohuzi
         public void onClickRoomCardCount(string str)
         {
             roomCardCount = int.Parse(str);
-            // This stores 15 or 16 here, while Awake reads 0 as 16.
+            // MyTools stores 16 - value (16 as 0, 15 as 1), which Awake reads back: 0 as 16.
             MyTools.cardCount = roomCardCount;
         }
 
