@@ -72,6 +72,26 @@ public class LoginTests
         Assert.Null(Flow.Find(Prompt + "ChoosePrompt"));
     }
 
+    /// <summary>Logs the client in to a server of its own on that port (after a warm-up login on the shared one).</summary>
+    static void LogIn(GameServer server, int port, string user)
+    {
+        Flow.Login("a4warm");
+        Flow.Logout();
+        Flow.Do("type " + Login + "/ipInput 127.0.0.1:" + port);
+        Flow.Do("type " + Login + "/ipInputAccountType http://127.0.0.1:" + server.WebPort + "/");
+        Flow.Do("type " + Login + "/ipInput2 " + user);
+        Flow.Do("call " + Login + " loginaa");
+        Assert.True(Flow.Until(() => Flow.Find(Lobby) != null));
+    }
+
+    /// <summary>The stopped server comes back, on the same port, as a new one with its accounts.</summary>
+    static void Restart(GameServer first, GameServer back)
+    {
+        back.Accounts.AddRange(first.Accounts);
+        foreach (var t in first.Tokens) back.Tokens[t.Key] = t.Value;
+        back.Start();
+    }
+
     /// <summary>
     /// Pings are answered; a stopped server is retried, then noticed; the notice's button reconnects once the
     /// server is back. The retry count is cut to 1 and the ping interval to 100 ms (about 6 s in all).
@@ -85,13 +105,7 @@ public class LoginTests
         first.Start();
         try
         {
-            Flow.Login("a4warm");
-            Flow.Logout();
-            Flow.Do("type " + Login + "/ipInput 127.0.0.1:" + port);
-            Flow.Do("type " + Login + "/ipInputAccountType http://127.0.0.1:" + first.WebPort + "/");
-            Flow.Do("type " + Login + "/ipInput2 a4user");
-            Flow.Do("call " + Login + " loginaa");
-            Assert.True(Flow.Until(() => Flow.Find(Lobby) != null));
+            LogIn(first, port, "a4user");
             PhotonClient.heartTime = 100;
             Flow.Until(() => false, 1500);
             Assert.True(PhotonClient.isConnected);
@@ -103,9 +117,7 @@ public class LoginTests
             Assert.Null(Flow.Find(Prompt + "Loading"));
 
             // The server comes back with its accounts; the notice's button logs in again.
-            back.Accounts.AddRange(first.Accounts);
-            foreach (var t in first.Tokens) back.Tokens[t.Key] = t.Value;
-            back.Start();
+            Restart(first, back);
             Flow.Do("click " + Prompt + "CommonPrompt/OkButton");
             Assert.True(Flow.Until(() => back.Accounts.Find(x => x.Name == "a4user").Session != null && Flow.Find(Prompt + "Loading") == null));
             Assert.NotNull(Flow.Find(Lobby));
@@ -129,19 +141,11 @@ public class LoginTests
         first.Start();
         try
         {
-            Flow.Login("a4warm");
-            Flow.Logout();
-            Flow.Do("type " + Login + "/ipInput 127.0.0.1:" + port);
-            Flow.Do("type " + Login + "/ipInputAccountType http://127.0.0.1:" + first.WebPort + "/");
-            Flow.Do("type " + Login + "/ipInput2 a4drop");
-            Flow.Do("call " + Login + " loginaa");
-            Assert.True(Flow.Until(() => Flow.Find(Lobby) != null));
+            LogIn(first, port, "a4drop");
             first.Stop();
             Assert.True(Flow.Until(() => Flow.Find(Prompt + "Loading") != null), "no retry");
             PhotonClient.disConnect();
-            back.Accounts.AddRange(first.Accounts);
-            foreach (var t in first.Tokens) back.Tokens[t.Key] = t.Value;
-            back.Start();
+            Restart(first, back);
             Flow.Until(() => false, 6500);
             Assert.False(PhotonClient.isConnected);
             Assert.Null(back.Accounts.Find(x => x.Name == "a4drop").Session);
