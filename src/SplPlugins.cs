@@ -3,7 +3,7 @@ using garnotix.units;
 using SimpleJson;
 public class SplPlugins : MonoBehaviour
 {
-    string sunjectText;
+    string subjectText;
 
     public static int networkType;
     public static string accessToken;
@@ -25,10 +25,9 @@ public class SplPlugins : MonoBehaviour
         {
             using (AndroidJavaObject jo = ajc.GetStatic<AndroidJavaObject>("currentActivity"))
             {
-                int ss = jo.CallStatic<int>("getBattery");
-                float openFloat = ss;
-                LogManager.debug("=====openId=====", openFloat);
-                return openFloat / 100.0f;
+                float level = jo.CallStatic<int>("getBattery");
+                LogManager.debug("=====openId=====", level);
+                return level / 100.0f;
             }
         }
 #endif
@@ -36,15 +35,15 @@ public class SplPlugins : MonoBehaviour
     }
 
     //支付宝充值
-    //sunject、 body 、 total_fee、appOrderId。
-    public static void PayZhifubao(string sunject, string body, string total_fee, string appOrderId)
+    //subject、 body 、 total_fee、appOrderId。
+    public static void PayZhifubao(string subject, string body, string total_fee, string appOrderId)
     {
         using (AndroidJavaClass ajc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
             using (AndroidJavaObject jo = ajc.GetStatic<AndroidJavaObject>("currentActivity"))
             {
 
-                jo.Call("zhifubaoActivity", "芒果跑胡子:" + sunject, body, total_fee, appOrderId);
+                jo.Call("zhifubaoActivity", "芒果跑胡子:" + subject, body, total_fee, appOrderId);
             }
         }
     }
@@ -67,22 +66,22 @@ public class SplPlugins : MonoBehaviour
         networkType = int.Parse(str);
     }
 
-    void getAccessToken(string AccessToken)
+    void getAccessToken(string token)
     {
-        accessToken = AccessToken;
+        accessToken = token;
     }
 
-    void getId(string getId)
+    void getId(string id)
     {
-        openId = getId;
+        openId = id;
         LogManager.debug("=====openId=====", openId);
 
     }
 
     void PayZhifubao(string str)
     {
-        int index = int.Parse(str);
-        if (mPayBack != null) mPayBack(index);
+        int code = int.Parse(str);
+        if (mPayBack != null) mPayBack(code);
     }
 
     void weixing(string str)
