@@ -90,14 +90,12 @@ public class SaveManager
 
     public static void SaveUserWinMoney(long money)
     {
-        string value = money + string.Empty;
-        PlayerPrefs.SetString("key_WinMoney", value);
+        PlayerPrefs.SetString("key_WinMoney", money + string.Empty);
     }
 
     public static void SaveUserMoney(long money)
     {
-        string value = money + string.Empty;
-        PlayerPrefs.SetString("key_usermoney", value);
+        PlayerPrefs.SetString("key_usermoney", money + string.Empty);
     }
 
     public static long GetUserMoney()
@@ -150,9 +148,9 @@ public class SaveManager
         return string.Empty;
     }
 
-    public static void SaveIP(string password)
+    public static void SaveIP(string ip)
     {
-        PlayerPrefs.SetString("ip", password);
+        PlayerPrefs.SetString("ip", ip);
     }
 
     public static string GetIP()
@@ -164,9 +162,9 @@ public class SaveManager
         return "s1.pdk.gamehost.example:4530";
     }
 
-    public static void SaveAccountHttp(string password)
+    public static void SaveAccountHttp(string url)
     {
-        PlayerPrefs.SetString("HTTP", password);
+        PlayerPrefs.SetString("HTTP", url);
     }
 
     public static string GetAccountHttp()
@@ -178,28 +176,28 @@ public class SaveManager
         return "http://ucenter.gamehost.example/";
     }
 
-    public static void SaveUserKeyInt(int userId, string key, int vater)
+    public static void SaveUserKeyInt(int userId, string key, int value)
     {
-        PlayerPrefs.SetInt(key + userId, vater);
+        PlayerPrefs.SetInt(key + userId, value);
     }
-    public static void SaveUserKeyString(int userId, string key, string vater)
+    public static void SaveUserKeyString(int userId, string key, string value)
     {
-        PlayerPrefs.SetString(key + userId, vater);
-    }
-
-    public static void SaveDate(int vater)
-    {
-        PlayerPrefs.SetInt("key_date", vater);
+        PlayerPrefs.SetString(key + userId, value);
     }
 
-    public static void SaveLoginums(int vater)
+    public static void SaveDate(int value)
     {
-        PlayerPrefs.SetInt("key_loginnums", vater);
+        PlayerPrefs.SetInt("key_date", value);
     }
 
-    public static void SaveVibrate(int vater)
+    public static void SaveLoginums(int value)
     {
-        PlayerPrefs.SetInt("key_vibrate", vater);
+        PlayerPrefs.SetInt("key_loginnums", value);
+    }
+
+    public static void SaveVibrate(int value)
+    {
+        PlayerPrefs.SetInt("key_vibrate", value);
     }
 
     public static int GetVibrate()
@@ -211,9 +209,9 @@ public class SaveManager
         return 0;
     }
 
-    public static void SaveLanguage(int vater)
+    public static void SaveLanguage(int value)
     {
-        PlayerPrefs.SetInt("key_language", vater);
+        PlayerPrefs.SetInt("key_language", value);
     }
 
     public static int GetLanguage()
@@ -225,14 +223,14 @@ public class SaveManager
         return 0;
     }
 
-    public static void SaveSoundVolume(float vater)
+    public static void SaveSoundVolume(float value)
     {
-        PlayerPrefs.SetFloat("key_volume_sound", vater);
+        PlayerPrefs.SetFloat("key_volume_sound", value);
     }
 
-    public static void SaveMusicVolume(float vater)
+    public static void SaveMusicVolume(float value)
     {
-        PlayerPrefs.SetFloat("key_volume_music", vater);
+        PlayerPrefs.SetFloat("key_volume_music", value);
     }
 
     public static void SaveBackGround(int id)
