@@ -30,18 +30,18 @@ namespace com.spring.StartScene {
 		private void BoatTween(){
 			CancelInvoke("BoatTween");
 
-			// The integer Random.Range excludes its upper bound, so num is 1..99. The y range has
+			// The integer Random.Range excludes its upper bound, so endX is first 1..99. The y range has
 			// its bounds reversed.
-			int num = UnityEngine.Random.Range(1,100);
+			int endX = UnityEngine.Random.Range(1,100);
 			int y = UnityEngine.Random.Range(-140,-280);
 			int rotateY = 0;
-			if(num>50){
-				num = -715;
+			if(endX>50){
+				endX = -715;
 				rotateY = 180;
 			}else{
-				num = 715;
+				endX = 715;
 			}
-			Vector3 localPosition = new Vector3(num,y,0f);
+			Vector3 localPosition = new Vector3(endX,y,0f);
 
 			y = UnityEngine.Random.Range(-140,-280);
 			// The scale follows depth, so a boat lower on screen looks larger. For example, y=-240
@@ -51,24 +51,24 @@ namespace com.spring.StartScene {
 			float endScale = Mathf.Abs(localPosition.y)/240f;
 			LogManager.debug(beginScale,endScale);
 			boatObject.transform.localScale = new Vector3(beginScale,beginScale,1);
-			// The boat starts on the opposite side, at -num, and crosses to num in 15 s. It
+			// The boat starts on the opposite side, at -endX, and crosses to endX in 15 s. It
 			// restarts 3 s after it finishes.
-			boatObject.transform.localPosition = new Vector3(-num,y,0);
+			boatObject.transform.localPosition = new Vector3(-endX,y,0);
 			boatObject.transform.localRotation = Quaternion.Euler(new Vector3(0,rotateY,0f));
 		
 
-			Dictionary<string,System.Object> dic = new Dictionary<string, object>();
-			dic.Add("localPosition",localPosition);
-			dic.Add("localScale",new Vector3(endScale,endScale,1));
-			MyTween.TweenMoreProperty(boatObject.transform,dic,15,0,EaseType.Linear,(obj)=>{
+			Dictionary<string,System.Object> props = new Dictionary<string, object>();
+			props.Add("localPosition",localPosition);
+			props.Add("localScale",new Vector3(endScale,endScale,1));
+			MyTween.TweenMoreProperty(boatObject.transform,props,15,0,EaseType.Linear,(obj)=>{
 				Invoke("BoatTween",3f);
 			},string.Empty);
 		}
 
 
 		private void CreateStar(){
-			int num = UnityEngine.Random.Range(10,15);
-			for (int i = 0; i < num; i++) {
+			int starCount = UnityEngine.Random.Range(10,15);
+			for (int i = 0; i < starCount; i++) {
 				// This loads a prefab from Resources every time. It must exist under
 				// Prefabs/StarItem.
 				GameObject star = (GameObject)Instantiate(Resources.Load("Prefabs/StarItem"));
