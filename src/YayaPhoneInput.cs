@@ -47,10 +47,10 @@ public class YayaPhoneInput : MonoBehaviour
 		// reach ImRecordVolume.
 		EventListenerManager.AddListener(ProtocolEnum.IM_RECORD_VOLUME_NOTIFY, ImRecordVolume);
 		//初始化语音服务
-		int itest = MonoSingleton<YunVaImSDK>.instance.YunVa_Init(0, YunvaAppId, Application.persistentDataPath, false);
+		int initResult = MonoSingleton<YunVaImSDK>.instance.YunVa_Init(0, YunvaAppId, Application.persistentDataPath, false);
 		// Only a return of 0 counts as success; any other value is just logged, and later requests
 		// are still sent.
-		if(itest == 0)
+		if(initResult == 0)
 		{
 			LogManager.debug("YY初始化成功...");
 		}
@@ -99,8 +99,8 @@ public class YayaPhoneInput : MonoBehaviour
 	{
 		string ext = System.DateTime.Now.ToFileTime().ToString();
 		MonoSingleton<YunVaImSDK>.instance.RecordStartPlayRequest(strPath, string.Empty, ext,
-		(ImRecordFinishPlayResp data2)=>{
-			if(data2.result == 0)
+		(ImRecordFinishPlayResp data)=>{
+			if(data.result == 0)
 			{
 				LogManager.debug("播放成功"+strPath);
 			}
@@ -135,19 +135,19 @@ public class YayaPhoneInput : MonoBehaviour
 		// recordPath is set by StopRecordResponse. uploadFileBack gets the server URL only on
 		// success; failures are only logged.
 		MonoSingleton<YunVaImSDK>.instance.UploadFileRequest(recordPath, ext,
-		(ImUploadFileResp data1)=>{
+		(ImUploadFileResp data)=>{
 			
-			if(data1.result == 0)
+			if(data.result == 0)
 			{
 				//发送语音消息
-				recordUrlPath = data1.fileurl;
+				recordUrlPath = data.fileurl;
 				if(uploadFileBack != null)
 					uploadFileBack(recordUrlPath);
 				LogManager.debug("上传成功:" + recordUrlPath);
 			}
 			else
 			{
-				LogManager.debug("上传失败:"+data1.msg);
+				LogManager.debug("上传失败:"+data.msg);
 			}
 		});
 	}
@@ -162,9 +162,9 @@ public class YayaPhoneInput : MonoBehaviour
 		// ac must not be null. On success the clip plays immediately, then ac gets obs, which may
 		// be null; on failure ac is never called.
 		MonoSingleton<YunVaImSDK>.instance.DownLoadFileRequest(strPath, DownLoadfilePath, ext,
-		(ImDownLoadFileResp data4)=>{
+		(ImDownLoadFileResp data)=>{
 			
-			if(data4.result == 0)
+			if(data.result == 0)
 			{
 				LogManager.debug("下载成功:" + DownLoadfilePath);
 				playRecord(DownLoadfilePath);
@@ -172,7 +172,7 @@ public class YayaPhoneInput : MonoBehaviour
 			}
 			else
 			{
-				LogManager.debug("下载失败:"+data4.msg);
+				LogManager.debug("下载失败:"+data.msg);
 			}
 		});
 	}
