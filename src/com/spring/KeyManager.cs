@@ -14,7 +14,7 @@ namespace com.spring
         private Dictionary<PlayerKeyCode, KeyCode> playerDownKey = new Dictionary<PlayerKeyCode, KeyCode>();
         private ArrayList moveKeyCache = new ArrayList();
         private ArrayList skillKeyCache = new ArrayList();
-        private int timeFps = 0;
+        private int step = 0;
         void Start()
         {
             // Dictionary.Add throws on a duplicate key, so this mapping must be built only once:
@@ -38,10 +38,10 @@ namespace com.spring
 
         void FixedUpdate()
         {
-            timeFps++;
-            // Drops entries whose step is at or before timeFps - 60. At step 100, for example,
+            step++;
+            // Drops entries whose step is at or before the current step - 60. At step 100, for example,
             // entries from step 40 and earlier go, so each cache holds the last 60 steps.
-            clearKeyCache(timeFps - 60);
+            clearKeyCache(step - 60);
             if (Input.anyKey)
             {
                 foreach (PlayerKeyCode pk in playerDownKey.Keys)
@@ -51,10 +51,10 @@ namespace com.spring
                     // moveKeyCache receives the same entry object only for directions.
                     if (Input.GetKey(playerDownKey[pk]))
                     {
-                        Debug.Log(timeFps + "keyCode=" + pk);
-                        KeyDownTime ktd = new KeyDownTime(timeFps, (PlayerKeyCode)pk);
+                        Debug.Log(step + "keyCode=" + pk);
+                        KeyDownTime ktd = new KeyDownTime(step, pk);
                         skillKeyCache.Add(ktd);
-                         if ((PlayerKeyCode)pk == PlayerKeyCode.Up || (PlayerKeyCode)pk == PlayerKeyCode.Down || (PlayerKeyCode)pk == PlayerKeyCode.Left || (PlayerKeyCode)pk == PlayerKeyCode.Right)
+                         if (pk == PlayerKeyCode.Up || pk == PlayerKeyCode.Down || pk == PlayerKeyCode.Left || pk == PlayerKeyCode.Right)
                         {
                             moveKeyCache.Add(ktd);
                         }
@@ -69,13 +69,13 @@ namespace com.spring
 
         }
 
-        private void clearKeyCache(int fps)
+        private void clearKeyCache(int upToStep)
         {
             // Walks backwards so that removing an entry does not skip the one after it.
             for (int i = moveKeyCache.Count - 1; i >= 0; i--)
             {
                 KeyDownTime ktd = (KeyDownTime)moveKeyCache[i];
-                if (ktd.times <= fps)
+                if (ktd.step <= upToStep)
                 {
                     moveKeyCache.Remove(ktd);
                 }
@@ -83,7 +83,7 @@ namespace com.spring
             for (int i = skillKeyCache.Count - 1; i >= 0; i--)
             {
                 KeyDownTime ktd = (KeyDownTime)skillKeyCache[i];
-                if (ktd.times <= fps)
+                if (ktd.step <= upToStep)
                 {
                     skillKeyCache.Remove(ktd);
                 }
@@ -96,11 +96,11 @@ namespace com.spring
     /// </summary>
     class KeyDownTime
     {
-        public int times;
+        public int step;
         public PlayerKeyCode keyCode;
         public KeyDownTime(int t, PlayerKeyCode k)
         {
-            times = t;
+            step = t;
             keyCode = k;
         }
     }
