@@ -16,9 +16,9 @@ public class TalkPanel : MonoBehaviour {
         if (game == null)
         {
             game = Game.game;
-            List<string> ee = DataXml.Language();
+            List<string> phrases = DataXml.Language();
             int index = 0;
-            foreach (string js in ee)
+            foreach (string phrase in phrases)
             {
                 index++;
                 GameObject gameOb = (GameObject)Instantiate(Resources.Load("Prefabs/LanguagePrefabs"));
@@ -27,12 +27,10 @@ public class TalkPanel : MonoBehaviour {
                 // Items are stacked 44 units apart, e.g. the third at y = -88.
                 gameOb.transform.localPosition = new Vector3(0, -44 * (index - 1), 0);
                 gameOb.transform.localScale = new Vector3(1, 1, 1);
-                Transform lable = gameOb.transform.GetChild(0);
-                UILabel ll = lable.GetComponent<UILabel>();
-                ll.text = js;
+                gameOb.transform.GetChild(0).GetComponent<UILabel>().text = phrase;
                 LanguaugePrefab prefab = gameOb.GetComponent<LanguaugePrefab>();
                 prefab.ob = this.gameObject;
-                prefab.talkText = js;
+                prefab.talkText = phrase;
                 // talkId is zero-based even though item names start at 1.
                 prefab.talkId = (index - 1) + string.Empty;
             }
