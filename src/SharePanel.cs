@@ -70,12 +70,12 @@ public class SharePanel : MonoBehaviour
    
     public void shareImg()
     {
-        // The screenshot is written asynchronously, so the share is delayed in showChildOb.
+        // The screenshot is written asynchronously, so the share is delayed in shareShotLater.
         Application.CaptureScreenshot("shareShot.PNG");
 
         shareContent = Application.persistentDataPath + "/shareShot.PNG";
         shareAction = wxShareImg;
-        StartCoroutine(showChildOb());
+        StartCoroutine(shareShotLater());
 
 
     }
@@ -106,7 +106,7 @@ public class SharePanel : MonoBehaviour
         WeiXingSDk.InitCallback().shareUrl(url, title, shareContent, shareType);
     }
 
-    IEnumerator showChildOb()
+    IEnumerator shareShotLater()
     {
         // Waits one second so the captured file exists before it is shared.
         yield return new WaitForSeconds(1);
