@@ -14,9 +14,8 @@ public class BombEffect : MonoBehaviour
     public void Init()
     {
 
-        UISprite bombsprite = bombAnimation.GetComponent<UISprite>();
         // Init makes the first sprite invisible.
-        bombsprite.color = Color.clear;
+        bombAnimation.GetComponent<UISprite>().color = Color.clear;
     }
 
     void Update()

@@ -42,10 +42,10 @@ public class DiamondEffect : MonoBehaviour {
             diamondObj.transform.parent = this.transform;
             // Each star starts at zero scale, and the looping yoyo tween grows it.
             diamondObj.transform.localScale = new Vector3(0f,0f,0f);
-            float v = UnityEngine.Random.Range(1f, 2f);
+            float scale = UnityEngine.Random.Range(1f, 2f);
 
              HOTween.To(diamondObj.transform, 0.5f,
-                                   new TweenParms().Prop("localScale", new Vector3(v, v, 1f))
+                                   new TweenParms().Prop("localScale", new Vector3(scale, scale, 1f))
                                  .Loops(-1,LoopType.YoyoInverse)
                                  .Ease(EaseType.Linear));
           // The fade to transparent waits 0.5 s, so it begins after the first growth half-cycle

@@ -28,13 +28,13 @@ public class EyeSpriteEffec : MonoBehaviour {
         nextTime = Time.time + randTime;
         spriteOb.SetActive(true);
         float delaytime = UnityEngine.Random.Range(0.2f, 0.4f);
-        Sequence _tweenSeq2 = new Sequence();
-        _tweenSeq2.AppendInterval(delaytime);
-        _tweenSeq2.AppendCallback(delegate()
+        Sequence blink = new Sequence();
+        blink.AppendInterval(delaytime);
+        blink.AppendCallback(delegate()
         {
             spriteOb.SetActive(false);
         });
         
-        _tweenSeq2.Play();
+        blink.Play();
     }
 }
