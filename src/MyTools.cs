@@ -6,7 +6,7 @@ public class MyTools
 	
     static bool mVibrateLoaded = false;
 	static bool mSoundLoaded = false;
-	static bool mMusiLoaded = false;
+	static bool mMusicLoaded = false;
     private static bool mIsOnVibrate = true;
 	static float mSoundVolume = 1f;
 	static float mMusicVolume = 1f;
@@ -144,16 +144,16 @@ public class MyTools
 	public static float musicVolume{
 		set{
 			if (musicVolume == value) return;
-			mMusiLoaded = true;
+			mMusicLoaded = true;
 			mMusicVolume = value;
 			if (audioMgr != null) audioMgr.volume = mMusicVolume;
 			PlayerPrefs.SetFloat("MusiVolume",value);
 		}
 		get
 		{
-			if (!mMusiLoaded)
+			if (!mMusicLoaded)
 			{
-				mMusiLoaded = true;
+				mMusicLoaded = true;
 				mMusicVolume = PlayerPrefs.GetFloat("MusiVolume",1f);
 				if(audioMgr != null) audioMgr.volume = mMusicVolume;
 			}
