@@ -87,7 +87,7 @@ public class UserClient
 	/// </summary>
 	public static void login(string token, int photonType = 1)
     {
-        var pAddress = IPAddressReader.GePublicIpAddress();
+        var pAddress = IPAddressReader.GetPublicIpAddress();
         Dictionary<string, string> data = new Dictionary<string, string>();
         data.Add("deviceModel", UnityEngine.SystemInfo.deviceModel);
         data.Add("deviceName", UnityEngine.SystemInfo.deviceName);
