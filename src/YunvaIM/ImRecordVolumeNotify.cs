@@ -7,7 +7,7 @@ namespace YunvaIM
         public ImRecordVolumeNotify(object Parser)
         {
             uint m_parser = (uint)Parser;
-            v_volume = (int)YunVaImInterface.parser_get_int32(m_parser, 1, 0);
+            v_volume = YunVaImInterface.parser_get_int32(m_parser, 1, 0);
             YunvaLogPrint.YvDebugLog("ImRecordVolumeNotify", string.Format("v_volume:{0}", v_volume));
             // YayaPhoneInput listens for this id to log the level.
             YunVaImInterface.eventQueue.Enqueue(new InvokeEventClass(ProtocolEnum.IM_RECORD_VOLUME_NOTIFY, this));
