@@ -230,7 +230,7 @@ public class MyTools
 			}
 		}
 	}
-    public static bool isMusizPlaying
+    public static bool isMusicPlaying
     {
         get
         {

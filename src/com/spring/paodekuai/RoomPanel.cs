@@ -2181,7 +2181,7 @@ namespace com.spring.paodekuai
 
         public void playMusiz()
         {
-            if (!MyTools.isMusizPlaying)
+            if (!MyTools.isMusicPlaying)
             {
                 curMusizId++;
                 // Background music cycles through tracks 1 to 5.
