@@ -48,13 +48,11 @@ public class TalkPanel : MonoBehaviour {
 
     void showVipLook()
     {
-        Vector3 opens = new Vector3(-670f, -56f, 0f);
-        SpringPanel.Begin(gridLook.transform.parent.gameObject, opens, 8f);
+        SpringPanel.Begin(gridLook.transform.parent.gameObject, new Vector3(-670f, -56f, 0f), 8f);
     }
 
     void showLook()
     {
-        Vector3 opens = new Vector3(0, -56f, 0);
-        SpringPanel.Begin(gridLook.transform.parent.gameObject, opens, 8f);
+        SpringPanel.Begin(gridLook.transform.parent.gameObject, new Vector3(0, -56f, 0), 8f);
     }
 }
