@@ -156,18 +156,18 @@ public class YayaPhoneInput : MonoBehaviour
 	/// </summary>
 	public void downLoadFileRequest(string strPath,System.Action<ArrayList> ac, ArrayList obs = null)
 	{
-		string DownLoadfilePath = string.Format("{0}/{1}.amr",Application.persistentDataPath,System.DateTime.Now.ToFileTime());
-		LogManager.debug("下载语音:" + DownLoadfilePath);
+		string downloadPath = string.Format("{0}/{1}.amr",Application.persistentDataPath,System.DateTime.Now.ToFileTime());
+		LogManager.debug("下载语音:" + downloadPath);
 		string ext = System.DateTime.Now.ToFileTime().ToString();
 		// ac must not be null. On success the clip plays immediately, then ac gets obs, which may
 		// be null; on failure ac is never called.
-		MonoSingleton<YunVaImSDK>.instance.DownLoadFileRequest(strPath, DownLoadfilePath, ext,
+		MonoSingleton<YunVaImSDK>.instance.DownLoadFileRequest(strPath, downloadPath, ext,
 		(ImDownLoadFileResp data)=>{
 			
 			if(data.result == 0)
 			{
-				LogManager.debug("下载成功:" + DownLoadfilePath);
-				playRecord(DownLoadfilePath);
+				LogManager.debug("下载成功:" + downloadPath);
+				playRecord(downloadPath);
 				ac(obs);
 			}
 			else
