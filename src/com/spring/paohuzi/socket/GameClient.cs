@@ -64,9 +64,9 @@ namespace com.spring.paohuzi.socket
             // ParameterCode.Code, with 22 for chat and 105 for status, and the payload is keyed by
             // bytes that the receiving side must read the same way.
             Dictionary<byte, object> customEventContent = new Dictionary<byte, object>();
-            customEventContent.Add((byte)45, text);
-            customEventContent.Add((byte)22, id);
-            PhotonClient.send(OperationCode.RaiseEvent, ParameterCode.Code, (byte)22, ParameterCode.Data, customEventContent);
+            customEventContent.Add((byte)ParameterCode.Text, text);
+            customEventContent.Add((byte)ParameterCode.ItemId, id);
+            PhotonClient.send(OperationCode.RaiseEvent, ParameterCode.Code, (byte)EventCode.Chat, ParameterCode.Data, customEventContent);
         }
 
         /// <summary>
@@ -77,8 +77,8 @@ namespace com.spring.paohuzi.socket
             // Unlike text and speech, the face payload goes out as a Hashtable carrying only the
             // face id, without the sender id.
             Hashtable customEventContent = new Hashtable();
-            customEventContent.Add((byte)87, id);
-            PhotonClient.send(OperationCode.RaiseEvent, ParameterCode.Code, (byte)22, ParameterCode.Data, customEventContent);
+            customEventContent.Add((byte)ParameterCode.Smile, id);
+            PhotonClient.send(OperationCode.RaiseEvent, ParameterCode.Code, (byte)EventCode.Chat, ParameterCode.Data, customEventContent);
         }
 
         /// <summary>
@@ -87,12 +87,12 @@ namespace com.spring.paohuzi.socket
         public static void RaiseChatSpeech(string path, int second, int id)
         {
             Dictionary<byte, object> customEventContent = new Dictionary<byte, object>();
-            customEventContent.Add((byte)19, path);
-            customEventContent.Add((byte)22, id);
+            customEventContent.Add((byte)ParameterCode.Type, path);
+            customEventContent.Add((byte)ParameterCode.ItemId, id);
             // The recording length in seconds is sent next to the path so receivers know the
             // duration.
-            customEventContent.Add((byte)134, second);
-            PhotonClient.send(OperationCode.RaiseEvent, ParameterCode.Code, (byte)22, ParameterCode.Data, customEventContent);
+            customEventContent.Add((byte)ParameterCode.Time, second);
+            PhotonClient.send(OperationCode.RaiseEvent, ParameterCode.Code, (byte)EventCode.Chat, ParameterCode.Data, customEventContent);
         }
 
         /// <summary>
@@ -103,7 +103,7 @@ namespace com.spring.paohuzi.socket
         {
             Dictionary<byte, object> customEventContent = new Dictionary<byte, object>();
             customEventContent.Add((byte)0, type);
-            PhotonClient.send(OperationCode.RaiseEvent, ParameterCode.Code, (byte)105, ParameterCode.Data, customEventContent);
+            PhotonClient.send(OperationCode.RaiseEvent, ParameterCode.Code, (byte)EventCode.CustomStatus, ParameterCode.Data, customEventContent);
         }
 
         /// <summary>
