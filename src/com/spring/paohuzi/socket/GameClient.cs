@@ -169,8 +169,8 @@ namespace com.spring.paohuzi.socket
         {
             if (ht != null)
             {
-                string hstr = MiniJSON.jsonEncode(ht);
-                PhotonClient.send(OperationCode.CreateShareRoom, ParameterCode.Count, count, ParameterCode.GameProperties, hstr);
+                string json = MiniJSON.jsonEncode(ht);
+                PhotonClient.send(OperationCode.CreateShareRoom, ParameterCode.Count, count, ParameterCode.GameProperties, json);
             }
             else
             {
@@ -199,10 +199,10 @@ namespace com.spring.paohuzi.socket
             PhotonClient.send(OperationCode.ReadyShareRoom);
         }
 
-        public static void GetShareLogDetail(int SeqId)
+        public static void GetShareLogDetail(int seqId)
         {
-            curSeqId = SeqId;
-            PhotonClient.send(OperationCode.GetShareLogDetail, ParameterCode.ItemId, SeqId);
+            curSeqId = seqId;
+            PhotonClient.send(OperationCode.GetShareLogDetail, ParameterCode.ItemId, seqId);
         }
 
         public static void GetShareLog(int count, int day = 0)
@@ -226,15 +226,15 @@ namespace com.spring.paohuzi.socket
         /// <summary>
         /// The same payload goes to Play when isPlay is true and to Contact otherwise.
         /// </summary>
-        public static void Play(byte model, byte modelCount, byte FaceSize, byte[] cardList, bool isPlay)
+        public static void Play(byte model, byte modelCount, byte faceSize, byte[] cardList, bool isPlay)
         {
             if (isPlay)
             {
-             PhotonClient.send(OperationCode.Play, ParameterCode.Model, model, ParameterCode.ModelCount, modelCount, ParameterCode.FaceSize, FaceSize, ParameterCode.CardCodes, cardList);
+             PhotonClient.send(OperationCode.Play, ParameterCode.Model, model, ParameterCode.ModelCount, modelCount, ParameterCode.FaceSize, faceSize, ParameterCode.CardCodes, cardList);
             }
             else
             {
-                PhotonClient.send(OperationCode.Contact, ParameterCode.Model, model, ParameterCode.ModelCount, modelCount, ParameterCode.FaceSize, FaceSize, ParameterCode.CardCodes, cardList);
+                PhotonClient.send(OperationCode.Contact, ParameterCode.Model, model, ParameterCode.ModelCount, modelCount, ParameterCode.FaceSize, faceSize, ParameterCode.CardCodes, cardList);
             }
         }
     }
