@@ -33,13 +33,13 @@ public class RequestTests
     public void ProfileEditsChangeThePlayersProperties()
     {
         Flow.Login("req1");
-        Assert.Equal(0, Reply(OperationCode.SetUser, () => UserClient.eidtNickName("Renamed", 1)));
+        Assert.Equal(0, Reply(OperationCode.SetUser, () => UserClient.editNickName("Renamed", 1)));
         Assert.True(Flow.Until(() => Flow.Shows(Lobby + "/nickNameLabel", "Renamed")), "new name not shown");
-        Assert.Equal((int)ErrorCode.InvalidNickName, Reply(OperationCode.SetUser, () => UserClient.eidtNickName(" ", 1)));
-        Assert.Equal(0, Reply(OperationCode.SetUser, () => UserClient.eidSex(1)));
-        Assert.Equal(0, Reply(OperationCode.SetUser, () => UserClient.eidAvatar(3)));
-        Assert.Equal(0, Reply(OperationCode.SetUser, () => UserClient.eidtArea("Hunan")));
-        Assert.Equal(0, Reply(OperationCode.SetUser, () => UserClient.eidLanguge(2)));
+        Assert.Equal((int)ErrorCode.InvalidNickName, Reply(OperationCode.SetUser, () => UserClient.editNickName(" ", 1)));
+        Assert.Equal(0, Reply(OperationCode.SetUser, () => UserClient.editSex(1)));
+        Assert.Equal(0, Reply(OperationCode.SetUser, () => UserClient.editAvatar(3)));
+        Assert.Equal(0, Reply(OperationCode.SetUser, () => UserClient.editArea("Hunan")));
+        Assert.Equal(0, Reply(OperationCode.SetUser, () => UserClient.editLanguage(2)));
         var me = Game.game.myPlayer;
         Assert.Equal(("Renamed", 0, "3", "Hunan", 2), (me.NickName, (int)me.Sex, me.AvatarUrl, me.Area, me.language));
     }

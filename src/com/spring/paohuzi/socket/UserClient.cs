@@ -95,10 +95,9 @@ public class UserClient
         data.Add("deviceUniqueIdentifier", UnityEngine.SystemInfo.deviceUniqueIdentifier);
         data.Add("deviceType", UnityEngine.SystemInfo.deviceType.ToString());
 
-        int lId =(int) 170;
         PhotonClient.send(OperationCode.LoginNew,
             ParameterCode.Password, token,
-            ParameterCode.ItemId, lId,
+            ParameterCode.ItemId, 170,
             ParameterCode.ItemId2, 1,
             ParameterCode.Ip, pAddress != null ? pAddress.ToString() : "127.0.0.1",
             ParameterCode.Data, data,
@@ -121,41 +120,37 @@ public class UserClient
     {
     }
 
-    public static void eidtNickName(string nickName, int sex)
+    public static void editNickName(string nickName, int sex)
     {
         // The Code parameter selects which SetUser variant the server applies: 4 for nickname, sex
         // and avatar together, 0 for avatar, 2 for sex, 5 for language.
-        byte nickameCode = (byte)4;
         // The avatar is sent as the sex value turned into a string, and the area is always "0".
-        PhotonClient.send(OperationCode.SetUser, ParameterCode.Code, nickameCode, ParameterCode.NickName,
+        PhotonClient.send(OperationCode.SetUser, ParameterCode.Code, (byte)4, ParameterCode.NickName,
             nickName, ParameterCode.Sex, sex, ParameterCode.Avatar, sex + string.Empty, ParameterCode.Area, "0");
     }
 
-    public static void eidAvatar(byte name)
+    public static void editAvatar(byte avatar)
     {
-        global::garnotix.units.LogManager.info("修改头像:", name);
-        byte nickameCode = (byte)0;
-        PhotonClient.send(OperationCode.SetUser, ParameterCode.Code, nickameCode,ParameterCode.Avatar, name+string.Empty);
+        global::garnotix.units.LogManager.info("修改头像:", avatar);
+        PhotonClient.send(OperationCode.SetUser, ParameterCode.Code, (byte)0,ParameterCode.Avatar, avatar+string.Empty);
     }
 
     /// <summary>
     /// Sends no Code parameter, unlike the other SetUser requests.
     /// </summary>
-    public static void eidtArea(string area)
+    public static void editArea(string area)
     {
         PhotonClient.send(OperationCode.SetUser, ParameterCode.Area, area);
     }
 
-    public static void eidLanguge(int languge)
+    public static void editLanguage(int language)
     {
-        byte codes = (byte)5;
-        PhotonClient.send(OperationCode.SetUser, ParameterCode.Code, codes, ParameterCode.Count, languge);
+        PhotonClient.send(OperationCode.SetUser, ParameterCode.Code, (byte)5, ParameterCode.Count, language);
     }
 
-    public static void eidSex(int sex)
+    public static void editSex(int sex)
     {
-        byte nickameCode = (byte)2;
-        PhotonClient.send(OperationCode.SetUser, ParameterCode.Code, nickameCode, ParameterCode.Sex, sex);
+        PhotonClient.send(OperationCode.SetUser, ParameterCode.Code, (byte)2, ParameterCode.Sex, sex);
     }
 
     public static void login()
