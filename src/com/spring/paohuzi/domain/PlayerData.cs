@@ -126,19 +126,17 @@ namespace com.spring.paohuzi.domain
         {
             if (pd.has(ParameterCode.ActorNr))
             {
-                // The key tested and the key read are written differently, so the two must refer
-                // to the same parameter code.
-                UserId = pd.getInt((ParameterCode)135); // 玩家ID
+                UserId = pd.getInt(ParameterCode.ActorNr); // 玩家ID
             }
 
             if (pd.has(ParameterCode.Ip))
             {
-                ip =  pd.getString((ParameterCode)157);
+                ip =  pd.getString(ParameterCode.Ip);
             }
 
             if (pd.has(ParameterCode.NickName))
             {
-                NickName = pd.getString((ParameterCode)28); 
+                NickName = pd.getString(ParameterCode.NickName); 
             }
 
             if (pd.has(ParameterCode.Sex))
@@ -148,17 +146,17 @@ namespace com.spring.paohuzi.domain
 
             if (pd.has(ParameterCode.Avatar))
             {
-                AvatarUrl = pd.getString((ParameterCode)35); // 头像
+                AvatarUrl = pd.getString(ParameterCode.Avatar); // 头像
             }
 
             if (pd.has(ParameterCode.Area))
             {
-                Area = pd.getString((ParameterCode)36);
+                Area = pd.getString(ParameterCode.Area);
             }
 
             if (pd.has(ParameterCode.Grade))
             {
-                Grade =  pd.getInt((ParameterCode)29);   // 等级
+                Grade =  pd.getInt(ParameterCode.Grade);   // 等级
             }
 
             if (pd.has(ParameterCode.Exp))
@@ -178,12 +176,12 @@ namespace com.spring.paohuzi.domain
 
             if (pd.has(ParameterCode.Win))
             {
-                Win = pd.getInt((ParameterCode)37); 
+                Win = pd.getInt(ParameterCode.Win); 
             }
 
             if (pd.has(ParameterCode.Fail))
             {
-                Lost = pd.getInt((ParameterCode)38);
+                Lost = pd.getInt(ParameterCode.Fail);
             }
 
             if (pd.has(ParameterCode.Diamond))
@@ -193,7 +191,7 @@ namespace com.spring.paohuzi.domain
 
             if (pd.has(ParameterCode.Amount))
             {
-                Amount = pd.getString((ParameterCode)62);    // 人民币
+                Amount = pd.getString(ParameterCode.Amount);    // 人民币
             }
 
             if (pd.has(ParameterCode.Time))
@@ -203,16 +201,16 @@ namespace com.spring.paohuzi.domain
 
             if (pd.has(ParameterCode.Count))
             {
-                Count =  pd.getInt((ParameterCode)46);       // 居民身份证数
+                Count =  pd.getInt(ParameterCode.Count);       // 居民身份证数
             }
 
             if (pd.has(ParameterCode.Coupon))
             {
-                Coupon =  pd.getInt((ParameterCode)125);     // 奖券
+                Coupon =  pd.getInt(ParameterCode.Coupon);     // 奖券
             }
             if (pd.has(ParameterCode.Count3))
             {
-                language =  pd.getInt((ParameterCode)48);    // 提示语言
+                language =  pd.getInt(ParameterCode.Count3);    // 提示语言
             }
 
             isReady = false;
@@ -225,12 +223,12 @@ namespace com.spring.paohuzi.domain
             // RoomId is read only when the Time key is present.
             if (pd.has(ParameterCode.Time))
             {
-                RoomId =  pd.getString((ParameterCode)134);       // 房间号
+                RoomId =  pd.getString(ParameterCode.GameId);       // 房间号
             }
 
             if (pd.has(ParameterCode.Code))
             {
-                agentCode = pd.getString((ParameterCode)145);
+                agentCode = pd.getString(ParameterCode.Code);
             }
 
             isInRoomd = true;
@@ -241,12 +239,12 @@ namespace com.spring.paohuzi.domain
 
             if (pd.has(ParameterCode.Count4))
             {
-                stageId =  pd.getInt((ParameterCode)49);    // 当前场次
+                stageId =  pd.getInt(ParameterCode.Count4);    // 当前场次
             }
 
             if (pd.has(ParameterCode.ItemId4))
             {
-                myCode =  pd.getString((ParameterCode)160);       // 我的推广码
+                myCode =  pd.getString(ParameterCode.ItemId4);       // 我的推广码
             }
 
             broadcast();
