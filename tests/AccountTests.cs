@@ -20,7 +20,7 @@ public class AccountTests
     }
 
     /// <summary>0 when the account service logs the name in with the password, else its code.</summary>
-    static int Login(string name, string password) => Ask<int>((h, k) => h.loginSping(name, password, t => k(0), (c, j) => k(c)));
+    static int Login(string name, string password) => Ask<int>((h, k) => h.loginSpring(name, password, t => k(0), (c, j) => k(c)));
 
     [Fact]
     public void ARegisteredNameIsTakenAndLogsInWithItsPassword()

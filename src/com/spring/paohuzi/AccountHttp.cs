@@ -50,7 +50,7 @@ namespace com.spring.paohuzi
         /// <param name="psw">密码</param>
         /// <param name="doLogin">登陆成功返回</param>
         /// <param name="doError">错误返回</param>
-        public void loginSping(string name, string psw, Action<string> doLogin, Action<int, JsonObject> doError = null)
+        public void loginSpring(string name, string psw, Action<string> doLogin, Action<int, JsonObject> doError = null)
         {
             StartCoroutine(_login(AccountType.Spring, null, name, psw, doLogin, doError));
         }

@@ -103,7 +103,7 @@ namespace com.spring.paohuzi
             isSpades = MyTools.threeFirst;
 
 
-            versionLabel.text = "V" + 1.7f;
+            versionLabel.text = "V" + Game.versionCode;
 
         }
 
@@ -422,14 +422,14 @@ namespace com.spring.paohuzi
 
             // 0 means the room was made, and the lobby gives way to the room screen; 83 offers the
             // shop; any other code clears the typed digits.
-            if (code == 0)
+            if (code == (int)ErrorCode.Ok)
             {
                 gameObject.SetActive(false);
 
                 gameRoom.SetActive(true);
 
             }
-            else if (code == 83)
+            else if (code == (int)ErrorCode.GoldNotEnough)
             {
 
                 //室卡不足。
@@ -450,7 +450,7 @@ namespace com.spring.paohuzi
         { 
             lodingOb.SetActive(false);
 
-            if (code == 0)
+            if (code == (int)ErrorCode.Ok)
             {
                 gameObject.SetActive(false);
 
@@ -476,7 +476,7 @@ namespace com.spring.paohuzi
                 }
 
 
-                if (code == 90)
+                if (code == (int)ErrorCode.InvalidRoomId)
                 {
                     msg += "的房间不存在";
                 }
@@ -484,7 +484,7 @@ namespace com.spring.paohuzi
                 {
                     msg += "的房间人数已满";
                 }
-                else if (code == 17)
+                else if (code == (int)ErrorCode.RoomFull)
                 {
                     msg += "的房间人数已满";
                 }
@@ -605,7 +605,7 @@ namespace com.spring.paohuzi
         {
             lodingOb.SetActive(false);
 
-            if (code == 0)
+            if (code == (int)ErrorCode.Ok)
             {
                 game.commonPrompt("邀请码绑定成功。\n恭喜您获得10个芒果");
                 // The shop opens directly once a code is bound.
@@ -615,7 +615,7 @@ namespace com.spring.paohuzi
             {
                 game.commonPrompt("无效的邀请码。");
             }
-            else if (code == 91)
+            else if (code == (int)ErrorCode.DuplicateAgentCode)
             {
                 game.commonPrompt("邀请码已存在。");
             }

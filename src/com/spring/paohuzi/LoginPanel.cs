@@ -89,7 +89,7 @@ namespace com.spring.paohuzi
 
 		void Start ()
 		{
-            versionLabel.text = "V" + 1.7f;
+            versionLabel.text = "V" + Game.versionCode;
 
 			// Polls the network client every 100 ms; everything that depends on the connection
 			// needs this loop.
@@ -100,7 +100,7 @@ namespace com.spring.paohuzi
 
             ipInputAccountType.value = SaveManager.GetAccountHttp();
 
-			getVersionInformation (1, doVersion);
+			getVersionInformation (Game.channelId, doVersion);
             waitPanel.SetActive(true);
             PhotonClient.filterForCache();
             // Turns off the cache filter and sets a filter for Join events before any login
@@ -120,7 +120,7 @@ namespace com.spring.paohuzi
             url = ipInputAccountType.value;
             SaveManager.SaveIP(ipInput.value);
             SaveManager.SaveAccountHttp(url);
-            loginSping(userNameStr, passWordStr, doLogin, doError);
+            loginSpring(userNameStr, passWordStr, doLogin, doError);
         }
 
         public void getServerlistBack(ArrayList alist)
@@ -189,13 +189,13 @@ namespace com.spring.paohuzi
 				waitPanel.SetActive (false);
 	
 				string appVersion = (string)arrayList [0];
-				float appVersion1 = float.Parse (appVersion);
+				float serverVersion = float.Parse (appVersion);
 
                 appUrl = (string)arrayList [1];
 
 	
                 string appVersionMin = (string)arrayList [2];
-                float appVersionMin1 = float.Parse(appVersionMin);
+                float minVersion = float.Parse(appVersionMin);
 
 
 
@@ -204,8 +204,8 @@ namespace com.spring.paohuzi
 				// Newer than 1.7: an update is optional if 1.7 still meets the minimum version,
 				// and forced if it does not. Example: server 1.8, minimum 1.7 gives optional;
 				// minimum 1.8 gives forced.
-				if (1.7f < appVersion1) {
-                    if (1.7f >= appVersionMin1)
+				if (Game.versionCode < serverVersion) {
+                    if (Game.versionCode >= minVersion)
                     {
                         game.choosePrompt("发现新版本请更新。", "downApp", string.Empty, this);
                     }
@@ -326,7 +326,7 @@ namespace com.spring.paohuzi
 
 		private void loginCallback (int code, PhotonData data)
 		{
-			if (code == 0) {
+			if (code == (int)ErrorCode.Ok) {
 				game.myPlayer.parse (data);
                 // A stored RoomId means a game was still running, so go straight back into the
                 // room.

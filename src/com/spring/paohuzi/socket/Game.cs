@@ -52,7 +52,7 @@ namespace com.spring.paohuzi.socket
         public bool isBombPlus;
         public int backMoney;
 
-        public const int channeId = 1;
+        public const int channelId = 1;
 
         public const float versionCode = 1.7f;
 
