@@ -153,7 +153,7 @@ public class LoginTests
         finally
         {
             // Nothing answers a deliberate disconnect of a dropped link, so the spinner and the lobby stay.
-            Game.game.connectloding(false);
+            Game.game.connectLoading(false);
             Game.game.loginPanel.goCover();
             first.Stop();
             back.Stop();

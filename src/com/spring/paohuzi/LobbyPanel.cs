@@ -245,7 +245,7 @@ namespace com.spring.paohuzi
 
             // The room button shows only while the player has a created or joined room to return
             // to.
-            if (game.createdRoomList.Count > 0 || game.jionRoomList.Count > 0)
+            if (game.createdRoomList.Count > 0 || game.joinRoomList.Count > 0)
             {
                 roomButtonOb.SetActive(true);
             }

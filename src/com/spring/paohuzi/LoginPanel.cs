@@ -175,7 +175,7 @@ namespace com.spring.paohuzi
         public void reConnect()
         {
             PhotonClient.reConnect();
-            game.connectloding(true);
+            game.connectLoading(true);
 
         }
 

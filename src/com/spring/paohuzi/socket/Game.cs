@@ -11,7 +11,7 @@ namespace com.spring.paohuzi.socket
     public class Game
     {
         public Dictionary<int, ShareRoomdData> shareRoomdDict = new Dictionary<int, ShareRoomdData>();
-        public List<ShareRoomdData> jionRoomList = new List<ShareRoomdData>();
+        public List<ShareRoomdData> joinRoomList = new List<ShareRoomdData>();
         public List<ShareRoomdData> createdRoomList = new List<ShareRoomdData>();
 
         public float designWidth = 1280, designHeight = 768;
@@ -91,7 +91,7 @@ namespace com.spring.paohuzi.socket
             // reconnecting after later drops.
             PhotonClient.doConnect = () =>
             {
-                connectloding(false);
+                connectLoading(false);
                 PhotonClient.isNeedConnect = true;
                 UserClient.login();
             };
@@ -102,19 +102,19 @@ namespace com.spring.paohuzi.socket
             };
             PhotonClient.doReDisConnect = () =>
             {
-                connectloding(true);
+                connectLoading(true);
             };
             // Runs after repeated failed reconnects; the prompt button calls reConnect on
             // loginPanel, so loginPanel must already be set when this runs.
             PhotonClient.doReDisConnectFive = () =>
             {
-                connectloding(false);
+                connectLoading(false);
                 commonPrompt("连接游戏失败，请检测您的网络或继续连接。", "reConnect",loginPanel);
             };
             
             PhotonClient.doDisConnect = () =>
             {
-                connectloding(false);
+                connectLoading(false);
                 goCover();
             };
         }
@@ -165,7 +165,7 @@ namespace com.spring.paohuzi.socket
             {
                 // Both lists are cleared before parsing, so a successful reply with neither item
                 // set leaves them empty rather than stale.
-                jionRoomList.Clear();
+                joinRoomList.Clear();
                 createdRoomList.Clear();
                 if (data.has(ParameterCode.ItemId))
                 {
@@ -203,7 +203,7 @@ namespace com.spring.paohuzi.socket
                         data2.round = data2.totalCount - data2.round;
                         data2.overTime = (int)roomd[(byte)3];
                         data2.onLineCount = (int)roomd[(byte)4];
-                        jionRoomList.Add(data2);
+                        joinRoomList.Add(data2);
                     }
                 }
                 if (data.has(ParameterCode.RoomProperties))
@@ -236,7 +236,7 @@ namespace com.spring.paohuzi.socket
                 }
                 // The first room of each list is the one the lobby's create/join buttons return to.
                 createRoomdId = createdRoomList.Count > 0 ? createdRoomList[0].roomdId : 0;
-                joinRoomdId = jionRoomList.Count > 0 ? jionRoomList[0].roomdId : 0;
+                joinRoomdId = joinRoomList.Count > 0 ? joinRoomList[0].roomdId : 0;
                 // Listeners are notified only after all three tables have been rebuilt, and only
                 // on success.
                 myPlayer.broadcast();
@@ -244,7 +244,7 @@ namespace com.spring.paohuzi.socket
         }
         void loginCallback(int code, PhotonData data)
         {
-            connectloding(false);
+            connectLoading(false);
             if (code == (int)ErrorCode.Ok)
             {
                 myPlayer.parse(data);
@@ -340,7 +340,7 @@ namespace com.spring.paohuzi.socket
         /// <summary>
         /// 连接游戏等待
         /// </summary>
-        public void connectloding(bool isShow)
+        public void connectLoading(bool isShow)
         {
             // PromptPanel children are expected in this order: 0 choice dialog, 1 notice dialog, 2
             // another dialog, 3 loading indicator. The panel must exist in the scene or Find
