@@ -190,8 +190,8 @@ namespace com.spring.paohuzi
 
             clearNumbleAll();
 
-            recordPanel_1.claerChild();
-            recordPanel_2.claerChild();
+            recordPanel_1.clearChild();
+            recordPanel_2.clearChild();
             game.shareRoomdDict.Clear();
 
             game.backMoney = 0;

@@ -150,9 +150,9 @@ namespace com.spring.paohuzi
 		private void OnDisable()
 		{
 			if(type == 1)
-				claerChild();
+				clearChild();
 		}
-		public void claerChild()
+		public void clearChild()
 		{
 			for(int i = 0; i < grid.childCount;++i)
 			{
