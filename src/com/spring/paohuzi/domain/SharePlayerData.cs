@@ -37,9 +37,8 @@ namespace com.spring.paohuzi.domain
         /// Every key 0 to 14 must be present with the exact boxed type; a missing key yields null
         /// and the int cast throws.
         /// </summary>
-        public void getShareLog(System.Collections.Hashtable hashtable)
+        public void getShareLog(System.Collections.Hashtable ht)
         {
-            Hashtable ht = hashtable;
             roomdId = (int)ht[(byte)0];
             userId = (int)ht[(byte)1];
             nickName = (string)ht[(byte)2];
@@ -58,9 +57,8 @@ namespace com.spring.paohuzi.domain
             spring = (int)ht[(byte)14];
         }
 
-        public void getShareLogDetail(System.Collections.Hashtable hashtable)
+        public void getShareLogDetail(System.Collections.Hashtable ht)
         {
-            Hashtable ht = hashtable;
             roomdId = (int)ht[(byte)0];
             userId = (int)ht[(byte)1];
             nickName = (string)ht[(byte)2];
