@@ -1,6 +1,7 @@
 using com.spring.garnotix.units;
 using com.spring.paohuzi.effect;
 using com.spring.paohuzi.socket;
+using com.spring.paohuzi.units;
 using garnotix.units;
 using System;
 using System.Collections.Generic;
@@ -120,11 +121,11 @@ namespace com.spring.paohuzi.prefab
 
         public void ButtonYes()
         {
-            GameClient.CloseShareRoom(1);
+            GameClient.CloseShareRoom((int)ApplyCloseRoom.Agree);
         }
         public void ButtonNo()
         {
-            GameClient.CloseShareRoom(2);
+            GameClient.CloseShareRoom((int)ApplyCloseRoom.Reject);
         }
 
 
