@@ -10,10 +10,10 @@ namespace com.spring.paohuzi.domain
     public class TaskData : DataBase
     {
         public int id;
-        public string datail;
+        public string detail;
         public int rewardGold;
         public int rewardDiamond;
-        public int rewarDticket;
+        public int rewardTicket;
         public int type;
         public int para1;
         public int questValue;
@@ -50,7 +50,7 @@ namespace com.spring.paohuzi.domain
 
             if (pd.ContainsKey((byte)2))
             {
-                datail = (string)pd[(byte)2];
+                detail = (string)pd[(byte)2];
             }
 
             if (pd.ContainsKey((byte)3))
@@ -64,7 +64,7 @@ namespace com.spring.paohuzi.domain
 
             if (pd.ContainsKey((byte)10))
             {
-                rewarDticket = (int)pd[(byte)10];
+                rewardTicket = (int)pd[(byte)10];
             }
 
             if (pd.ContainsKey((byte)5))
