@@ -179,8 +179,8 @@ namespace com.spring.paohuzi.prefab
 
 		public void setHeadBoxCollider(bool isOpen)
 		{
-			BoxCollider head = this.head.GetComponent<BoxCollider>();
-			head.enabled = isOpen;
+			BoxCollider headCollider = this.head.GetComponent<BoxCollider>();
+			headCollider.enabled = isOpen;
 		}
 
 
@@ -271,17 +271,16 @@ namespace com.spring.paohuzi.prefab
 			this.nameLabel.setEmojiText(text);
 		}
 
-		private void setGold(int text)
+		private void setGold(int gold)
         {
 			// MoneyLabel must hold an integer, or Parse throws.
-			int mText = int.Parse(this.MoneyLabel.text);
-			if(this.isAddScoreEffect && text != mText)
+			int shownGold = int.Parse(this.MoneyLabel.text);
+			if(this.isAddScoreEffect && gold != shownGold)
             {
 				this.setGoldEffect();
 			}else
             {
-				string str = string.Empty + text;
-				this.MoneyLabel.text = str;
+				this.MoneyLabel.text = string.Empty + gold;
 			}
 		}
 		/// <summary>
