@@ -38,9 +38,9 @@ namespace com.spring.paohuzi.effect
                 Transform childTransform = transformList[j];
                 if (center.centeredObject == childTransform.gameObject)
                 {
-                    UIToggle porterToggle = toggleList[j];
+                    UIToggle toggle = toggleList[j];
                     // Turning the toggle on fires OnChange, which centres the page again.
-                    porterToggle.value = true;
+                    toggle.value = true;
                 }
             }
         }
