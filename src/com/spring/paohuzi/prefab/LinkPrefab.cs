@@ -10,9 +10,9 @@ namespace com.spring.paohuzi.prefab
         /// <summary>
         /// The URL is kept until click and opened unchanged by OpenURL.
         /// </summary>
-        public void setInit(string lableStr, string urlText)
+        public void setInit(string labelStr, string urlText)
 		{
-			this.label.text = lableStr;
+			this.label.text = labelStr;
 			this.url = urlText;
 		}
 		void OnClick()
