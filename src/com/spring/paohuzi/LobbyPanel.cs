@@ -83,7 +83,7 @@ namespace com.spring.paohuzi
         #endregion
 
 
-        private string meString = "星河棋牌平台仅提供休闲娱乐，严禁任何形式的赌博行为 !";
+        private string defaultNotice = "星河棋牌平台仅提供休闲娱乐，严禁任何形式的赌博行为 !";
 
 
 
@@ -340,7 +340,7 @@ namespace com.spring.paohuzi
             // An empty queue gets the default notice, so the marquee never stays blank.
             if (messageList.Count == 0)
             {
-                messageList.Add(meString);
+                messageList.Add(defaultNotice);
             }
 
             // isPlay guards against starting a second tween over one that is still scrolling.
@@ -394,11 +394,11 @@ namespace com.spring.paohuzi
 
                 // Speed is kept at 120 units per second: a 288-wide label runs 600 + 300 = 900
                 // units in 900 * 5 / 600 = 7.5 s.
-                float del = (width + 300) * 5 / 600;
+                float duration = (width + 300) * 5 / 600;
 
                 width = -width;
 
-                HOTween.To(messageLabel.transform, del, new TweenParms().Prop("localPosition", new Vector3(width, 0, 0)).Ease(EaseType.Linear)
+                HOTween.To(messageLabel.transform, duration, new TweenParms().Prop("localPosition", new Vector3(width, 0, 0)).Ease(EaseType.Linear)
                 .OnComplete(delegate() { playMessage(); return; }));
 
                 isPlay = true;
