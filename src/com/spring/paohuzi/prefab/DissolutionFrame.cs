@@ -25,7 +25,7 @@ namespace com.spring.paohuzi.prefab
         string helpTile = "[7A3300FF]玩家[-][0][7A3300FF]申请解散房间。";
         string helpTile2 = "[7A3300FF]3人同意则房间立即解散。如果[-][1][7A3300FF]内未做出选择，则默认同意解散房间。请大家做出选择。[-]";
         int playTime = 0;
-        float curTime = 0;
+        float startTime = 0;
 
         /// <summary>
         /// name0 is the player who asked to dissolve the room; name1 to name3 fill rows 0 to 2.
@@ -54,7 +54,7 @@ namespace com.spring.paohuzi.prefab
 
             // The countdown is measured from this start time rather than by counting ticks, so
             // late interval calls do not make it drift.
-            this.curTime = Time.time;
+            this.startTime = Time.time;
             GlobalManager.setInterval(setTime, 1000, playTime);
 
             this.gameObject.SetActive(true);
@@ -107,16 +107,16 @@ namespace com.spring.paohuzi.prefab
         /// </summary>
         void setTime()
         {
-            int curTime = Mathf.CeilToInt( Time.time - this.curTime);
+            int seconds = Mathf.CeilToInt( Time.time - this.startTime);
 
-            curTime = playTime - curTime;
-            if (curTime < 0)
+            seconds = playTime - seconds;
+            if (seconds < 0)
             {
-                curTime = 0;
+                seconds = 0;
 
                 GlobalManager.removeInterval(setTime);
             }
-            labelTime.text = string.Empty+curTime;
+            labelTime.text = string.Empty+seconds;
         }
 
         public void ButtonYes()
