@@ -353,7 +353,7 @@ namespace com.spring.paohuzi.socket
         /// <summary>
         ///选择提示框
         /// </summary>
-        public void choosePrompt(string text, string functionNameYse, string functionNameNo = "", MonoBehaviour target = null)
+        public void choosePrompt(string text, string functionNameYes, string functionNameNo = "", MonoBehaviour target = null)
         {
             // Only one dialog is visible at a time; the other dialogs are hidden first.
             GameObject Prompt = GameObject.Find("PromptPanel");
@@ -374,10 +374,10 @@ namespace com.spring.paohuzi.socket
 
             UIButton yesBtn = heartPrompt.GetChild(2).GetComponent<UIButton>();
             yesBtn.onClick.Clear();
-            EventDelegate yseDele = new EventDelegate();
-            yseDele.target = target;
-            yseDele.methodName = functionNameYse;
-            yesBtn.onClick.Add(yseDele);
+            EventDelegate yesDele = new EventDelegate();
+            yesDele.target = target;
+            yesDele.methodName = functionNameYes;
+            yesBtn.onClick.Add(yesDele);
 
             UILabel promptText = heartPrompt.GetChild(0).GetComponent<UILabel>();
             promptText.text = text;
@@ -385,7 +385,7 @@ namespace com.spring.paohuzi.socket
         /// <summary>
         /// 普通提示框
         /// </summary>
-        public void commonPrompt(string text, string functionNameYse = "", MonoBehaviour target=null)
+        public void commonPrompt(string text, string functionNameYes = "", MonoBehaviour target=null)
         {
             GameObject Prompt = GameObject.Find("PromptPanel");
             Prompt.transform.GetChild(0).gameObject.SetActive(false);
@@ -396,10 +396,10 @@ namespace com.spring.paohuzi.socket
 
             UIButton yesBtn = heartPrompt.GetChild(1).GetComponent<UIButton>();
             yesBtn.onClick.Clear();
-            EventDelegate yseDele = new EventDelegate();
-            yseDele.target = target;
-            yseDele.methodName = functionNameYse;
-            yesBtn.onClick.Add(yseDele);
+            EventDelegate yesDele = new EventDelegate();
+            yesDele.target = target;
+            yesDele.methodName = functionNameYes;
+            yesBtn.onClick.Add(yesDele);
 
             UILabel promptText = heartPrompt.GetChild(0).GetComponent<UILabel>();
             promptText.text = text;
