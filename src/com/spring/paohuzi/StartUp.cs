@@ -6,7 +6,6 @@ namespace com.spring.paohuzi
 {
     public class StartUp : MonoBehaviour
     {
-        static System.Action<Message> co;
         void Start()
         {
             

@@ -58,7 +58,6 @@ namespace com.spring.paohuzi.socket
 
 
         private static Game _inst;
-        private static Action di;
 
         public Game()
         {
