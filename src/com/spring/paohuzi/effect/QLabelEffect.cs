@@ -12,7 +12,7 @@ namespace com.spring.paohuzi.effect
     {
 
         private UILabel mlabel;
-        private UIAtlas atl;
+        private UIAtlas atlas;
         private int fontSize;
         void Start()
         {
@@ -24,7 +24,7 @@ namespace com.spring.paohuzi.effect
             mlabel = this.gameObject.GetComponent<UILabel>();
             // Emoji sprites are square, and their side is the label's default font size.
             fontSize = mlabel.defaultFontSize;
-            atl = (UIAtlas)Resources.Load("EmojiAtlas", typeof(UIAtlas));
+            atlas = (UIAtlas)Resources.Load("EmojiAtlas", typeof(UIAtlas));
         }
 
         public void setEmojiText(string paramContent)
@@ -206,7 +206,7 @@ namespace com.spring.paohuzi.effect
             itemOb.transform.localPosition = new Vector3(localPositionX, 0, 0);
             itemOb.transform.localScale = Vector3.one;
             UISprite itemSprite = itemOb.AddComponent<UISprite>();
-            itemSprite.atlas = atl;
+            itemSprite.atlas = atlas;
             // y is always 0, so each icon sits level with the label's pivot.
             itemSprite.SetDimensions(fontSize, fontSize);
             itemSprite.spriteName = spriteName;
