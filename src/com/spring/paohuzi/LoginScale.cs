@@ -123,9 +123,9 @@ namespace com.spring.paohuzi
             {
                 for (int i = 0; i < rightOffsetList.Count; i++)
                 {
-                    GameObject lef = rightOffsetList[i];
+                    GameObject go = rightOffsetList[i];
 
-                    lef.transform.localPosition = new Vector3(width / (2 * scale.x), lef.transform.localPosition.y, lef.transform.localPosition.z);
+                    go.transform.localPosition = new Vector3(width / (2 * scale.x), go.transform.localPosition.y, go.transform.localPosition.z);
                 }
             }
 
@@ -133,11 +133,11 @@ namespace com.spring.paohuzi
             {
                 for (int i = 0; i < positionScaleList.Count; i++)
                 {
-                    GameObject lef = positionScaleList[i];
+                    GameObject go = positionScaleList[i];
 
                     // Moves x by the share of the design width it had. Example: x = 320 on a
                     // 1920-wide screen scaled 1.5 gives 320 / 1280 * 1920 / 1.5 = 320.
-                    lef.transform.localPosition = new Vector3(lef.transform.localPosition.x / designWidth * width / scale.x, lef.transform.localPosition.y, lef.transform.localPosition.z);
+                    go.transform.localPosition = new Vector3(go.transform.localPosition.x / designWidth * width / scale.x, go.transform.localPosition.y, go.transform.localPosition.z);
                 }
             }
 
