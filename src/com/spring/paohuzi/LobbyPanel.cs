@@ -83,7 +83,7 @@ namespace com.spring.paohuzi
         #endregion
 
 
-        private string meString = "星河棋牌平台仅提供休闲娱乐，严禁任何形式的赌博行为 !";
+        private string defaultNotice = "星河棋牌平台仅提供休闲娱乐，严禁任何形式的赌博行为 !";
 
 
 
@@ -103,7 +103,7 @@ namespace com.spring.paohuzi
             isSpades = MyTools.threeFirst;
 
 
-            versionLabel.text = "V" + 1.7f;
+            versionLabel.text = "V" + Game.versionCode;
 
         }
 
@@ -190,8 +190,8 @@ namespace com.spring.paohuzi
 
             clearNumbleAll();
 
-            recordPanel_1.claerChild();
-            recordPanel_2.claerChild();
+            recordPanel_1.clearChild();
+            recordPanel_2.clearChild();
             game.shareRoomdDict.Clear();
 
             game.backMoney = 0;
@@ -245,7 +245,7 @@ namespace com.spring.paohuzi
 
             // The room button shows only while the player has a created or joined room to return
             // to.
-            if (game.createdRoomList.Count > 0 || game.jionRoomList.Count > 0)
+            if (game.createdRoomList.Count > 0 || game.joinRoomList.Count > 0)
             {
                 roomButtonOb.SetActive(true);
             }
@@ -340,7 +340,7 @@ namespace com.spring.paohuzi
             // An empty queue gets the default notice, so the marquee never stays blank.
             if (messageList.Count == 0)
             {
-                messageList.Add(meString);
+                messageList.Add(defaultNotice);
             }
 
             // isPlay guards against starting a second tween over one that is still scrolling.
@@ -394,11 +394,11 @@ namespace com.spring.paohuzi
 
                 // Speed is kept at 120 units per second: a 288-wide label runs 600 + 300 = 900
                 // units in 900 * 5 / 600 = 7.5 s.
-                float del = (width + 300) * 5 / 600;
+                float duration = (width + 300) * 5 / 600;
 
                 width = -width;
 
-                HOTween.To(messageLabel.transform, del, new TweenParms().Prop("localPosition", new Vector3(width, 0, 0)).Ease(EaseType.Linear)
+                HOTween.To(messageLabel.transform, duration, new TweenParms().Prop("localPosition", new Vector3(width, 0, 0)).Ease(EaseType.Linear)
                 .OnComplete(delegate() { playMessage(); return; }));
 
                 isPlay = true;
@@ -422,14 +422,14 @@ namespace com.spring.paohuzi
 
             // 0 means the room was made, and the lobby gives way to the room screen; 83 offers the
             // shop; any other code clears the typed digits.
-            if (code == 0)
+            if (code == (int)ErrorCode.Ok)
             {
                 gameObject.SetActive(false);
 
                 gameRoom.SetActive(true);
 
             }
-            else if (code == 83)
+            else if (code == (int)ErrorCode.GoldNotEnough)
             {
 
                 //室卡不足。
@@ -450,7 +450,7 @@ namespace com.spring.paohuzi
         { 
             lodingOb.SetActive(false);
 
-            if (code == 0)
+            if (code == (int)ErrorCode.Ok)
             {
                 gameObject.SetActive(false);
 
@@ -476,7 +476,7 @@ namespace com.spring.paohuzi
                 }
 
 
-                if (code == 90)
+                if (code == (int)ErrorCode.InvalidRoomId)
                 {
                     msg += "的房间不存在";
                 }
@@ -484,7 +484,7 @@ namespace com.spring.paohuzi
                 {
                     msg += "的房间人数已满";
                 }
-                else if (code == 17)
+                else if (code == (int)ErrorCode.RoomFull)
                 {
                     msg += "的房间人数已满";
                 }
@@ -605,7 +605,7 @@ namespace com.spring.paohuzi
         {
             lodingOb.SetActive(false);
 
-            if (code == 0)
+            if (code == (int)ErrorCode.Ok)
             {
                 game.commonPrompt("邀请码绑定成功。\n恭喜您获得10个芒果");
                 // The shop opens directly once a code is bound.
@@ -615,7 +615,7 @@ namespace com.spring.paohuzi
             {
                 game.commonPrompt("无效的邀请码。");
             }
-            else if (code == 91)
+            else if (code == (int)ErrorCode.DuplicateAgentCode)
             {
                 game.commonPrompt("邀请码已存在。");
             }

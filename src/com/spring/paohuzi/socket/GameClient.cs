@@ -64,9 +64,9 @@ namespace com.spring.paohuzi.socket
             // ParameterCode.Code, with 22 for chat and 105 for status, and the payload is keyed by
             // bytes that the receiving side must read the same way.
             Dictionary<byte, object> customEventContent = new Dictionary<byte, object>();
-            customEventContent.Add((byte)45, text);
-            customEventContent.Add((byte)22, id);
-            PhotonClient.send(OperationCode.RaiseEvent, ParameterCode.Code, (byte)22, ParameterCode.Data, customEventContent);
+            customEventContent.Add((byte)ParameterCode.Text, text);
+            customEventContent.Add((byte)ParameterCode.ItemId, id);
+            PhotonClient.send(OperationCode.RaiseEvent, ParameterCode.Code, (byte)EventCode.Chat, ParameterCode.Data, customEventContent);
         }
 
         /// <summary>
@@ -77,8 +77,8 @@ namespace com.spring.paohuzi.socket
             // Unlike text and speech, the face payload goes out as a Hashtable carrying only the
             // face id, without the sender id.
             Hashtable customEventContent = new Hashtable();
-            customEventContent.Add((byte)87, id);
-            PhotonClient.send(OperationCode.RaiseEvent, ParameterCode.Code, (byte)22, ParameterCode.Data, customEventContent);
+            customEventContent.Add((byte)ParameterCode.Smile, id);
+            PhotonClient.send(OperationCode.RaiseEvent, ParameterCode.Code, (byte)EventCode.Chat, ParameterCode.Data, customEventContent);
         }
 
         /// <summary>
@@ -87,12 +87,12 @@ namespace com.spring.paohuzi.socket
         public static void RaiseChatSpeech(string path, int second, int id)
         {
             Dictionary<byte, object> customEventContent = new Dictionary<byte, object>();
-            customEventContent.Add((byte)19, path);
-            customEventContent.Add((byte)22, id);
+            customEventContent.Add((byte)ParameterCode.Type, path);
+            customEventContent.Add((byte)ParameterCode.ItemId, id);
             // The recording length in seconds is sent next to the path so receivers know the
             // duration.
-            customEventContent.Add((byte)134, second);
-            PhotonClient.send(OperationCode.RaiseEvent, ParameterCode.Code, (byte)22, ParameterCode.Data, customEventContent);
+            customEventContent.Add((byte)ParameterCode.Time, second);
+            PhotonClient.send(OperationCode.RaiseEvent, ParameterCode.Code, (byte)EventCode.Chat, ParameterCode.Data, customEventContent);
         }
 
         /// <summary>
@@ -103,7 +103,7 @@ namespace com.spring.paohuzi.socket
         {
             Dictionary<byte, object> customEventContent = new Dictionary<byte, object>();
             customEventContent.Add((byte)0, type);
-            PhotonClient.send(OperationCode.RaiseEvent, ParameterCode.Code, (byte)105, ParameterCode.Data, customEventContent);
+            PhotonClient.send(OperationCode.RaiseEvent, ParameterCode.Code, (byte)EventCode.CustomStatus, ParameterCode.Data, customEventContent);
         }
 
         /// <summary>
@@ -169,8 +169,8 @@ namespace com.spring.paohuzi.socket
         {
             if (ht != null)
             {
-                string hstr = MiniJSON.jsonEncode(ht);
-                PhotonClient.send(OperationCode.CreateShareRoom, ParameterCode.Count, count, ParameterCode.GameProperties, hstr);
+                string json = MiniJSON.jsonEncode(ht);
+                PhotonClient.send(OperationCode.CreateShareRoom, ParameterCode.Count, count, ParameterCode.GameProperties, json);
             }
             else
             {
@@ -199,10 +199,10 @@ namespace com.spring.paohuzi.socket
             PhotonClient.send(OperationCode.ReadyShareRoom);
         }
 
-        public static void GetShareLogDetail(int SeqId)
+        public static void GetShareLogDetail(int seqId)
         {
-            curSeqId = SeqId;
-            PhotonClient.send(OperationCode.GetShareLogDetail, ParameterCode.ItemId, SeqId);
+            curSeqId = seqId;
+            PhotonClient.send(OperationCode.GetShareLogDetail, ParameterCode.ItemId, seqId);
         }
 
         public static void GetShareLog(int count, int day = 0)
@@ -226,15 +226,15 @@ namespace com.spring.paohuzi.socket
         /// <summary>
         /// The same payload goes to Play when isPlay is true and to Contact otherwise.
         /// </summary>
-        public static void Play(byte model, byte modelCount, byte FaceSize, byte[] cardList, bool isPlay)
+        public static void Play(byte model, byte modelCount, byte faceSize, byte[] cardList, bool isPlay)
         {
             if (isPlay)
             {
-             PhotonClient.send(OperationCode.Play, ParameterCode.Model, model, ParameterCode.ModelCount, modelCount, ParameterCode.FaceSize, FaceSize, ParameterCode.CardCodes, cardList);
+             PhotonClient.send(OperationCode.Play, ParameterCode.Model, model, ParameterCode.ModelCount, modelCount, ParameterCode.FaceSize, faceSize, ParameterCode.CardCodes, cardList);
             }
             else
             {
-                PhotonClient.send(OperationCode.Contact, ParameterCode.Model, model, ParameterCode.ModelCount, modelCount, ParameterCode.FaceSize, FaceSize, ParameterCode.CardCodes, cardList);
+                PhotonClient.send(OperationCode.Contact, ParameterCode.Model, model, ParameterCode.ModelCount, modelCount, ParameterCode.FaceSize, faceSize, ParameterCode.CardCodes, cardList);
             }
         }
     }
