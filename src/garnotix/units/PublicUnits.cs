@@ -20,11 +20,11 @@ namespace garnotix.units
         {
             if (front.GetComponent<Renderer>() != null && front.GetComponent<Renderer>().sharedMaterial != null && back.GetComponent<Renderer>() != null && back.GetComponent<Renderer>().sharedMaterial != null)
             {
-                int renderQueue = front.GetComponent<Renderer>().sharedMaterial.renderQueue;
-                int renderQueue2 = back.GetComponent<Renderer>().sharedMaterial.renderQueue;
-                if (renderQueue <= renderQueue2)
+                int frontQueue = front.GetComponent<Renderer>().sharedMaterial.renderQueue;
+                int backQueue = back.GetComponent<Renderer>().sharedMaterial.renderQueue;
+                if (frontQueue <= backQueue)
                 {
-                    front.GetComponent<Renderer>().sharedMaterial.renderQueue = renderQueue2 + 1;
+                    front.GetComponent<Renderer>().sharedMaterial.renderQueue = backQueue + 1;
                 }
             }
         }
@@ -35,59 +35,59 @@ namespace garnotix.units
             {
                 list.Sort(delegate(T t1, T t2)
                 {
-                    Type typeFromHandle = typeof(T);
-                    bool flag = true;
-                    int num = 0;
+                    Type type = typeof(T);
+                    bool ascending = true;
+                    int result = 0;
                     for (int i = 0; i < fields.Length; i++)
                     {
-                        string[] array = fields[i].Split(new char[]
+                        string[] parts = fields[i].Split(new char[]
                         {
                             ':'
                         });
-                        FieldInfo field = typeFromHandle.GetField(array[0]);
+                        FieldInfo field = type.GetField(parts[0]);
                         if (field != null)
                         {
                             if (field.GetValue(t1) is int)
                             {
-                                int num2 = Convert.ToInt32(field.GetValue(t1));
-                                int num3 = Convert.ToInt32(field.GetValue(t2));
-                                if (num2 > num3)
+                                int value1 = Convert.ToInt32(field.GetValue(t1));
+                                int value2 = Convert.ToInt32(field.GetValue(t2));
+                                if (value1 > value2)
                                 {
-                                    num = 1;
+                                    result = 1;
                                 }
-                                else if (num2 < num3)
+                                else if (value1 < value2)
                                 {
-                                    num = -1;
+                                    result = -1;
                                 }
                                 else
                                 {
-                                    num = 0;
+                                    result = 0;
                                 }
                             }
                             else
                             {
-                                num = Convert.ToString(field.GetValue(t1)).CompareTo(Convert.ToString(field.GetValue(t2)));
+                                result = Convert.ToString(field.GetValue(t1)).CompareTo(Convert.ToString(field.GetValue(t2)));
                             }
                         }
                         else
                         {
-                            PropertyInfo property = typeFromHandle.GetProperty(array[0]);
+                            PropertyInfo property = type.GetProperty(parts[0]);
                             if (property.CanRead)
                             {
-                                num = Convert.ToString(property.GetValue(t1, null)).CompareTo(Convert.ToString(property.GetValue(t2, null)));
+                                result = Convert.ToString(property.GetValue(t1, null)).CompareTo(Convert.ToString(property.GetValue(t2, null)));
                             }
                         }
-                        flag = true;
-                        if (array.Length > 1)
+                        ascending = true;
+                        if (parts.Length > 1)
                         {
-                            flag = (array[1] == "a");
+                            ascending = (parts[1] == "a");
                         }
-                        if (num != 0)
+                        if (result != 0)
                         {
                             break;
                         }
                     }
-                    return (!flag) ? (-1 * num) : num;
+                    return (!ascending) ? (-1 * result) : result;
                 });
             }
         }
