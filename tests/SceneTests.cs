@@ -106,7 +106,7 @@ public class SceneTests
     }
 
     void First(EventMessage m) { seen.Add("first"); }
-    void Second(EventMessage m) { seen.Add(m.target.prev.taget == this && m.find(this) ? "second" : "no chain"); m.stop = true; }
+    void Second(EventMessage m) { seen.Add(m.target.prev.target == this && m.find(this) ? "second" : "no chain"); m.stop = true; }
     void Third() { seen.Add("third"); }
 
     [Fact]

@@ -17,7 +17,7 @@ namespace garnotix.units
 			TouchTarget temp=target;
 			while(temp!=null)
 			{
-				if(obj.Equals(temp.taget))
+				if(obj.Equals(temp.target))
 					return true;
 				temp=temp.prev;
 			}
@@ -28,7 +28,7 @@ namespace garnotix.units
 	
 	public class TouchTarget
 	{
-		public object taget;
+		public object target;
 		
 		public TouchTarget prev;
 	}

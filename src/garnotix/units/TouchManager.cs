@@ -43,7 +43,7 @@ namespace garnotix.units
 						listenItem = tmpList[i];
 						item = new TouchTarget();
 						item.prev = msg.target;
-						item.taget = listenItem.checkObject ? listenItem.obj : listenItem.listener.Target;
+						item.target = listenItem.checkObject ? listenItem.obj : listenItem.listener.Target;
 						msg.target = item;
 						
 						
