@@ -36,7 +36,7 @@ namespace garnotix.units
 
         public void add(object obj, string method)
         {
-            if (isRegist(obj, method))
+            if (isRegistered(obj, method))
             {
                 LogManager.warn("指令:", cmd, "方法", method, "已经注册过,不能重复注册");
                 return;
@@ -64,7 +64,7 @@ namespace garnotix.units
         public void add(object obj, MethodInfo method, object target)
         {
             // A null method is handled like a duplicate: a warning is logged and nothing is added.
-            if (method == null || isRegist(obj, method.Name))
+            if (method == null || isRegistered(obj, method.Name))
             {
                 LogManager.warn("指令:", cmd, "方法", method, "已经注册过,不能重复注册");
                 return;
@@ -103,7 +103,7 @@ namespace garnotix.units
         /// A duplicate means the same object reference and the same method name. The target is not
         /// compared.
         /// </summary>
-        bool isRegist(object obj, string method)
+        bool isRegistered(object obj, string method)
         {
             for (int i = funcList.Count - 1; i >= 0; i--)
             {
