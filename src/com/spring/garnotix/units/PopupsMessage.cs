@@ -74,7 +74,7 @@ namespace com.spring.garnotix.units
 			tweenParms.Delay(dTime);
 			if (onEndCallBack != null)
 			{
-				tweenParms.OnComplete(new TweenDelegate.TweenCallbackWParms(this.TweenCallBack), new object[]
+				tweenParms.OnComplete(this.TweenCallBack, new object[]
 				{
 					targetObj,
 					onEndCallBack
@@ -82,7 +82,7 @@ namespace com.spring.garnotix.units
 			}
 			if (onStartCallBack != null)
 			{
-				tweenParms.OnPlay(new TweenDelegate.TweenCallbackWParms(this.TweenCallBack), new object[]
+				tweenParms.OnPlay(this.TweenCallBack, new object[]
 				{
 					targetObj,
 					onStartCallBack
@@ -93,9 +93,9 @@ namespace com.spring.garnotix.units
 
 		protected void TweenCallBack(TweenEvent eTween)
 		{
-			object[] array = (object[])eTween.parms;
-			object eObj = array[0];
-			Action<object> action = array[1] as Action<object>;
+			object[] parms = (object[])eTween.parms;
+			object eObj = parms[0];
+			Action<object> action = parms[1] as Action<object>;
 			if (action != null)
 			{
 				action(eObj);
@@ -104,17 +104,16 @@ namespace com.spring.garnotix.units
 
 		private void AddMsgObj(string mStr)
 		{
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/AltText"));
+			GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/AltText"));
 			gameObject.transform.parent = this.parentTransform;
 			gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
 			gameObject.name = "msgObj" + this.parentTransform.childCount;
-			UILabel component = gameObject.transform.FindChild("Label").GetComponent<UILabel>();
-			QLabelEffect component2 = component.transform.GetComponent<QLabelEffect>();
-			component2.setEmojiText(mStr);
+			UILabel label = gameObject.transform.FindChild("Label").GetComponent<UILabel>();
+			label.transform.GetComponent<QLabelEffect>().setEmojiText(mStr);
 
-			component.alpha = 0f;
-			UISprite component3 = gameObject.transform.FindChild("Background").GetComponent<UISprite>();
-			component3.width = component.width + 80;
+			label.alpha = 0f;
+			UISprite background = gameObject.transform.FindChild("Background").GetComponent<UISprite>();
+			background.width = label.width + 80;
 			gameObject.transform.localPosition = new Vector3(0f, 0f, 0f);
 			gameObject.SetActive(true);
 			this.DoHoTween(gameObject, 0);
@@ -129,9 +128,8 @@ namespace com.spring.garnotix.units
 				for (int i = 0; i < childCount; i++)
 				{
 					Transform child = this.parentTransform.GetChild(i);
-					int num = 44 * (childCount - i - 1);
 					Vector3 localPosition = child.localPosition;
-					localPosition.y = (float)num;
+					localPosition.y = 44 * (childCount - i - 1);
 					this.TweenProperty(child, "localPosition", localPosition, 0.1f, 0f, EaseType.EaseOutSine, null, null);
 				}
 			}
@@ -139,21 +137,16 @@ namespace com.spring.garnotix.units
 
 		private void DoHoTween(GameObject tweenObj, int mode)
 		{
-			Vector3 v;
-			UILabel component = tweenObj.transform.FindChild("Label").GetComponent<UILabel>();
-			UISprite component2 = tweenObj.transform.FindChild("Background").GetComponent<UISprite>();
+			UILabel label = tweenObj.transform.FindChild("Label").GetComponent<UILabel>();
+			UISprite background = tweenObj.transform.FindChild("Background").GetComponent<UISprite>();
 			if (mode == 0)
 			{
-				v = new Vector3(0f, 0f, 0f);
-				this.TweenProperty(component, "alpha", 1f, 0.2f, 0f, EaseType.EaseOutSine, null, null);
-				this.TweenProperty(component2, "height", component.height + 6, 0.2f, 0f, EaseType.EaseOutSine, null, new Action<object>(this.MsgObjLeave));
+				this.TweenProperty(label, "alpha", 1f, 0.2f, 0f, EaseType.EaseOutSine, null, null);
+				this.TweenProperty(background, "height", label.height + 6, 0.2f, 0f, EaseType.EaseOutSine, null, this.MsgObjLeave);
 			}
 			else if (mode == 1)
 			{
-				v = new Vector3(0f, 0f, 0f);
-				v.y = (float)(component2.height + 10);
-				float eTime = this.residenceTime;
-				this.TweenProperty(component, "alpha", 0f, 0.2f, eTime, EaseType.EaseOutSine, new Action<object>(this.LeaveOnStart), new Action<object>(this.LeaveOnEnd));
+				this.TweenProperty(label, "alpha", 0f, 0.2f, this.residenceTime, EaseType.EaseOutSine, this.LeaveOnStart, this.LeaveOnEnd);
 			}
 		}
 
@@ -168,9 +161,9 @@ namespace com.spring.garnotix.units
 		{
 			UILabel uilabel = eObj as UILabel;
 			GameObject gameObject = uilabel.gameObject.transform.parent.gameObject;
-			UISprite component = gameObject.transform.FindChild("Background").GetComponent<UISprite>();
+			UISprite background = gameObject.transform.FindChild("Background").GetComponent<UISprite>();
 			this.ChangeQueue();
-			this.TweenProperty(component, "height", 6, 0.1f, 0f, EaseType.EaseOutSine, null, new Action<object>(this.CloseMsgPanel));
+			this.TweenProperty(background, "height", 6, 0.1f, 0f, EaseType.EaseOutSine, null, this.CloseMsgPanel);
 		}
 
 		private void LeaveOnEnd(object eObj)
