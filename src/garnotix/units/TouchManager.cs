@@ -159,7 +159,7 @@ namespace garnotix.units
 				GlobalManager.update.addEvent (onPhoneInput); 
 				break;
 			default:
-				cursorIndex = cursorInterval;
+				cursorTime = cursorInterval;
 				cursor = string.Empty;
 				GlobalManager.update.addEvent (onPCInput);
 				break;
@@ -178,7 +178,7 @@ namespace garnotix.units
 			}
 		}
 		
-		private static long cursorIndex = 0;
+		private static long cursorTime = 0;
 	
 		private static string cursor = string.Empty;
 	
@@ -205,9 +205,9 @@ namespace garnotix.units
 				}
 			}
 
-			cursorIndex += GlobalManager.deltaTime;
-			if (cursorIndex - cursorInterval > 0) {
-				cursorIndex -= cursorInterval;
+			cursorTime += GlobalManager.deltaTime;
+			if (cursorTime - cursorInterval > 0) {
+				cursorTime -= cursorInterval;
 				if (cursor == "|") {
 					cursor = string.Empty;
 				} else {
