@@ -47,51 +47,44 @@ namespace com.spring.paodekuai.card
 			// Reset to 1 first; only the sequence checks overwrite it, so singles, pairs, bombs
 			// and triples report a length of 1.
 			user.myPlayCardCount = 1;
-			bool flag = CardLogic.isSola(user);
 			int result;
-			if (flag)
+			if (CardLogic.isSola(user))
 			{
 				result = 0;
 			}
 			else
 			{
-				bool flag2 = CardLogic.isTwain(user);
-				if (flag2)
+				if (CardLogic.isTwain(user))
 				{
 					result = 1;
 				}
 				else
 				{
-					bool flag3 = CardLogic.isJoinTwain(user);
-					if (flag3)
+					if (CardLogic.isJoinTwain(user))
 					{
 						result = 3;
 					}
 					else
 					{
-						bool flag4 = CardLogic.isBomb(user);
-						if (flag4)
+						if (CardLogic.isBomb(user))
 						{
 							result = 6;
 						}
 						else
 						{
-							bool flag5 = CardLogic.isStraight(user);
-							if (flag5)
+							if (CardLogic.isStraight(user))
 							{
 								result = 2;
 							}
 							else
 							{
-								bool flag6 = CardLogic.isThree(user);
-								if (flag6)
+								if (CardLogic.isThree(user))
 								{
 									result = 4;
 								}
 								else
 								{
-									bool flag7 = CardLogic.isJoinThree(user);
-									if (flag7)
+									if (CardLogic.isJoinThree(user))
 									{
 										result = 5;
 									}
@@ -114,44 +107,38 @@ namespace com.spring.paodekuai.card
 		/// </summary>
 		public static int PlayCardTypes(List<Card> cardlist)
 		{
-			bool flag = CardLogic.isTwainType(cardlist);
 			int result;
-			if (flag)
+			if (CardLogic.isTwainType(cardlist))
 			{
 				result = 1;
 			}
 			else
 			{
-				bool flag2 = CardLogic.isJoinTwainType(cardlist);
-				if (flag2)
+				if (CardLogic.isJoinTwainType(cardlist))
 				{
 					result = 3;
 				}
 				else
 				{
-					bool flag3 = CardLogic.isBombType(cardlist);
-					if (flag3)
+					if (CardLogic.isBombType(cardlist))
 					{
 						result = 6;
 					}
 					else
 					{
-						bool flag4 = CardLogic.isStraightType(cardlist);
-						if (flag4)
+						if (CardLogic.isStraightType(cardlist))
 						{
 							result = 2;
 						}
 						else
 						{
-							bool flag5 = CardLogic.isThreeType(cardlist);
-							if (flag5)
+							if (CardLogic.isThreeType(cardlist))
 							{
 								result = 4;
 							}
 							else
 							{
-								bool flag6 = CardLogic.isJoinThreeType(cardlist);
-								if (flag6)
+								if (CardLogic.isJoinThreeType(cardlist))
 								{
 									result = 5;
 								}
@@ -185,8 +172,7 @@ namespace com.spring.paodekuai.card
 		public static bool isPressCardCount(int cardType, int cardTypeCount, int count, bool isPondCardBomb, PlayerData user)
 		{
 			bool result = false;
-			bool flag = isPondCardBomb && count >= 4 && user.isBomb;
-			if (flag)
+			if (isPondCardBomb && count >= 4 && user.isBomb)
 			{
 				result = true;
 			}
@@ -198,43 +184,37 @@ namespace com.spring.paodekuai.card
 					result = true;
 					break;
 				case 1:
-					bool flag11 = count >= 2;
-					if (flag11)
+					if (count >= 2)
 					{
 						result = true;
 					}
 					break;
 				case 2:
-					bool flag2 = count >= cardTypeCount;
-					if (flag2)
+					if (count >= cardTypeCount)
 					{
 						result = true;
 					}
 					break;
 				case 3:
-					bool flag3 = count >= cardTypeCount * 2;
-					if (flag3)
+					if (count >= cardTypeCount * 2)
 					{
 						result = true;
 					}
 					break;
 				case 4:
-					bool flag4 = count >= 3;
-					if (flag4)
+					if (count >= 3)
 					{
 						result = true;
 					}
 					break;
 				case 5:
-					bool flag5 = count >= cardTypeCount * 3;
-					if (flag5)
+					if (count >= cardTypeCount * 3)
 					{
 						result = true;
 					}
 					break;
 				case 6:
-					bool flag6 = count >= 4;
-					if (flag6)
+					if (count >= 4)
 					{
 						result = true;
 					}
@@ -255,8 +235,7 @@ namespace com.spring.paodekuai.card
 			bool result = false;
 			// When isPondCardBomb is set, a player holding a bomb counts as able to answer any
 			// non-bomb table hand.
-			bool flag = isPondCardBomb && cardType != 6 && user.isBomb;
-			if (flag)
+			if (isPondCardBomb && cardType != 6 && user.isBomb)
 			{
 				result = true;
 			}
@@ -267,8 +246,7 @@ namespace com.spring.paodekuai.card
 				case 0:
 				{
 					Card card = cardlist[0];
-					bool flag12 = card.number > cardNumber;
-					if (flag12)
+					if (card.number > cardNumber)
 					{
 						result = true;
 					}
@@ -277,8 +255,7 @@ namespace com.spring.paodekuai.card
 				case 1:
 					foreach (Card current in cardlist)
 					{
-						bool flag19 = current.suitType[1, 0] == 1 && current.number > cardNumber;
-						if (flag19)
+						if (current.suitType[1, 0] == 1 && current.number > cardNumber)
 						{
 							result = true;
 							break;
@@ -288,8 +265,7 @@ namespace com.spring.paodekuai.card
 				case 2:
 					foreach (Card current2 in cardlist)
 					{
-						bool flag2 = current2.suitType[2, 0] == 1 && current2.number > cardNumber && current2.suitType[2, 1] >= cardTypeCount;
-						if (flag2)
+						if (current2.suitType[2, 0] == 1 && current2.number > cardNumber && current2.suitType[2, 1] >= cardTypeCount)
 						{
 							result = true;
 							break;
@@ -299,8 +275,7 @@ namespace com.spring.paodekuai.card
 				case 3:
 					foreach (Card current3 in cardlist)
 					{
-						bool flag3 = current3.suitType[3, 0] == 1 && current3.number > cardNumber && current3.suitType[3, 1] >= cardTypeCount;
-						if (flag3)
+						if (current3.suitType[3, 0] == 1 && current3.number > cardNumber && current3.suitType[3, 1] >= cardTypeCount)
 						{
 							result = true;
 							break;
@@ -310,8 +285,7 @@ namespace com.spring.paodekuai.card
 				case 4:
 					foreach (Card current4 in cardlist)
 					{
-						bool flag4 = current4.suitType[4, 0] == 1 && current4.number > cardNumber;
-						if (flag4)
+						if (current4.suitType[4, 0] == 1 && current4.number > cardNumber)
 						{
 							result = true;
 							break;
@@ -321,8 +295,7 @@ namespace com.spring.paodekuai.card
 				case 5:
 					foreach (Card current5 in cardlist)
 					{
-						bool flag5 = current5.suitType[5, 0] == 1 && current5.number > cardNumber && current5.suitType[5, 1] >= cardTypeCount;
-						if (flag5)
+						if (current5.suitType[5, 0] == 1 && current5.number > cardNumber && current5.suitType[5, 1] >= cardTypeCount)
 						{
 							result = true;
 							break;
@@ -332,8 +305,7 @@ namespace com.spring.paodekuai.card
 				case 6:
 					foreach (Card current6 in cardlist)
 					{
-						bool flag6 = current6.suitType[6, 0] == 1 && current6.number > cardNumber;
-						if (flag6)
+						if (current6.suitType[6, 0] == 1 && current6.number > cardNumber)
 						{
 							result = true;
 							break;
@@ -377,14 +349,12 @@ namespace com.spring.paodekuai.card
 			while (k >= 0)
 			{
 				Card card2 = cardlist[k];
-				bool flag = card2.suitType[6, 0] == 0 && k >= 3;
-				if (flag)
+				if (card2.suitType[6, 0] == 0 && k >= 3)
 				{
 					Card card3 = cardlist[k - 1];
 					Card card4 = cardlist[k - 2];
 					Card card5 = cardlist[k - 3];
-					bool flag2 = card2.number == card3.number && card3.number == card4.number && card4.number == card5.number;
-					if (flag2)
+					if (card2.number == card3.number && card3.number == card4.number && card4.number == card5.number)
 					{
 						card2.suitType[0, 0] = 1;
 						card2.suitType[4, 0] = 1;
@@ -405,13 +375,11 @@ namespace com.spring.paodekuai.card
 						result = true;
 					}
 				}
-				bool flag3 = card2.suitType[4, 0] == 0 && k >= 2;
-				if (flag3)
+				if (card2.suitType[4, 0] == 0 && k >= 2)
 				{
 					Card card6 = cardlist[k - 1];
 					Card card7 = cardlist[k - 2];
-					bool flag4 = card2.number == card6.number && card6.number == card7.number;
-					if (flag4)
+					if (card2.number == card6.number && card6.number == card7.number)
 					{
 						card2.suitType[0, 0] = 1;
 						card2.suitType[4, 0] = 1;
@@ -424,12 +392,10 @@ namespace com.spring.paodekuai.card
 						card7.suitType[1, 0] = 1;
 					}
 				}
-				bool flag5 = card2.suitType[1, 0] == 0 && k > 0;
-				if (flag5)
+				if (card2.suitType[1, 0] == 0 && k > 0)
 				{
 					Card card8 = cardlist[k - 1];
-					bool flag6 = card2.number == card8.number;
-					if (flag6)
+					if (card2.number == card8.number)
 					{
 						card2.suitType[0, 0] = 1;
 						card2.suitType[1, 0] = 1;
@@ -446,8 +412,7 @@ namespace com.spring.paodekuai.card
 			while (l >= 0)
 			{
 				Card card9 = cardlist[l];
-				bool flag7 = card9.suitType[2, 0] == 0 && card9.number != 12 && l >= 4;
-				if (flag7)
+				if (card9.suitType[2, 0] == 0 && card9.number != 12 && l >= 4)
 				{
 					Card card10 = card9;
 					int num = 0;
@@ -455,23 +420,20 @@ namespace com.spring.paodekuai.card
 					for (int m = l - 1; m >= 0; m--)
 					{
 						Card card11 = cardlist[m];
-						bool flag8 = card11.number == 12;
-						if (flag8)
+						if (card11.number == 12)
 						{
 							break;
 						}
 						int num3 = card11.number - card10.number;
 						card10 = card11;
-						bool flag9 = num3 == 1;
-						if (flag9)
+						if (num3 == 1)
 						{
 							num++;
 							num2++;
 						}
 						else
 						{
-							bool flag10 = num3 == 0;
-							if (flag10)
+							if (num3 == 0)
 							{
 								num2++;
 							}
@@ -483,8 +445,7 @@ namespace com.spring.paodekuai.card
 					}
 					// A straight needs 5 distinct numbers, that is 4 steps. For example,
 					// 3,4,4,5,6,7 gives num=4 and num2=5, so all six cards get length 5.
-					bool flag11 = num >= 4;
-					if (flag11)
+					if (num >= 4)
 					{
 						while (num2 >= 0)
 						{
@@ -498,8 +459,7 @@ namespace com.spring.paodekuai.card
 				}
 				// Consecutive triples: only cards already flagged as triple members are
 				// considered, and one step (two triples) is enough.
-				bool flag12 = card9.suitType[5, 0] == 0 && card9.suitType[4, 0] != 0 && l >= 5;
-				if (flag12)
+				if (card9.suitType[5, 0] == 0 && card9.suitType[4, 0] != 0 && l >= 5)
 				{
 					Card card13 = card9;
 					int num4 = 0;
@@ -509,21 +469,18 @@ namespace com.spring.paodekuai.card
 						Card card14 = cardlist[n];
 						int num6 = card14.number - card13.number;
 						card13 = card14;
-						bool flag13 = card14.suitType[4, 0] != 0;
-						if (!flag13)
+						if (card14.suitType[4, 0] == 0)
 						{
 							break;
 						}
-						bool flag14 = num6 == 1;
-						if (flag14)
+						if (num6 == 1)
 						{
 							num4++;
 							num5++;
 						}
 						else
 						{
-							bool flag15 = num6 == 0;
-							if (flag15)
+							if (num6 == 0)
 							{
 								num5++;
 							}
@@ -533,8 +490,7 @@ namespace com.spring.paodekuai.card
 							}
 						}
 					}
-					bool flag16 = num4 >= 1;
-					if (flag16)
+					if (num4 >= 1)
 					{
 						while (num5 >= 0)
 						{
@@ -548,8 +504,7 @@ namespace com.spring.paodekuai.card
 				}
 				// Consecutive pairs: built over pair-flagged cards, and one step (two pairs) is
 				// enough.
-				bool flag17 = card9.suitType[3, 0] == 0 && card9.suitType[1, 0] != 0 && l >= 3;
-				if (flag17)
+				if (card9.suitType[3, 0] == 0 && card9.suitType[1, 0] != 0 && l >= 3)
 				{
 					Card card16 = card9;
 					int num7 = 0;
@@ -559,21 +514,18 @@ namespace com.spring.paodekuai.card
 						Card card17 = cardlist[num9];
 						int num10 = card17.number - card16.number;
 						card16 = card17;
-						bool flag18 = card17.suitType[1, 0] != 0;
-						if (!flag18)
+						if (card17.suitType[1, 0] == 0)
 						{
 							break;
 						}
-						bool flag19 = num10 == 1;
-						if (flag19)
+						if (num10 == 1)
 						{
 							num7++;
 							num8++;
 						}
 						else
 						{
-							bool flag20 = num10 == 0;
-							if (flag20)
+							if (num10 == 0)
 							{
 								num8++;
 							}
@@ -583,8 +535,7 @@ namespace com.spring.paodekuai.card
 							}
 						}
 					}
-					bool flag21 = num7 >= 1;
-					if (flag21)
+					if (num7 >= 1)
 					{
 						while (num8 >= 0)
 						{
@@ -610,8 +561,7 @@ namespace com.spring.paodekuai.card
 		{
 			for (int i = roun; i < card.suitType.GetLength(0); i++)
 			{
-				bool flag = card.suitType[i, 0] == 1;
-				if (flag)
+				if (card.suitType[i, 0] == 1)
 				{
 					return false;
 				}
@@ -639,12 +589,10 @@ namespace com.spring.paodekuai.card
 			for (int i = list.Count - 1; i >= 0; i--)
 			{
 				CardList cardList2 = list[i];
-				bool flag2 = cardList2.cardValue == 0 && list2.Count < minCount;
-				if (flag2)
+				if (cardList2.cardValue == 0 && list2.Count < minCount)
 				{
 					Card card2 = cardList2.cardList[0];
-					bool flag3 = card2.number < 12;
-					if (flag3)
+					if (card2.number < 12)
 					{
 						list2.Add(card2);
 						CardLogic.removeCard(card2, cardList);
@@ -658,8 +606,7 @@ namespace com.spring.paodekuai.card
 			CardLogic.cardListSort(list2);
 			for (int j = list2.Count - 1; j >= 0; j--)
 			{
-				bool flag4 = list2.Count > minCount;
-				if (flag4)
+				if (list2.Count > minCount)
 				{
 					Card card3 = list2[j];
 					list2.Remove(card3);
@@ -670,8 +617,7 @@ namespace com.spring.paodekuai.card
 					break;
 				}
 			}
-			bool flag5 = list2.Count < minCount;
-			if (flag5)
+			if (list2.Count < minCount)
 			{
 				PublicUnits.sortList<CardList>(list, new string[]
 				{
@@ -680,23 +626,20 @@ namespace com.spring.paodekuai.card
 				for (int j = list.Count - 1; j >= 0; j--)
 				{
 					CardList cardList3 = list[j];
-					bool flag6 = cardList3.cardValue == 1;
-					if (flag6)
+					if (cardList3.cardValue == 1)
 					{
 						for (int k = 0; k < cardList3.cardList.Count; k++)
 						{
 							// With one slot left, a kept single higher than this pair's number is
 							// returned to cardList, letting the pair fill two slots with lower
 							// cards.
-							bool flag7 = minCount - list2.Count == 1 && k == 0 && flag && card.number > cardList3.cardList[0].number;
-							if (flag7)
+							if (minCount - list2.Count == 1 && k == 0 && flag && card.number > cardList3.cardList[0].number)
 							{
 								list2.Remove(card);
 								cardList.Add(card);
 								flag = false;
 							}
-							bool flag8 = list2.Count >= minCount;
-							if (flag8)
+							if (list2.Count >= minCount)
 							{
 								break;
 							}
@@ -707,18 +650,15 @@ namespace com.spring.paodekuai.card
 					}
 				}
 			}
-			bool flag9 = list2.Count < minCount;
-			if (flag9)
+			if (list2.Count < minCount)
 			{
 				foreach (CardList current in list)
 				{
-					bool flag10 = current.cardValue == 2 && current.cardList.Count > 5;
-					if (flag10)
+					if (current.cardValue == 2 && current.cardList.Count > 5)
 					{
 						for (int k = current.cardList.Count - 1; k >= 5; k--)
 						{
-							bool flag11 = list2.Count < minCount;
-							if (!flag11)
+							if (list2.Count >= minCount)
 							{
 								break;
 							}
@@ -730,8 +670,7 @@ namespace com.spring.paodekuai.card
 				}
 			}
 			CardLogic.cardListSort(list2);
-			bool flag12 = list2.Count < minCount;
-			if (flag12)
+			if (list2.Count < minCount)
 			{
 				PublicUnits.sortList<CardList>(list, new string[]
 				{
@@ -740,23 +679,19 @@ namespace com.spring.paodekuai.card
 				for (int k = list.Count - 1; k >= 0; k--)
 				{
 					CardList cardList4 = list[k];
-					bool flag13 = cardList4.cardValue == 3;
-					if (flag13)
+					if (cardList4.cardValue == 3)
 					{
-						bool flag14 = cardList4.cardList.Count > 3;
-						if (flag14)
+						if (cardList4.cardList.Count > 3)
 						{
 							for (int l = cardList4.cardList.Count - 1; l >= 4; l--)
 							{
-								bool flag15 = minCount - list2.Count == 1 && l % 2 == 1 && list2.Count > 0 && list2[0].number > cardList4.cardList[0].number;
-								if (flag15)
+								if (minCount - list2.Count == 1 && l % 2 == 1 && list2.Count > 0 && list2[0].number > cardList4.cardList[0].number)
 								{
 									Card putBack = list2[0];
 									list2.Remove(putBack);
 									cardList.Add(putBack);
 								}
-								bool flag16 = list2.Count >= minCount;
-								if (flag16)
+								if (list2.Count >= minCount)
 								{
 									break;
 								}
@@ -768,8 +703,7 @@ namespace com.spring.paodekuai.card
 					}
 				}
 			}
-			bool flag17 = list2.Count < minCount && cardList.Count > 0;
-			if (flag17)
+			if (list2.Count < minCount && cardList.Count > 0)
 			{
 				// Last resort. Each round accepts cards flagged only in lower rows; the cap of 6
 				// matches the highest type row.
@@ -779,8 +713,7 @@ namespace com.spring.paodekuai.card
 					for (int l = cardList.Count - 1; l >= 0; l--)
 					{
 						Card card7 = cardList[l];
-						bool flag18 = CardLogic.isChoose(card7, round);
-						if (flag18)
+						if (CardLogic.isChoose(card7, round))
 						{
 							list2.Add(card7);
 							CardLogic.removeCard(card7, cardList);
@@ -801,8 +734,7 @@ namespace com.spring.paodekuai.card
 		{
 			bool flag = false;
 			int result = -1;
-			bool flag2 = cardLists.Count > 0;
-			if (flag2)
+			if (cardLists.Count > 0)
 			{
 				do
 				{
@@ -815,14 +747,12 @@ namespace com.spring.paodekuai.card
 						for (int j = 0; j < cardList2.Count; j++)
 						{
 							Card card = cardList2[j];
-							bool flag3 = !CardLogic.isChoose(card, round);
-							if (flag3)
+							if (!CardLogic.isChoose(card, round))
 							{
 								flag = false;
 							}
 						}
-						bool flag4 = flag;
-						if (flag4)
+						if (flag)
 						{
 							result = i;
 							break;
@@ -843,8 +773,7 @@ namespace com.spring.paodekuai.card
 			for (int i = 0; i < cardList.Count; i++)
 			{
 				Card card = cardList[i];
-				bool flag = card.type == reCard.type && card.number == reCard.number;
-				if (flag)
+				if (card.type == reCard.type && card.number == reCard.number)
 				{
 					cardList.Remove(card);
 				}
@@ -871,8 +800,7 @@ namespace com.spring.paodekuai.card
 			{
 				Card card = userCardListClong[i];
 				List<Card> list = new List<Card>();
-				bool flag = card.suitType[6, 0] == 1;
-				if (flag)
+				if (card.suitType[6, 0] == 1)
 				{
 					Card item = userCardListClong[i - 1];
 					Card item2 = userCardListClong[i - 2];
@@ -907,8 +835,7 @@ namespace com.spring.paodekuai.card
 			CardLogic.cardListSort(cardlist);
 			CardLogic.Prompt(cardlist);
 			List<CardList> list2 = new List<CardList>();
-			bool flag = cardType != 6;
-			if (flag)
+			if (cardType != 6)
 			{
 				CardLogic.playHandBomb(list2, cardlist);
 			}
@@ -921,14 +848,12 @@ namespace com.spring.paodekuai.card
 			{
 				int num = 0;
 				// A hand of bombs only leaves the working copy empty; its bombs follow below.
-				bool flag10 = isAlong && cardlist.Count > 0;
-				if (flag10)
+				if (isAlong && cardlist.Count > 0)
 				{
 					List<Card> list3 = new List<Card>();
 					// With isAlong set, only the single highest card is offered.
 					Card card = cardlist[0];
-					bool flag11 = card.number > cardNumber;
-					if (flag11)
+					if (card.number > cardNumber)
 					{
 						list3.Add(card);
 						CardList cardList = new CardList();
@@ -942,8 +867,7 @@ namespace com.spring.paodekuai.card
 					for (int i = cardlist.Count - 1; i >= 0; i--)
 					{
 						Card card2 = cardlist[i];
-						bool flag12 = card2.number > cardNumber && num != card2.number;
-						if (flag12)
+						if (card2.number > cardNumber && num != card2.number)
 						{
 							num = card2.number;
 							List<Card> list4 = new List<Card>();
@@ -965,8 +889,7 @@ namespace com.spring.paodekuai.card
 				{
 					Card card3 = cardlist[j];
 					List<Card> list5 = new List<Card>();
-					bool flag13 = card3.suitType[1, 0] == 1 && card3.number > cardNumber && card3.number != num2;
-					if (flag13)
+					if (card3.suitType[1, 0] == 1 && card3.number > cardNumber && card3.number != num2)
 					{
 						num2 = card3.number;
 						Card item = cardlist[j - 1];
@@ -990,8 +913,7 @@ namespace com.spring.paodekuai.card
 				{
 					List<Card> list6 = new List<Card>();
 					Card card4 = cardlist[k];
-					bool flag14 = card4.suitType[2, 0] == 1 && card4.number > cardNumber && card4.suitType[2, 1] >= Count && card4.number > num3;
-					if (flag14)
+					if (card4.suitType[2, 0] == 1 && card4.number > cardNumber && card4.suitType[2, 1] >= Count && card4.number > num3)
 					{
 						list6.Add(card4);
 						Card card5 = card4;
@@ -1003,51 +925,44 @@ namespace com.spring.paodekuai.card
 						{
 							Card card6 = cardlist[l];
 							int num6 = card5.number - card6.number;
-							bool flag15 = num6 == 1 && card6.number != 12;
-							if (flag15)
+							if (num6 == 1 && card6.number != 12)
 							{
 								num4--;
 								card5 = card6;
 								list6.Add(card6);
-								bool flag16 = num4 == 0;
-								if (flag16)
+								if (num4 == 0)
 								{
 									break;
 								}
 							}
 							else
 							{
-								bool flag17 = num6 == 0;
-								if (!flag17)
+								if (num6 != 0)
 								{
 									break;
 								}
 							}
 						}
-						bool flag21 = num4 > 0;
-						if (flag21)
+						if (num4 > 0)
 						{
 							card5 = card4;
 							for (int l = k - 1; l >= 0; l--)
 							{
 								Card card7 = cardlist[l];
 								int num7 = card7.number - card5.number;
-								bool flag23 = num7 == 1 && card7.number != 12;
-								if (flag23)
+								if (num7 == 1 && card7.number != 12)
 								{
 									num4--;
 									list6.Add(card7);
 									card5 = card7;
-									bool flag24 = num4 == 0;
-									if (flag24)
+									if (num4 == 0)
 									{
 										break;
 									}
 								}
 								else
 								{
-									bool flag25 = num7 == 0;
-									if (!flag25)
+									if (num7 != 0)
 									{
 										break;
 									}
@@ -1074,8 +989,7 @@ namespace com.spring.paodekuai.card
 				{
 					List<Card> list7 = new List<Card>();
 					Card card8 = cardlist[m];
-					bool flag28 = card8.suitType[3, 0] == 1 && card8.number > cardNumber && card8.suitType[3, 1] >= Count && card8.number > num8;
-					if (flag28)
+					if (card8.suitType[3, 0] == 1 && card8.number > cardNumber && card8.suitType[3, 1] >= Count && card8.number > num8)
 					{
 						Card card9 = card8;
 						int num9 = Count - 1;
@@ -1084,17 +998,14 @@ namespace com.spring.paodekuai.card
 						for (int n = m + 1; n < cardlist.Count; n++)
 						{
 							Card card10 = cardlist[n];
-							bool flag29 = card10.suitType[3, 0] == 1;
-							if (!flag29)
+							if (card10.suitType[3, 0] != 1)
 							{
 								break;
 							}
 							int num11 = card9.number - card10.number;
-							bool flag30 = num11 == 1;
-							if (flag30)
+							if (num11 == 1)
 							{
-								bool flag31 = num9 == 0;
-								if (flag31)
+								if (num9 == 0)
 								{
 									break;
 								}
@@ -1105,13 +1016,11 @@ namespace com.spring.paodekuai.card
 							}
 							else
 							{
-								bool flag32 = num11 == 0;
-								if (flag32)
+								if (num11 == 0)
 								{
 									// Allows at most one extra card of the same number per rank,
 									// giving exactly two cards per step of the pair chain.
-									bool flag33 = num10 < 1;
-									if (flag33)
+									if (num10 < 1)
 									{
 										num10++;
 										list7.Add(card10);
@@ -1119,33 +1028,28 @@ namespace com.spring.paodekuai.card
 								}
 								else
 								{
-									bool flag34 = num11 != 0;
-									if (flag34)
+									if (num11 != 0)
 									{
 										break;
 									}
 								}
 							}
 						}
-						bool flag35 = num9 > 0;
-						if (flag35)
+						if (num9 > 0)
 						{
 							card9 = card8;
 							num10 = 0;
 							for (int n = m - 1; n >= 0; n--)
 							{
 								Card card11 = cardlist[n];
-								bool flag36 = card11.suitType[3, 0] == 1;
-								if (!flag36)
+								if (card11.suitType[3, 0] != 1)
 								{
 									break;
 								}
 								int num12 = card11.number - card9.number;
-								bool flag37 = num12 == 1;
-								if (flag37)
+								if (num12 == 1)
 								{
-									bool flag38 = num9 == 0;
-									if (flag38)
+									if (num9 == 0)
 									{
 										break;
 									}
@@ -1156,11 +1060,9 @@ namespace com.spring.paodekuai.card
 								}
 								else
 								{
-									bool flag39 = num12 == 0;
-									if (flag39)
+									if (num12 == 0)
 									{
-										bool flag40 = num10 < 1;
-										if (flag40)
+										if (num10 < 1)
 										{
 											num10++;
 											list7.Add(card11);
@@ -1168,8 +1070,7 @@ namespace com.spring.paodekuai.card
 									}
 									else
 									{
-										bool flag41 = num12 != 0;
-										if (flag41)
+										if (num12 != 0)
 										{
 											break;
 										}
@@ -1199,8 +1100,7 @@ namespace com.spring.paodekuai.card
 				{
 					Card card12 = cardlist[num14];
 					List<Card> list8 = new List<Card>();
-					bool flag42 = card12.suitType[4, 0] == 1 && card12.number > cardNumber && card12.number != num13;
-					if (flag42)
+					if (card12.suitType[4, 0] == 1 && card12.number > cardNumber && card12.number != num13)
 					{
 						num13 = card12.number;
 						Card card13 = cardlist[num14 - 1];
@@ -1220,14 +1120,12 @@ namespace com.spring.paodekuai.card
 						CardLogic.Prompt(cardlist);
 						for (int num15 = 0; num15 < list9.Count; num15++)
 						{
-							bool flag43 = list8.Count < 5;
-							if (flag43)
+							if (list8.Count < 5)
 							{
 								list8.Add(list9[num15]);
 							}
 						}
-						bool flag44 = list8.Count == 5 || user.cardList.Count < 5;
-						if (flag44)
+						if (list8.Count == 5 || user.cardList.Count < 5)
 						{
 							CardList cardList7 = new CardList();
 							cardList7.cardList = list8;
@@ -1248,8 +1146,7 @@ namespace com.spring.paodekuai.card
 				{
 					Card card15 = user.cardList[num17];
 					List<Card> list10 = new List<Card>();
-					bool flag45 = card15.suitType[5, 0] == 1 && card15.number + Count - 1 > cardNumber && card15.suitType[5, 1] >= Count && card15.number != num16;
-					if (flag45)
+					if (card15.suitType[5, 0] == 1 && card15.number + Count - 1 > cardNumber && card15.suitType[5, 1] >= Count && card15.number != num16)
 					{
 						num16 = card15.number;
 						int num18 = Count - 1;
@@ -1259,17 +1156,14 @@ namespace com.spring.paodekuai.card
 						for (int num20 = num17 - 1; num20 >= 0; num20--)
 						{
 							Card card17 = user.cardList[num20];
-							bool flag46 = card17.suitType[5, 0] == 1;
-							if (!flag46)
+							if (card17.suitType[5, 0] != 1)
 							{
 								break;
 							}
 							int num21 = card17.number - card16.number;
-							bool flag47 = num21 == 0;
-							if (flag47)
+							if (num21 == 0)
 							{
-								bool flag48 = num19 < 2;
-								if (flag48)
+								if (num19 < 2)
 								{
 									num19++;
 									list10.Add(card17);
@@ -1277,13 +1171,11 @@ namespace com.spring.paodekuai.card
 							}
 							else
 							{
-								bool flag49 = num21 != 1;
-								if (flag49)
+								if (num21 != 1)
 								{
 									break;
 								}
-								bool flag50 = num18 <= 0;
-								if (flag50)
+								if (num18 <= 0)
 								{
 									break;
 								}
@@ -1303,8 +1195,7 @@ namespace com.spring.paodekuai.card
 						CardLogic.Prompt(cardlist);
 						for (int num22 = 0; num22 < list11.Count; num22++)
 						{
-							bool flag51 = list10.Count < Count * 5;
-							if (flag51)
+							if (list10.Count < Count * 5)
 							{
 								list10.Add(list11[num22]);
 							}
@@ -1314,8 +1205,7 @@ namespace com.spring.paodekuai.card
 						// Shorter hands are allowed only when the player holds fewer cards than
 						// that. A chain that ran out before Count triples (num18 still above 0)
 						// is not offered.
-						bool flag52 = num18 == 0 && (list10.Count == Count * 5 || user.cardList.Count < Count * 5);
-						if (flag52)
+						if (num18 == 0 && (list10.Count == Count * 5 || user.cardList.Count < Count * 5))
 						{
 							CardList cardList9 = new CardList();
 							cardList9.cardList = list10;
@@ -1332,8 +1222,7 @@ namespace com.spring.paodekuai.card
 				{
 					Card card18 = cardlist[num23];
 					List<Card> list12 = new List<Card>();
-					bool flag53 = card18.suitType[6, 0] == 1 && card18.number > cardNumber;
-					if (flag53)
+					if (card18.suitType[6, 0] == 1 && card18.number > cardNumber)
 					{
 						Card item2 = cardlist[num23 - 1];
 						Card item3 = cardlist[num23 - 2];
@@ -1375,8 +1264,7 @@ namespace com.spring.paodekuai.card
 			{
 				Card card = user.cardList[i];
 				List<Card> list = new List<Card>();
-				bool flag = card.suitType[6, 0] == 1 && card.number != num;
-				if (flag)
+				if (card.suitType[6, 0] == 1 && card.number != num)
 				{
 					Card item = user.cardList[i - 1];
 					Card item2 = user.cardList[i - 2];
@@ -1402,9 +1290,8 @@ namespace com.spring.paodekuai.card
 		{
 			List<Card> list = cl;
 			List<Card> list2 = new List<Card>();
-			bool flag = list.Count >= 5;
 			List<Card> result;
-			if (flag)
+			if (list.Count >= 5)
 			{
 				Card card = list[list.Count - 1];
 				Card card2 = card;
@@ -1414,29 +1301,24 @@ namespace com.spring.paodekuai.card
 				{
 					Card card3 = list[i];
 					int num2 = card3.number - card2.number;
-					bool flag2 = num2 == 1;
-					if (flag2)
+					if (num2 == 1)
 					{
 						num++;
 						card2 = card3;
-						bool flag3 = card3.number != 12;
-						if (flag3)
+						if (card3.number != 12)
 						{
 							list2.Add(card3);
 						}
 					}
 					else
 					{
-						bool flag4 = num2 == 0;
-						if (!flag4)
+						if (num2 != 0)
 						{
-							bool flag5 = list2.Count < 5;
-							if (flag5)
+							if (list2.Count < 5)
 							{
 								card2 = card3;
 								list2.Clear();
-								bool flag6 = card3.number != 12;
-								if (flag6)
+								if (card3.number != 12)
 								{
 									list2.Add(card3);
 								}
@@ -1444,8 +1326,7 @@ namespace com.spring.paodekuai.card
 						}
 					}
 				}
-				bool flag7 = list2.Count >= 5;
-				if (flag7)
+				if (list2.Count >= 5)
 				{
 					result = list2;
 					return result;
@@ -1453,22 +1334,19 @@ namespace com.spring.paodekuai.card
 			}
 			else
 			{
-				bool flag8 = list.Count == 3;
-				if (flag8)
+				if (list.Count == 3)
 				{
 					Card card4 = list[0];
 					Card card5 = list[1];
 					Card card6 = list[2];
-					bool flag9 = card4.number == card5.number && card5.number != card6.number;
-					if (flag9)
+					if (card4.number == card5.number && card5.number != card6.number)
 					{
 						list2.Add(card4);
 						list2.Add(card5);
 						result = list2;
 						return result;
 					}
-					bool flag10 = card4.number != card5.number && card5.number == card6.number;
-					if (flag10)
+					if (card4.number != card5.number && card5.number == card6.number)
 					{
 						list2.Add(card5);
 						list2.Add(card6);
@@ -1491,9 +1369,8 @@ namespace com.spring.paodekuai.card
 			CardLogic.Compare(user);
 			List<Card> list = new List<Card>();
 			Card card = user.playCardList[0];
-			bool flag = card.suitType[cardType, 0] == 1 && card.number > cardNumber;
 			List<Card> result;
-			if (flag)
+			if (card.suitType[cardType, 0] == 1 && card.number > cardNumber)
 			{
 				list.Add(card);
 				switch (cardType)
@@ -1502,8 +1379,7 @@ namespace com.spring.paodekuai.card
 					for (int i = user.cardList.Count - 1; i >= 0; i--)
 					{
 						Card card2 = user.cardList[i];
-						bool flag2 = card.number == card2.number && card2.type != card.type;
-						if (flag2)
+						if (card.number == card2.number && card2.type != card.type)
 						{
 							list.Add(card2);
 							break;
@@ -1516,13 +1392,11 @@ namespace com.spring.paodekuai.card
 					for (int i = user.cardList.Count - 1; i >= 0; i--)
 					{
 						Card card3 = user.cardList[i];
-						bool flag3 = card.number == card3.number && card3.type != card.type;
-						if (flag3)
+						if (card.number == card3.number && card3.type != card.type)
 						{
 							list.Add(card3);
 							num++;
-							bool flag4 = num >= 2;
-							if (flag4)
+							if (num >= 2)
 							{
 								break;
 							}
@@ -1536,13 +1410,11 @@ namespace com.spring.paodekuai.card
 					for (int i = user.cardList.Count - 1; i >= 0; i--)
 					{
 						Card card4 = user.cardList[i];
-						bool flag5 = card.number == card4.number && card4.type != card.type;
-						if (flag5)
+						if (card.number == card4.number && card4.type != card.type)
 						{
 							list.Add(card4);
 							num2++;
-							bool flag6 = num2 >= 3;
-							if (flag6)
+							if (num2 >= 3)
 							{
 								break;
 							}
@@ -1572,9 +1444,8 @@ namespace com.spring.paodekuai.card
 			bool flag = false;
 			Card card = (user.playCardList[0].number < user.playCardList[1].number) ? user.playCardList[0] : user.playCardList[1];
 			Card card2 = (user.playCardList[0].number < user.playCardList[1].number) ? user.playCardList[1] : user.playCardList[0];
-			bool flag2 = card.number == 12 || card2.number == 12;
 			List<Card> result;
-			if (flag2)
+			if (card.number == 12 || card2.number == 12)
 			{
 				result = null;
 			}
@@ -1583,11 +1454,9 @@ namespace com.spring.paodekuai.card
 				for (int i = user.cardList.Count - 1; i >= 0; i--)
 				{
 					Card card3 = user.cardList[i];
-					bool flag3 = card3.type == card.type && card.number == card3.number && card3.number != 12;
-					if (flag3)
+					if (card3.type == card.type && card.number == card3.number && card3.number != 12)
 					{
-						bool flag4 = card3.suitType[2, 0] == 1;
-						if (flag4)
+						if (card3.suitType[2, 0] == 1)
 						{
 							list.Add(card3);
 							Card card4 = card3;
@@ -1596,18 +1465,15 @@ namespace com.spring.paodekuai.card
 							{
 								Card card5 = user.cardList[j];
 								int num2 = card5.number - card4.number;
-								bool flag5 = num2 == 1 && card5.number != 12;
-								if (flag5)
+								if (num2 == 1 && card5.number != 12)
 								{
 									num++;
 									card4 = card5;
-									bool flag6 = card5.number == card2.number;
-									if (flag6)
+									if (card5.number == card2.number)
 									{
 										flag = true;
 										list.Add(card2);
-										bool flag7 = num >= 5;
-										if (flag7)
+										if (num >= 5)
 										{
 											result = list;
 											return result;
@@ -1616,8 +1482,7 @@ namespace com.spring.paodekuai.card
 									else
 									{
 										list.Add(card5);
-										bool flag8 = flag && num >= 5;
-										if (flag8)
+										if (flag && num >= 5)
 										{
 											result = list;
 											return result;
@@ -1626,29 +1491,25 @@ namespace com.spring.paodekuai.card
 								}
 								else
 								{
-									bool flag9 = num2 == 0;
-									if (!flag9)
+									if (num2 != 0)
 									{
 										break;
 									}
 								}
 							}
-							bool flag10 = num < 5 && flag;
-							if (flag10)
+							if (num < 5 && flag)
 							{
 								card4 = card3;
 								for (int k = i + 1; k < user.cardList.Count; k++)
 								{
 									Card card6 = user.cardList[k];
 									int num3 = card4.number - card6.number;
-									bool flag11 = num3 == 1 && card6.number != 12;
-									if (flag11)
+									if (num3 == 1 && card6.number != 12)
 									{
 										num++;
 										list.Add(card6);
 										card4 = card6;
-										bool flag12 = num >= 5;
-										if (flag12)
+										if (num >= 5)
 										{
 											result = list;
 											return result;
@@ -1656,8 +1517,7 @@ namespace com.spring.paodekuai.card
 									}
 									else
 									{
-										bool flag13 = num3 == 0;
-										if (!flag13)
+										if (num3 != 0)
 										{
 											break;
 										}
@@ -1679,9 +1539,8 @@ namespace com.spring.paodekuai.card
 		public static bool isSola(PlayerData user)
 		{
 			List<Card> list = user.playCardList;
-			bool flag = list.Count > 1;
 			bool result;
-			if (flag)
+			if (list.Count > 1)
 			{
 				result = false;
 			}
@@ -1697,9 +1556,8 @@ namespace com.spring.paodekuai.card
 		public static bool isTwain(PlayerData user)
 		{
 			List<Card> list = user.playCardList;
-			bool flag = list.Count != 2;
 			bool result;
-			if (flag)
+			if (list.Count != 2)
 			{
 				result = false;
 			}
@@ -1707,8 +1565,7 @@ namespace com.spring.paodekuai.card
 			{
 				Card card = list[0];
 				Card card2 = list[1];
-				bool flag2 = card.number != card2.number;
-				if (flag2)
+				if (card.number != card2.number)
 				{
 					result = false;
 				}
@@ -1724,9 +1581,8 @@ namespace com.spring.paodekuai.card
 		
 		public static bool isTwainType(List<Card> cardlist)
 		{
-			bool flag = cardlist.Count != 2;
 			bool result;
-			if (flag)
+			if (cardlist.Count != 2)
 			{
 				result = false;
 			}
@@ -1734,8 +1590,7 @@ namespace com.spring.paodekuai.card
 			{
 				Card card = cardlist[0];
 				Card card2 = cardlist[1];
-				bool flag2 = card.number != card2.number;
-				if (flag2)
+				if (card.number != card2.number)
 				{
 					result = false;
 				}
@@ -1750,21 +1605,18 @@ namespace com.spring.paodekuai.card
 		public static bool isJoinTwain(PlayerData user)
 		{
 			List<Card> list = user.playCardList;
-			bool flag = list.Count >= 4 && list.Count % 2 == 0;
 			bool result;
 			// Pairs are expected adjacent and descending: each even index must equal the next
 			// card, and each pair's second card must be exactly one above the next pair.
-			if (flag)
+			if (list.Count >= 4 && list.Count % 2 == 0)
 			{
 				for (int i = 0; i < list.Count; i++)
 				{
-					bool flag2 = i % 2 == 0;
-					if (flag2)
+					if (i % 2 == 0)
 					{
 						Card card = list[i];
 						Card card2 = list[i + 1];
-						bool flag3 = card2.number != card.number;
-						if (flag3)
+						if (card2.number != card.number)
 						{
 							result = false;
 							return result;
@@ -1772,13 +1624,11 @@ namespace com.spring.paodekuai.card
 					}
 					else
 					{
-						bool flag4 = i < list.Count - 1;
-						if (flag4)
+						if (i < list.Count - 1)
 						{
 							Card card3 = list[i];
 							Card card4 = list[i + 1];
-							bool flag5 = card3.number - card4.number != 1;
-							if (flag5)
+							if (card3.number - card4.number != 1)
 							{
 								result = false;
 								return result;
@@ -1800,19 +1650,16 @@ namespace com.spring.paodekuai.card
 		
 		public static bool isJoinTwainType(List<Card> cardlist)
 		{
-			bool flag = cardlist.Count >= 4 && cardlist.Count % 2 == 0;
 			bool result;
-			if (flag)
+			if (cardlist.Count >= 4 && cardlist.Count % 2 == 0)
 			{
 				for (int i = 0; i < cardlist.Count; i++)
 				{
-					bool flag2 = i % 2 == 0;
-					if (flag2)
+					if (i % 2 == 0)
 					{
 						Card card = cardlist[i];
 						Card card2 = cardlist[i + 1];
-						bool flag3 = card2.number != card.number;
-						if (flag3)
+						if (card2.number != card.number)
 						{
 							result = false;
 							return result;
@@ -1820,13 +1667,11 @@ namespace com.spring.paodekuai.card
 					}
 					else
 					{
-						bool flag4 = i < cardlist.Count - 1;
-						if (flag4)
+						if (i < cardlist.Count - 1)
 						{
 							Card card3 = cardlist[i];
 							Card card4 = cardlist[i + 1];
-							bool flag5 = card3.number - card4.number != 1;
-							if (flag5)
+							if (card3.number - card4.number != 1)
 							{
 								result = false;
 								return result;
@@ -1846,15 +1691,13 @@ namespace com.spring.paodekuai.card
 		public static bool isBomb(PlayerData user)
 		{
 			List<Card> list = user.playCardList;
-			bool flag = list.Count == 4;
 			bool result;
-			if (flag)
+			if (list.Count == 4)
 			{
 				Card card = list[0];
 				foreach (Card current in list)
 				{
-					bool flag2 = card.number != current.number;
-					if (flag2)
+					if (card.number != current.number)
 					{
 						result = false;
 						return result;
@@ -1872,15 +1715,13 @@ namespace com.spring.paodekuai.card
 		
 		public static bool isBombType(List<Card> cardlist)
 		{
-			bool flag = cardlist.Count == 4;
 			bool result;
-			if (flag)
+			if (cardlist.Count == 4)
 			{
 				Card card = cardlist[0];
 				foreach (Card current in cardlist)
 				{
-					bool flag2 = card.number != current.number;
-					if (flag2)
+					if (card.number != current.number)
 					{
 						result = false;
 						return result;
@@ -1898,17 +1739,15 @@ namespace com.spring.paodekuai.card
 		public static bool isStraight(PlayerData user)
 		{
 			List<Card> list = user.playCardList;
-			bool flag = list.Count >= 5;
 			bool result;
-			if (flag)
+			if (list.Count >= 5)
 			{
 				for (int i = 0; i < list.Count - 1; i++)
 				{
 					Card card = list[i];
 					Card card2 = list[i + 1];
 					// A 12 may not appear anywhere except as the last, lowest card of a straight.
-					bool flag2 = card.number - card2.number != 1 || card.number == 12;
-					if (flag2)
+					if (card.number - card2.number != 1 || card.number == 12)
 					{
 						result = false;
 						return result;
@@ -1928,16 +1767,14 @@ namespace com.spring.paodekuai.card
 		
 		public static bool isStraightType(List<Card> cardlist)
 		{
-			bool flag = cardlist.Count >= 5;
 			bool result;
-			if (flag)
+			if (cardlist.Count >= 5)
 			{
 				for (int i = 0; i < cardlist.Count - 1; i++)
 				{
 					Card card = cardlist[i];
 					Card card2 = cardlist[i + 1];
-					bool flag2 = card.number - card2.number != 1 || card.number == 12;
-					if (flag2)
+					if (card.number - card2.number != 1 || card.number == 12)
 					{
 						result = false;
 						return result;
@@ -1961,30 +1798,26 @@ namespace com.spring.paodekuai.card
 		{
 			List<Card> list = user.playCardList;
 			int count = user.cardList.Count;
-			bool flag = count > 4;
-			bool flag2;
-			if (flag)
+			bool countFits;
+			if (count > 4)
 			{
-				flag2 = (list.Count == 5);
+				countFits = list.Count == 5;
 			}
 			else
 			{
-				flag2 = (list.Count >= 3);
+				countFits = list.Count >= 3;
 			}
-			bool flag3 = flag2;
-			if (flag3)
+			if (countFits)
 			{
 				int num = 0;
 				for (int i = 0; i < list.Count - 1; i++)
 				{
 					Card card = list[i];
 					Card card2 = list[i + 1];
-					bool flag4 = card.number == card2.number;
-					if (flag4)
+					if (card.number == card2.number)
 					{
 						num++;
-						bool flag5 = num == 2;
-						if (flag5)
+						if (num == 2)
 						{
 							user.myPlayCardNumber = card.number;
 							return true;
@@ -2001,20 +1834,17 @@ namespace com.spring.paodekuai.card
 		
 		public static bool isThreeType(List<Card> cardlist)
 		{
-			bool flag = cardlist.Count <= 5 && cardlist.Count >= 3;
-			if (flag)
+			if (cardlist.Count <= 5 && cardlist.Count >= 3)
 			{
 				int num = 0;
 				for (int i = 0; i < cardlist.Count - 1; i++)
 				{
 					Card card = cardlist[i];
 					Card card2 = cardlist[i + 1];
-					bool flag2 = card.number == card2.number;
-					if (flag2)
+					if (card.number == card2.number)
 					{
 						num++;
-						bool flag3 = num == 2;
-						if (flag3)
+						if (num == 2)
 						{
 							return true;
 						}
@@ -2034,25 +1864,21 @@ namespace com.spring.paodekuai.card
 		/// </summary>
 		public static bool isThreeTwain(List<Card> cardlist, int number)
 		{
-			bool flag = cardlist.Count == 5;
-			if (flag)
+			if (cardlist.Count == 5)
 			{
 				int num = -1;
 				for (int i = 0; i < cardlist.Count; i++)
 				{
 					Card card = cardlist[i];
-					bool flag2 = card.number != number;
-					if (flag2)
+					if (card.number != number)
 					{
-						bool flag3 = num == -1;
-						if (flag3)
+						if (num == -1)
 						{
 							num = card.number;
 						}
 						else
 						{
-							bool flag4 = num == card.number;
-							if (flag4)
+							if (num == card.number)
 							{
 								return true;
 							}
@@ -2074,8 +1900,7 @@ namespace com.spring.paodekuai.card
 			List<Card> list = user.playCardList;
 			int count = user.cardList.Count;
 			bool result;
-			bool flag = list.Count >= 6;
-			if (flag)
+			if (list.Count >= 6)
 			{
 				int num = 0;
 				List<CardList> list2 = new List<CardList>();
@@ -2083,12 +1908,10 @@ namespace com.spring.paodekuai.card
 				{
 					Card card = list[i];
 					Card card2 = list[i + 1];
-					bool flag2 = card.number == card2.number;
-					if (flag2)
+					if (card.number == card2.number)
 					{
 						num++;
-						bool flag3 = num == 2;
-						if (flag3)
+						if (num == 2)
 						{
 							List<Card> list3 = new List<Card>();
 							Card item = list[i - 1];
@@ -2106,8 +1929,7 @@ namespace com.spring.paodekuai.card
 						num = 0;
 					}
 				}
-				bool flag4 = list2.Count < 2;
-				if (flag4)
+				if (list2.Count < 2)
 				{
 					result = false;
 					return result;
@@ -2122,39 +1944,34 @@ namespace com.spring.paodekuai.card
 					CardList cardList3 = list2[j + 1];
 					Card card4 = cardList3.cardList[0];
 					int num4 = card3.number - card4.number;
-					bool flag5 = num4 != 1;
-					if (flag5)
+					if (num4 != 1)
 					{
 						num2 = 0;
 					}
 					else
 					{
 						num2++;
-						bool flag6 = num2 > num;
-						if (flag6)
+						if (num2 > num)
 						{
 							num = num2;
 							num3 = card3.number + num2 - 1;
 						}
 					}
 				}
-				bool flag7 = num == 0;
-				if (flag7)
+				if (num == 0)
 				{
 					result = false;
 					return result;
 				}
 				num++;
-				bool flag8 = count < num * 5 && list.Count == count;
-				if (flag8)
+				if (count < num * 5 && list.Count == count)
 				{
 					user.myPlayCardNumber = num3;
 					user.myPlayCardCount = num;
 					result = true;
 					return result;
 				}
-				bool flag9 = list.Count == num * 5;
-				if (flag9)
+				if (list.Count == num * 5)
 				{
 					user.myPlayCardNumber = num3;
 					user.myPlayCardCount = num;
@@ -2169,8 +1986,7 @@ namespace com.spring.paodekuai.card
 		public static bool isJoinThreeType(List<Card> cardlist)
 		{
 			bool result;
-			bool flag = cardlist.Count >= 6;
-			if (flag)
+			if (cardlist.Count >= 6)
 			{
 				int num = 0;
 				List<CardList> list = new List<CardList>();
@@ -2178,12 +1994,10 @@ namespace com.spring.paodekuai.card
 				{
 					Card card = cardlist[i];
 					Card card2 = cardlist[i + 1];
-					bool flag2 = card.number == card2.number;
-					if (flag2)
+					if (card.number == card2.number)
 					{
 						num++;
-						bool flag3 = num == 2;
-						if (flag3)
+						if (num == 2)
 						{
 							List<Card> list2 = new List<Card>();
 							Card item = cardlist[i - 1];
@@ -2201,8 +2015,7 @@ namespace com.spring.paodekuai.card
 						num = 0;
 					}
 				}
-				bool flag4 = list.Count < 2;
-				if (flag4)
+				if (list.Count < 2)
 				{
 					result = false;
 					return result;
@@ -2216,31 +2029,27 @@ namespace com.spring.paodekuai.card
 					CardList cardList3 = list[j + 1];
 					Card card4 = cardList3.cardList[0];
 					int num3 = card3.number - card4.number;
-					bool flag5 = num3 != 1;
-					if (flag5)
+					if (num3 != 1)
 					{
 						num2 = 0;
 					}
 					else
 					{
 						num2++;
-						bool flag6 = num2 > num;
-						if (flag6)
+						if (num2 > num)
 						{
 							num = num2;
 						}
 					}
 				}
-				bool flag7 = num == 0;
-				if (flag7)
+				if (num == 0)
 				{
 					result = false;
 					return result;
 				}
 				// Looser than isJoinThree: any total up to five cards per chained triple is
 				// accepted.
-				bool flag8 = cardlist.Count <= (num + 1) * 5;
-				if (flag8)
+				if (cardlist.Count <= (num + 1) * 5)
 				{
 					result = true;
 					return result;
@@ -2262,8 +2071,7 @@ namespace com.spring.paodekuai.card
 				for (int j = i + 1; j < cardlist.Count; j++)
 				{
 					Card card2 = cardlist[j];
-					bool flag = card2.number > card.number;
-					if (flag)
+					if (card2.number > card.number)
 					{
 						Card card3 = card;
 						card = card2;
