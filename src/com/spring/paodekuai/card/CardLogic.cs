@@ -405,7 +405,7 @@ namespace com.spring.paodekuai.card
 				}
 				k--;
 			}
-			// Chain pass, run from the lowest card up. num counts distinct rank steps and num2
+			// Chain pass, run from the lowest card up. steps counts distinct rank steps and span
 			// counts every card spanned, duplicates included, so the marking loop reaches each
 			// card of the run. The number 12 is excluded from straights and ends a run.
 			int l = cardlist.Count - 1;
@@ -415,8 +415,8 @@ namespace com.spring.paodekuai.card
 				if (card9.suitType[2, 0] == 0 && card9.number != 12 && l >= 4)
 				{
 					Card card10 = card9;
-					int num = 0;
-					int num2 = 0;
+					int steps = 0;
+					int span = 0;
 					for (int m = l - 1; m >= 0; m--)
 					{
 						Card card11 = cardlist[m];
@@ -424,18 +424,18 @@ namespace com.spring.paodekuai.card
 						{
 							break;
 						}
-						int num3 = card11.number - card10.number;
+						int diff = card11.number - card10.number;
 						card10 = card11;
-						if (num3 == 1)
+						if (diff == 1)
 						{
-							num++;
-							num2++;
+							steps++;
+							span++;
 						}
 						else
 						{
-							if (num3 == 0)
+							if (diff == 0)
 							{
-								num2++;
+								span++;
 							}
 							else
 							{
@@ -444,16 +444,16 @@ namespace com.spring.paodekuai.card
 						}
 					}
 					// A straight needs 5 distinct numbers, that is 4 steps. For example,
-					// 3,4,4,5,6,7 gives num=4 and num2=5, so all six cards get length 5.
-					if (num >= 4)
+					// 3,4,4,5,6,7 gives steps=4 and span=5, so all six cards get length 5.
+					if (steps >= 4)
 					{
-						while (num2 >= 0)
+						while (span >= 0)
 						{
-							Card card12 = cardlist[l - num2];
+							Card card12 = cardlist[l - span];
 							card12.suitType[0, 0] = 1;
 							card12.suitType[2, 0] = 1;
-							card12.suitType[2, 1] = num + 1;
-							num2--;
+							card12.suitType[2, 1] = steps + 1;
+							span--;
 						}
 					}
 				}
@@ -462,27 +462,27 @@ namespace com.spring.paodekuai.card
 				if (card9.suitType[5, 0] == 0 && card9.suitType[4, 0] != 0 && l >= 5)
 				{
 					Card card13 = card9;
-					int num4 = 0;
-					int num5 = 0;
+					int steps = 0;
+					int span = 0;
 					for (int n = l - 1; n >= 0; n--)
 					{
 						Card card14 = cardlist[n];
-						int num6 = card14.number - card13.number;
+						int diff = card14.number - card13.number;
 						card13 = card14;
 						if (card14.suitType[4, 0] == 0)
 						{
 							break;
 						}
-						if (num6 == 1)
+						if (diff == 1)
 						{
-							num4++;
-							num5++;
+							steps++;
+							span++;
 						}
 						else
 						{
-							if (num6 == 0)
+							if (diff == 0)
 							{
-								num5++;
+								span++;
 							}
 							else
 							{
@@ -490,15 +490,15 @@ namespace com.spring.paodekuai.card
 							}
 						}
 					}
-					if (num4 >= 1)
+					if (steps >= 1)
 					{
-						while (num5 >= 0)
+						while (span >= 0)
 						{
-							Card card15 = cardlist[l - num5];
+							Card card15 = cardlist[l - span];
 							card15.suitType[0, 0] = 1;
 							card15.suitType[5, 0] = 1;
-							card15.suitType[5, 1] = num4 + 1;
-							num5--;
+							card15.suitType[5, 1] = steps + 1;
+							span--;
 						}
 					}
 				}
@@ -507,27 +507,27 @@ namespace com.spring.paodekuai.card
 				if (card9.suitType[3, 0] == 0 && card9.suitType[1, 0] != 0 && l >= 3)
 				{
 					Card card16 = card9;
-					int num7 = 0;
-					int num8 = 0;
-					for (int num9 = l - 1; num9 >= 0; num9--)
+					int steps = 0;
+					int span = 0;
+					for (int m = l - 1; m >= 0; m--)
 					{
-						Card card17 = cardlist[num9];
-						int num10 = card17.number - card16.number;
+						Card card17 = cardlist[m];
+						int diff = card17.number - card16.number;
 						card16 = card17;
 						if (card17.suitType[1, 0] == 0)
 						{
 							break;
 						}
-						if (num10 == 1)
+						if (diff == 1)
 						{
-							num7++;
-							num8++;
+							steps++;
+							span++;
 						}
 						else
 						{
-							if (num10 == 0)
+							if (diff == 0)
 							{
-								num8++;
+								span++;
 							}
 							else
 							{
@@ -535,15 +535,15 @@ namespace com.spring.paodekuai.card
 							}
 						}
 					}
-					if (num7 >= 1)
+					if (steps >= 1)
 					{
-						while (num8 >= 0)
+						while (span >= 0)
 						{
-							Card card18 = cardlist[l - num8];
+							Card card18 = cardlist[l - span];
 							card18.suitType[0, 0] = 1;
 							card18.suitType[3, 0] = 1;
-							card18.suitType[3, 1] = num7 + 1;
-							num8--;
+							card18.suitType[3, 1] = steps + 1;
+							span--;
 						}
 					}
 				}
@@ -834,10 +834,10 @@ namespace com.spring.paodekuai.card
 			List<Card> cardlist = new List<Card>(user.cardList.ToArray());
 			CardLogic.cardListSort(cardlist);
 			CardLogic.Prompt(cardlist);
-			List<CardList> list2 = new List<CardList>();
+			List<CardList> bombs = new List<CardList>();
 			if (cardType != 6)
 			{
-				CardLogic.playHandBomb(list2, cardlist);
+				CardLogic.playHandBomb(bombs, cardlist);
 			}
 			// Flags are rebuilt after the bombs are removed, so the remaining cards no longer show
 			// bomb membership.
@@ -846,7 +846,7 @@ namespace com.spring.paodekuai.card
 			{
 			case 0:
 			{
-				int num = 0;
+				int lastNumber = 0;
 				// A hand of bombs only leaves the working copy empty; its bombs follow below.
 				if (isAlong && cardlist.Count > 0)
 				{
@@ -867,9 +867,9 @@ namespace com.spring.paodekuai.card
 					for (int i = cardlist.Count - 1; i >= 0; i--)
 					{
 						Card card2 = cardlist[i];
-						if (card2.number > cardNumber && num != card2.number)
+						if (card2.number > cardNumber && lastNumber != card2.number)
 						{
-							num = card2.number;
+							lastNumber = card2.number;
 							List<Card> list4 = new List<Card>();
 							list4.Add(card2);
 							CardList cardList2 = new CardList();
@@ -884,14 +884,14 @@ namespace com.spring.paodekuai.card
 			}
 			case 1:
 			{
-				int num2 = -1;
+				int lastNumber = -1;
 				for (int j = cardlist.Count - 1; j >= 0; j--)
 				{
 					Card card3 = cardlist[j];
 					List<Card> list5 = new List<Card>();
-					if (card3.suitType[1, 0] == 1 && card3.number > cardNumber && card3.number != num2)
+					if (card3.suitType[1, 0] == 1 && card3.number > cardNumber && card3.number != lastNumber)
 					{
-						num2 = card3.number;
+						lastNumber = card3.number;
 						Card item = cardlist[j - 1];
 						list5.Add(card3);
 						list5.Add(item);
@@ -908,61 +908,61 @@ namespace com.spring.paodekuai.card
 			}
 			case 2:
 			{
-				int num3 = -1;
+				int lastTop = -1;
 				for (int k = cardlist.Count - 1; k >= 0; k--)
 				{
 					List<Card> list6 = new List<Card>();
 					Card card4 = cardlist[k];
-					if (card4.suitType[2, 0] == 1 && card4.number > cardNumber && card4.suitType[2, 1] >= Count && card4.number > num3)
+					if (card4.suitType[2, 0] == 1 && card4.number > cardNumber && card4.suitType[2, 1] >= Count && card4.number > lastTop)
 					{
 						list6.Add(card4);
 						Card card5 = card4;
 						// Extends the chain toward lower numbers first, then toward higher numbers
 						// if it is still short. Duplicate numbers are skipped rather than added,
 						// so each straight holds one card per number.
-						int num4 = Count - 1;
+						int needed = Count - 1;
 						for (int l = k + 1; l < cardlist.Count; l++)
 						{
 							Card card6 = cardlist[l];
-							int num6 = card5.number - card6.number;
-							if (num6 == 1 && card6.number != 12)
+							int step = card5.number - card6.number;
+							if (step == 1 && card6.number != 12)
 							{
-								num4--;
+								needed--;
 								card5 = card6;
 								list6.Add(card6);
-								if (num4 == 0)
+								if (needed == 0)
 								{
 									break;
 								}
 							}
 							else
 							{
-								if (num6 != 0)
+								if (step != 0)
 								{
 									break;
 								}
 							}
 						}
-						if (num4 > 0)
+						if (needed > 0)
 						{
 							card5 = card4;
 							for (int l = k - 1; l >= 0; l--)
 							{
 								Card card7 = cardlist[l];
-								int num7 = card7.number - card5.number;
-								if (num7 == 1 && card7.number != 12)
+								int step = card7.number - card5.number;
+								if (step == 1 && card7.number != 12)
 								{
-									num4--;
+									needed--;
 									list6.Add(card7);
 									card5 = card7;
-									if (num4 == 0)
+									if (needed == 0)
 									{
 										break;
 									}
 								}
 								else
 								{
-									if (num7 != 0)
+									if (step != 0)
 									{
 										break;
 									}
@@ -977,23 +977,23 @@ namespace com.spring.paodekuai.card
 						// The list is sorted descending, so list6[0] is the straight's top card.
 						// Later starts must exceed it, which avoids suggesting overlapping
 						// straights.
-						num3 = list6[0].number;
+						lastTop = list6[0].number;
 					}
 				}
 				break;
 			}
 			case 3:
 			{
-				int num8 = -1;
+				int lastTop = -1;
 				for (int m = cardlist.Count - 1; m >= 0; m--)
 				{
 					List<Card> list7 = new List<Card>();
 					Card card8 = cardlist[m];
-					if (card8.suitType[3, 0] == 1 && card8.number > cardNumber && card8.suitType[3, 1] >= Count && card8.number > num8)
+					if (card8.suitType[3, 0] == 1 && card8.number > cardNumber && card8.suitType[3, 1] >= Count && card8.number > lastTop)
 					{
 						Card card9 = card8;
-						int num9 = Count - 1;
-						int num10 = 0;
+						int needed = Count - 1;
+						int sameCount = 0;
 						list7.Add(card8);
 						for (int n = m + 1; n < cardlist.Count; n++)
 						{
@@ -1002,43 +1002,43 @@ namespace com.spring.paodekuai.card
 							{
 								break;
 							}
-							int num11 = card9.number - card10.number;
-							if (num11 == 1)
+							int step = card9.number - card10.number;
+							if (step == 1)
 							{
-								if (num9 == 0)
+								if (needed == 0)
 								{
 									break;
 								}
-								num10 = 0;
-								num9--;
+								sameCount = 0;
+								needed--;
 								card9 = card10;
 								list7.Add(card10);
 							}
 							else
 							{
-								if (num11 == 0)
+								if (step == 0)
 								{
 									// Allows at most one extra card of the same number per rank,
 									// giving exactly two cards per step of the pair chain.
-									if (num10 < 1)
+									if (sameCount < 1)
 									{
-										num10++;
+										sameCount++;
 										list7.Add(card10);
 									}
 								}
 								else
 								{
-									if (num11 != 0)
+									if (step != 0)
 									{
 										break;
 									}
 								}
 							}
 						}
-						if (num9 > 0)
+						if (needed > 0)
 						{
 							card9 = card8;
-							num10 = 0;
+							sameCount = 0;
 							for (int n = m - 1; n >= 0; n--)
 							{
 								Card card11 = cardlist[n];
@@ -1046,31 +1046,31 @@ namespace com.spring.paodekuai.card
 								{
 									break;
 								}
-								int num12 = card11.number - card9.number;
-								if (num12 == 1)
+								int step = card11.number - card9.number;
+								if (step == 1)
 								{
-									if (num9 == 0)
+									if (needed == 0)
 									{
 										break;
 									}
-									num10 = 0;
-									num9--;
+									sameCount = 0;
+									needed--;
 									list7.Add(card11);
 									card9 = card11;
 								}
 								else
 								{
-									if (num12 == 0)
+									if (step == 0)
 									{
-										if (num10 < 1)
+										if (sameCount < 1)
 										{
-											num10++;
+											sameCount++;
 											list7.Add(card11);
 										}
 									}
 									else
 									{
-										if (num12 != 0)
+										if (step != 0)
 										{
 											break;
 										}
@@ -1088,23 +1088,23 @@ namespace com.spring.paodekuai.card
 						cardList5.cardValue = 3;
 						CardLogic.cardListSort(cardList5.cardList);
 						list.Add(cardList5);
-						num8 = list7[0].number;
+						lastTop = list7[0].number;
 					}
 				}
 				break;
 			}
 			case 4:
 			{
-				int num13 = -1;
-				for (int num14 = cardlist.Count - 1; num14 >= 0; num14--)
+				int lastNumber = -1;
+				for (int i = cardlist.Count - 1; i >= 0; i--)
 				{
-					Card card12 = cardlist[num14];
+					Card card12 = cardlist[i];
 					List<Card> list8 = new List<Card>();
-					if (card12.suitType[4, 0] == 1 && card12.number > cardNumber && card12.number != num13)
+					if (card12.suitType[4, 0] == 1 && card12.number > cardNumber && card12.number != lastNumber)
 					{
-						num13 = card12.number;
-						Card card13 = cardlist[num14 - 1];
-						Card card14 = cardlist[num14 - 2];
+						lastNumber = card12.number;
+						Card card13 = cardlist[i - 1];
+						Card card14 = cardlist[i - 2];
 						list8.Add(card12);
 						list8.Add(card13);
 						list8.Add(card14);
@@ -1114,15 +1114,15 @@ namespace com.spring.paodekuai.card
 						List<Card> cardList6 = new List<Card>(cardlist.ToArray());
 						CardLogic.removeCardList(list8, cardList6);
 						CardLogic.Prompt(cardList6);
-						List<Card> list9 = CardLogic.chooseAloneCard(cardList6, 0, 2);
+						List<Card> kickers = CardLogic.chooseAloneCard(cardList6, 0, 2);
 						// Prompt and chooseAloneCard rebuilt the flags of the cards shared with the
 						// working hand, so they are set again for the next triple.
 						CardLogic.Prompt(cardlist);
-						for (int num15 = 0; num15 < list9.Count; num15++)
+						for (int j = 0; j < kickers.Count; j++)
 						{
 							if (list8.Count < 5)
 							{
-								list8.Add(list9[num15]);
+								list8.Add(kickers[j]);
 							}
 						}
 						if (list8.Count == 5 || user.cardList.Count < 5)
@@ -1138,50 +1138,50 @@ namespace com.spring.paodekuai.card
 			}
 			case 5:
 			{
-				int num16 = -1;
+				int lastNumber = -1;
 				// This case scans user.cardList rather than the working copy, so it relies on the
 				// flags Compare or Prompt left on the player's own cards. The chain grows upward
 				// from card15, so its top, Count - 1 above card15, is what must beat the table.
-				for (int num17 = user.cardList.Count - 1; num17 >= 0; num17--)
+				for (int i = user.cardList.Count - 1; i >= 0; i--)
 				{
-					Card card15 = user.cardList[num17];
+					Card card15 = user.cardList[i];
 					List<Card> list10 = new List<Card>();
-					if (card15.suitType[5, 0] == 1 && card15.number + Count - 1 > cardNumber && card15.suitType[5, 1] >= Count && card15.number != num16)
+					if (card15.suitType[5, 0] == 1 && card15.number + Count - 1 > cardNumber && card15.suitType[5, 1] >= Count && card15.number != lastNumber)
 					{
-						num16 = card15.number;
-						int num18 = Count - 1;
+						lastNumber = card15.number;
+						int needed = Count - 1;
 						Card card16 = card15;
-						int num19 = 0;
+						int sameCount = 0;
 						list10.Add(card15);
-						for (int num20 = num17 - 1; num20 >= 0; num20--)
+						for (int j = i - 1; j >= 0; j--)
 						{
-							Card card17 = user.cardList[num20];
+							Card card17 = user.cardList[j];
 							if (card17.suitType[5, 0] != 1)
 							{
 								break;
 							}
-							int num21 = card17.number - card16.number;
-							if (num21 == 0)
+							int step = card17.number - card16.number;
+							if (step == 0)
 							{
-								if (num19 < 2)
+								if (sameCount < 2)
 								{
-									num19++;
+									sameCount++;
 									list10.Add(card17);
 								}
 							}
 							else
 							{
-								if (num21 != 1)
+								if (step != 1)
 								{
 									break;
 								}
-								if (num18 <= 0)
+								if (needed <= 0)
 								{
 									break;
 								}
-								num18--;
+								needed--;
 								card16 = card17;
-								num19 = 0;
+								sameCount = 0;
 								list10.Add(card17);
 							}
 						}
@@ -1189,23 +1189,23 @@ namespace com.spring.paodekuai.card
 						List<Card> cardList8 = new List<Card>(cardlist.ToArray());
 						CardLogic.removeCardList(list10, cardList8);
 						CardLogic.Prompt(cardList8);
-						List<Card> list11 = CardLogic.chooseAloneCard(cardList8, 0, Count * 2);
+						List<Card> kickers = CardLogic.chooseAloneCard(cardList8, 0, Count * 2);
 						// Prompt and chooseAloneCard rebuilt the flags of the cards shared with the
 						// hand, so they are set again for the next start.
 						CardLogic.Prompt(cardlist);
-						for (int num22 = 0; num22 < list11.Count; num22++)
+						for (int k = 0; k < kickers.Count; k++)
 						{
 							if (list10.Count < Count * 5)
 							{
-								list10.Add(list11[num22]);
+								list10.Add(kickers[k]);
 							}
 						}
 						// Each triple in the chain carries two kickers, so a chain of Count
 						// triples totals Count*5 cards. For example, 2 triples make 10 cards.
 						// Shorter hands are allowed only when the player holds fewer cards than
-						// that. A chain that ran out before Count triples (num18 still above 0)
+						// that. A chain that ran out before Count triples (needed still above 0)
 						// is not offered.
-						if (num18 == 0 && (list10.Count == Count * 5 || user.cardList.Count < Count * 5))
+						if (needed == 0 && (list10.Count == Count * 5 || user.cardList.Count < Count * 5))
 						{
 							CardList cardList9 = new CardList();
 							cardList9.cardList = list10;
@@ -1218,15 +1218,15 @@ namespace com.spring.paodekuai.card
 			}
 			case 6:
 			{
-				for (int num23 = cardlist.Count - 1; num23 > 0; num23--)
+				for (int i = cardlist.Count - 1; i > 0; i--)
 				{
-					Card card18 = cardlist[num23];
+					Card card18 = cardlist[i];
 					List<Card> list12 = new List<Card>();
 					if (card18.suitType[6, 0] == 1 && card18.number > cardNumber)
 					{
-						Card item2 = cardlist[num23 - 1];
-						Card item3 = cardlist[num23 - 2];
-						Card item4 = cardlist[num23 - 3];
+						Card item2 = cardlist[i - 1];
+						Card item3 = cardlist[i - 2];
+						Card item4 = cardlist[i - 3];
 						list12.Add(card18);
 						list12.Add(item2);
 						list12.Add(item3);
@@ -1239,15 +1239,15 @@ namespace com.spring.paodekuai.card
 						cardList10.cardValue = 6;
 						cardList10.cardList = list12;
 						list.Add(cardList10);
-						num23 -= 3;
+						i -= 3;
 					}
 				}
 				break;
 			}
 			}
-			for (int num24 = 0; num24 < list2.Count; num24++)
+			for (int i = 0; i < bombs.Count; i++)
 			{
-				CardList item = list2[num24];
+				CardList item = bombs[i];
 				list.Add(item);
 			}
 			return list;
