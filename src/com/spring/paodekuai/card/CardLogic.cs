@@ -50,47 +50,47 @@ namespace com.spring.paodekuai.card
 			int result;
 			if (CardLogic.isSola(user))
 			{
-				result = 0;
+				result = SUIC_PATTERNS_SOLA;
 			}
 			else
 			{
 				if (CardLogic.isTwain(user))
 				{
-					result = 1;
+					result = SUIC_PATTERNS_TWAIN;
 				}
 				else
 				{
 					if (CardLogic.isJoinTwain(user))
 					{
-						result = 3;
+						result = SUIC_PATTERNS_JOINTWAIN;
 					}
 					else
 					{
 						if (CardLogic.isBomb(user))
 						{
-							result = 6;
+							result = SUIC_PATTERNS_BOMB;
 						}
 						else
 						{
 							if (CardLogic.isStraight(user))
 							{
-								result = 2;
+								result = SUIC_PATTERNS_STRAIGHT;
 							}
 							else
 							{
 								if (CardLogic.isThree(user))
 								{
-									result = 4;
+									result = SUIC_PATTERNS_THREE;
 								}
 								else
 								{
 									if (CardLogic.isJoinThree(user))
 									{
-										result = 5;
+										result = SUIC_PATTERNS_JOINTHREE;
 									}
 									else
 									{
-										result = -1;
+										result = SUIC_PATTERNS_NO;
 									}
 								}
 							}
@@ -110,41 +110,41 @@ namespace com.spring.paodekuai.card
 			int result;
 			if (CardLogic.isTwainType(cardlist))
 			{
-				result = 1;
+				result = SUIC_PATTERNS_TWAIN;
 			}
 			else
 			{
 				if (CardLogic.isJoinTwainType(cardlist))
 				{
-					result = 3;
+					result = SUIC_PATTERNS_JOINTWAIN;
 				}
 				else
 				{
 					if (CardLogic.isBombType(cardlist))
 					{
-						result = 6;
+						result = SUIC_PATTERNS_BOMB;
 					}
 					else
 					{
 						if (CardLogic.isStraightType(cardlist))
 						{
-							result = 2;
+							result = SUIC_PATTERNS_STRAIGHT;
 						}
 						else
 						{
 							if (CardLogic.isThreeType(cardlist))
 							{
-								result = 4;
+								result = SUIC_PATTERNS_THREE;
 							}
 							else
 							{
 								if (CardLogic.isJoinThreeType(cardlist))
 								{
-									result = 5;
+									result = SUIC_PATTERNS_JOINTHREE;
 								}
 								else
 								{
-									result = -1;
+									result = SUIC_PATTERNS_NO;
 								}
 							}
 						}
@@ -180,40 +180,40 @@ namespace com.spring.paodekuai.card
 			{
 				switch (cardType)
 				{
-				case 0:
+				case SUIC_PATTERNS_SOLA:
 					result = true;
 					break;
-				case 1:
+				case SUIC_PATTERNS_TWAIN:
 					if (count >= 2)
 					{
 						result = true;
 					}
 					break;
-				case 2:
+				case SUIC_PATTERNS_STRAIGHT:
 					if (count >= cardTypeCount)
 					{
 						result = true;
 					}
 					break;
-				case 3:
+				case SUIC_PATTERNS_JOINTWAIN:
 					if (count >= cardTypeCount * 2)
 					{
 						result = true;
 					}
 					break;
-				case 4:
+				case SUIC_PATTERNS_THREE:
 					if (count >= 3)
 					{
 						result = true;
 					}
 					break;
-				case 5:
+				case SUIC_PATTERNS_JOINTHREE:
 					if (count >= cardTypeCount * 3)
 					{
 						result = true;
 					}
 					break;
-				case 6:
+				case SUIC_PATTERNS_BOMB:
 					if (count >= 4)
 					{
 						result = true;
@@ -235,7 +235,7 @@ namespace com.spring.paodekuai.card
 			bool result = false;
 			// When isPondCardBomb is set, a player holding a bomb counts as able to answer any
 			// non-bomb table hand.
-			if (isPondCardBomb && cardType != 6 && user.isBomb)
+			if (isPondCardBomb && cardType != SUIC_PATTERNS_BOMB && user.isBomb)
 			{
 				result = true;
 			}
@@ -243,7 +243,7 @@ namespace com.spring.paodekuai.card
 			{
 				switch (cardType)
 				{
-				case 0:
+				case SUIC_PATTERNS_SOLA:
 				{
 					Card card = cardlist[0];
 					if (card.number > cardNumber)
@@ -252,7 +252,7 @@ namespace com.spring.paodekuai.card
 					}
 					break;
 				}
-				case 1:
+				case SUIC_PATTERNS_TWAIN:
 					foreach (Card current in cardlist)
 					{
 						if (current.suitType[1, 0] == 1 && current.number > cardNumber)
@@ -262,7 +262,7 @@ namespace com.spring.paodekuai.card
 						}
 					}
 					break;
-				case 2:
+				case SUIC_PATTERNS_STRAIGHT:
 					foreach (Card current2 in cardlist)
 					{
 						if (current2.suitType[2, 0] == 1 && current2.number > cardNumber && current2.suitType[2, 1] >= cardTypeCount)
@@ -272,7 +272,7 @@ namespace com.spring.paodekuai.card
 						}
 					}
 					break;
-				case 3:
+				case SUIC_PATTERNS_JOINTWAIN:
 					foreach (Card current3 in cardlist)
 					{
 						if (current3.suitType[3, 0] == 1 && current3.number > cardNumber && current3.suitType[3, 1] >= cardTypeCount)
@@ -282,7 +282,7 @@ namespace com.spring.paodekuai.card
 						}
 					}
 					break;
-				case 4:
+				case SUIC_PATTERNS_THREE:
 					foreach (Card current4 in cardlist)
 					{
 						if (current4.suitType[4, 0] == 1 && current4.number > cardNumber)
@@ -292,7 +292,7 @@ namespace com.spring.paodekuai.card
 						}
 					}
 					break;
-				case 5:
+				case SUIC_PATTERNS_JOINTHREE:
 					foreach (Card current5 in cardlist)
 					{
 						if (current5.suitType[5, 0] == 1 && current5.number > cardNumber && current5.suitType[5, 1] >= cardTypeCount)
@@ -302,7 +302,7 @@ namespace com.spring.paodekuai.card
 						}
 					}
 					break;
-				case 6:
+				case SUIC_PATTERNS_BOMB:
 					foreach (Card current6 in cardlist)
 					{
 						if (current6.suitType[6, 0] == 1 && current6.number > cardNumber)
@@ -835,7 +835,7 @@ namespace com.spring.paodekuai.card
 			CardLogic.cardListSort(cardlist);
 			CardLogic.Prompt(cardlist);
 			List<CardList> bombs = new List<CardList>();
-			if (cardType != 6)
+			if (cardType != SUIC_PATTERNS_BOMB)
 			{
 				CardLogic.playHandBomb(bombs, cardlist);
 			}
@@ -844,7 +844,7 @@ namespace com.spring.paodekuai.card
 			CardLogic.Prompt(cardlist);
 			switch (cardType)
 			{
-			case 0:
+			case SUIC_PATTERNS_SOLA:
 			{
 				int lastNumber = 0;
 				// A hand of bombs only leaves the working copy empty; its bombs follow below.
@@ -882,7 +882,7 @@ namespace com.spring.paodekuai.card
 				}
 				break;
 			}
-			case 1:
+			case SUIC_PATTERNS_TWAIN:
 			{
 				int lastNumber = -1;
 				for (int j = cardlist.Count - 1; j >= 0; j--)
@@ -906,7 +906,7 @@ namespace com.spring.paodekuai.card
 				}
 				break;
 			}
-			case 2:
+			case SUIC_PATTERNS_STRAIGHT:
 			{
 				int lastTop = -1;
 				for (int k = cardlist.Count - 1; k >= 0; k--)
@@ -982,7 +982,7 @@ namespace com.spring.paodekuai.card
 				}
 				break;
 			}
-			case 3:
+			case SUIC_PATTERNS_JOINTWAIN:
 			{
 				int lastTop = -1;
 				for (int m = cardlist.Count - 1; m >= 0; m--)
@@ -1093,7 +1093,7 @@ namespace com.spring.paodekuai.card
 				}
 				break;
 			}
-			case 4:
+			case SUIC_PATTERNS_THREE:
 			{
 				int lastNumber = -1;
 				for (int i = cardlist.Count - 1; i >= 0; i--)
@@ -1136,7 +1136,7 @@ namespace com.spring.paodekuai.card
 				}
 				break;
 			}
-			case 5:
+			case SUIC_PATTERNS_JOINTHREE:
 			{
 				int lastNumber = -1;
 				// This case scans user.cardList rather than the working copy, so it relies on the
@@ -1216,7 +1216,7 @@ namespace com.spring.paodekuai.card
 				}
 				break;
 			}
-			case 6:
+			case SUIC_PATTERNS_BOMB:
 			{
 				for (int i = cardlist.Count - 1; i > 0; i--)
 				{
@@ -1375,7 +1375,7 @@ namespace com.spring.paodekuai.card
 				list.Add(card);
 				switch (cardType)
 				{
-				case 1:
+				case SUIC_PATTERNS_TWAIN:
 					for (int i = user.cardList.Count - 1; i >= 0; i--)
 					{
 						Card card2 = user.cardList[i];
@@ -1386,7 +1386,7 @@ namespace com.spring.paodekuai.card
 						}
 					}
 					break;
-				case 4:
+				case SUIC_PATTERNS_THREE:
 				{
 					int num = 0;
 					for (int i = user.cardList.Count - 1; i >= 0; i--)
@@ -1404,7 +1404,7 @@ namespace com.spring.paodekuai.card
 					}
 					break;
 				}
-				case 6:
+				case SUIC_PATTERNS_BOMB:
 				{
 					int num2 = 0;
 					for (int i = user.cardList.Count - 1; i >= 0; i--)
