@@ -255,7 +255,7 @@ namespace com.spring.paodekuai.card
 				case SUIC_PATTERNS_TWAIN:
 					foreach (Card current in cardlist)
 					{
-						if (current.suitType[1, 0] == 1 && current.number > cardNumber)
+						if (current.suitType[SUIC_PATTERNS_TWAIN, 0] == 1 && current.number > cardNumber)
 						{
 							result = true;
 							break;
@@ -265,7 +265,7 @@ namespace com.spring.paodekuai.card
 				case SUIC_PATTERNS_STRAIGHT:
 					foreach (Card current2 in cardlist)
 					{
-						if (current2.suitType[2, 0] == 1 && current2.number > cardNumber && current2.suitType[2, 1] >= cardTypeCount)
+						if (current2.suitType[SUIC_PATTERNS_STRAIGHT, 0] == 1 && current2.number > cardNumber && current2.suitType[SUIC_PATTERNS_STRAIGHT, 1] >= cardTypeCount)
 						{
 							result = true;
 							break;
@@ -275,7 +275,7 @@ namespace com.spring.paodekuai.card
 				case SUIC_PATTERNS_JOINTWAIN:
 					foreach (Card current3 in cardlist)
 					{
-						if (current3.suitType[3, 0] == 1 && current3.number > cardNumber && current3.suitType[3, 1] >= cardTypeCount)
+						if (current3.suitType[SUIC_PATTERNS_JOINTWAIN, 0] == 1 && current3.number > cardNumber && current3.suitType[SUIC_PATTERNS_JOINTWAIN, 1] >= cardTypeCount)
 						{
 							result = true;
 							break;
@@ -285,7 +285,7 @@ namespace com.spring.paodekuai.card
 				case SUIC_PATTERNS_THREE:
 					foreach (Card current4 in cardlist)
 					{
-						if (current4.suitType[4, 0] == 1 && current4.number > cardNumber)
+						if (current4.suitType[SUIC_PATTERNS_THREE, 0] == 1 && current4.number > cardNumber)
 						{
 							result = true;
 							break;
@@ -295,7 +295,7 @@ namespace com.spring.paodekuai.card
 				case SUIC_PATTERNS_JOINTHREE:
 					foreach (Card current5 in cardlist)
 					{
-						if (current5.suitType[5, 0] == 1 && current5.number > cardNumber && current5.suitType[5, 1] >= cardTypeCount)
+						if (current5.suitType[SUIC_PATTERNS_JOINTHREE, 0] == 1 && current5.number > cardNumber && current5.suitType[SUIC_PATTERNS_JOINTHREE, 1] >= cardTypeCount)
 						{
 							result = true;
 							break;
@@ -305,7 +305,7 @@ namespace com.spring.paodekuai.card
 				case SUIC_PATTERNS_BOMB:
 					foreach (Card current6 in cardlist)
 					{
-						if (current6.suitType[6, 0] == 1 && current6.number > cardNumber)
+						if (current6.suitType[SUIC_PATTERNS_BOMB, 0] == 1 && current6.number > cardNumber)
 						{
 							result = true;
 							break;
@@ -800,7 +800,7 @@ namespace com.spring.paodekuai.card
 			{
 				Card card = userCardListClong[i];
 				List<Card> list = new List<Card>();
-				if (card.suitType[6, 0] == 1)
+				if (card.suitType[SUIC_PATTERNS_BOMB, 0] == 1)
 				{
 					Card item = userCardListClong[i - 1];
 					Card item2 = userCardListClong[i - 2];
@@ -889,7 +889,7 @@ namespace com.spring.paodekuai.card
 				{
 					Card card3 = cardlist[j];
 					List<Card> list5 = new List<Card>();
-					if (card3.suitType[1, 0] == 1 && card3.number > cardNumber && card3.number != lastNumber)
+					if (card3.suitType[SUIC_PATTERNS_TWAIN, 0] == 1 && card3.number > cardNumber && card3.number != lastNumber)
 					{
 						lastNumber = card3.number;
 						Card item = cardlist[j - 1];
@@ -913,7 +913,7 @@ namespace com.spring.paodekuai.card
 				{
 					List<Card> list6 = new List<Card>();
 					Card card4 = cardlist[k];
-					if (card4.suitType[2, 0] == 1 && card4.number > cardNumber && card4.suitType[2, 1] >= Count && card4.number > lastTop)
+					if (card4.suitType[SUIC_PATTERNS_STRAIGHT, 0] == 1 && card4.number > cardNumber && card4.suitType[SUIC_PATTERNS_STRAIGHT, 1] >= Count && card4.number > lastTop)
 					{
 						list6.Add(card4);
 						Card card5 = card4;
@@ -989,7 +989,7 @@ namespace com.spring.paodekuai.card
 				{
 					List<Card> list7 = new List<Card>();
 					Card card8 = cardlist[m];
-					if (card8.suitType[3, 0] == 1 && card8.number > cardNumber && card8.suitType[3, 1] >= Count && card8.number > lastTop)
+					if (card8.suitType[SUIC_PATTERNS_JOINTWAIN, 0] == 1 && card8.number > cardNumber && card8.suitType[SUIC_PATTERNS_JOINTWAIN, 1] >= Count && card8.number > lastTop)
 					{
 						Card card9 = card8;
 						int needed = Count - 1;
@@ -998,7 +998,7 @@ namespace com.spring.paodekuai.card
 						for (int n = m + 1; n < cardlist.Count; n++)
 						{
 							Card card10 = cardlist[n];
-							if (card10.suitType[3, 0] != 1)
+							if (card10.suitType[SUIC_PATTERNS_JOINTWAIN, 0] != 1)
 							{
 								break;
 							}
@@ -1042,7 +1042,7 @@ namespace com.spring.paodekuai.card
 							for (int n = m - 1; n >= 0; n--)
 							{
 								Card card11 = cardlist[n];
-								if (card11.suitType[3, 0] != 1)
+								if (card11.suitType[SUIC_PATTERNS_JOINTWAIN, 0] != 1)
 								{
 									break;
 								}
@@ -1100,7 +1100,7 @@ namespace com.spring.paodekuai.card
 				{
 					Card card12 = cardlist[i];
 					List<Card> list8 = new List<Card>();
-					if (card12.suitType[4, 0] == 1 && card12.number > cardNumber && card12.number != lastNumber)
+					if (card12.suitType[SUIC_PATTERNS_THREE, 0] == 1 && card12.number > cardNumber && card12.number != lastNumber)
 					{
 						lastNumber = card12.number;
 						Card card13 = cardlist[i - 1];
@@ -1146,7 +1146,7 @@ namespace com.spring.paodekuai.card
 				{
 					Card card15 = user.cardList[i];
 					List<Card> list10 = new List<Card>();
-					if (card15.suitType[5, 0] == 1 && card15.number + Count - 1 > cardNumber && card15.suitType[5, 1] >= Count && card15.number != lastNumber)
+					if (card15.suitType[SUIC_PATTERNS_JOINTHREE, 0] == 1 && card15.number + Count - 1 > cardNumber && card15.suitType[SUIC_PATTERNS_JOINTHREE, 1] >= Count && card15.number != lastNumber)
 					{
 						lastNumber = card15.number;
 						int needed = Count - 1;
@@ -1156,7 +1156,7 @@ namespace com.spring.paodekuai.card
 						for (int j = i - 1; j >= 0; j--)
 						{
 							Card card17 = user.cardList[j];
-							if (card17.suitType[5, 0] != 1)
+							if (card17.suitType[SUIC_PATTERNS_JOINTHREE, 0] != 1)
 							{
 								break;
 							}
@@ -1222,7 +1222,7 @@ namespace com.spring.paodekuai.card
 				{
 					Card card18 = cardlist[i];
 					List<Card> list12 = new List<Card>();
-					if (card18.suitType[6, 0] == 1 && card18.number > cardNumber)
+					if (card18.suitType[SUIC_PATTERNS_BOMB, 0] == 1 && card18.number > cardNumber)
 					{
 						Card item2 = cardlist[i - 1];
 						Card item3 = cardlist[i - 2];
@@ -1264,7 +1264,7 @@ namespace com.spring.paodekuai.card
 			{
 				Card card = user.cardList[i];
 				List<Card> list = new List<Card>();
-				if (card.suitType[6, 0] == 1 && card.number != num)
+				if (card.suitType[SUIC_PATTERNS_BOMB, 0] == 1 && card.number != num)
 				{
 					Card item = user.cardList[i - 1];
 					Card item2 = user.cardList[i - 2];
@@ -1456,7 +1456,7 @@ namespace com.spring.paodekuai.card
 					Card card3 = user.cardList[i];
 					if (card3.type == card.type && card.number == card3.number && card3.number != 12)
 					{
-						if (card3.suitType[2, 0] == 1)
+						if (card3.suitType[SUIC_PATTERNS_STRAIGHT, 0] == 1)
 						{
 							list.Add(card3);
 							Card card4 = card3;
