@@ -1773,7 +1773,7 @@ namespace com.spring.paodekuai
         }
         public void addCardCheckTwain()
         {
-            List<Card> cardList = CardLogic.ChosseTwain(myPlayer, playCardType, playCardNumber);
+            List<Card> cardList = CardLogic.ChooseTwain(myPlayer, playCardType, playCardNumber);
             if (cardList.Count > 0)
             {
                 roomUi.restoreHandCard();

@@ -578,54 +578,54 @@ namespace com.spring.paodekuai.card
 		/// </summary>
 		public static List<Card> chooseAloneCard(List<Card> cardList, int round, int minCount)
 		{
-			List<CardList> list = PlayCardAis.groupCardType(cardList);
-			List<Card> list2 = new List<Card>();
-			bool flag = false;
+			List<CardList> groups = PlayCardAis.groupCardType(cardList);
+			List<Card> chosen = new List<Card>();
+			bool singleKept = false;
 			Card card = new Card(1);
-			PublicUnits.sortList<CardList>(list, new string[]
+			PublicUnits.sortList<CardList>(groups, new string[]
 			{
 				"cardNumber:d"
 			});
-			for (int i = list.Count - 1; i >= 0; i--)
+			for (int i = groups.Count - 1; i >= 0; i--)
 			{
-				CardList cardList2 = list[i];
-				if (cardList2.cardValue == 0 && list2.Count < minCount)
+				CardList cardList2 = groups[i];
+				if (cardList2.cardValue == 0 && chosen.Count < minCount)
 				{
 					Card card2 = cardList2.cardList[0];
 					if (card2.number < 12)
 					{
-						list2.Add(card2);
+						chosen.Add(card2);
 						CardLogic.removeCard(card2, cardList);
-						flag = true;
+						singleKept = true;
 					}
 				}
 			}
-			// The loop below trims excess singles from the end. card is set to list2[0], the
+			// The loop below trims excess singles from the end. card is set to chosen[0], the
 			// highest single kept, so it can be swapped out later if a lower pair would fill the
 			// last slot instead.
-			CardLogic.cardListSort(list2);
-			for (int j = list2.Count - 1; j >= 0; j--)
+			CardLogic.cardListSort(chosen);
+			for (int j = chosen.Count - 1; j >= 0; j--)
 			{
-				if (list2.Count > minCount)
+				if (chosen.Count > minCount)
 				{
-					Card card3 = list2[j];
-					list2.Remove(card3);
+					Card card3 = chosen[j];
+					chosen.Remove(card3);
 				}
 				else
 				{
-					card = list2[0];
+					card = chosen[0];
 					break;
 				}
 			}
-			if (list2.Count < minCount)
+			if (chosen.Count < minCount)
 			{
-				PublicUnits.sortList<CardList>(list, new string[]
+				PublicUnits.sortList<CardList>(groups, new string[]
 				{
 					"cardNumber:d"
 				});
-				for (int j = list.Count - 1; j >= 0; j--)
+				for (int j = groups.Count - 1; j >= 0; j--)
 				{
-					CardList cardList3 = list[j];
+					CardList cardList3 = groups[j];
 					if (cardList3.cardValue == 1)
 					{
 						for (int k = 0; k < cardList3.cardList.Count; k++)
@@ -633,77 +633,77 @@ namespace com.spring.paodekuai.card
 							// With one slot left, a kept single higher than this pair's number is
 							// returned to cardList, letting the pair fill two slots with lower
 							// cards.
-							if (minCount - list2.Count == 1 && k == 0 && flag && card.number > cardList3.cardList[0].number)
+							if (minCount - chosen.Count == 1 && k == 0 && singleKept && card.number > cardList3.cardList[0].number)
 							{
-								list2.Remove(card);
+								chosen.Remove(card);
 								cardList.Add(card);
-								flag = false;
+								singleKept = false;
 							}
-							if (list2.Count >= minCount)
+							if (chosen.Count >= minCount)
 							{
 								break;
 							}
 							Card card4 = cardList3.cardList[k];
-							list2.Add(card4);
+							chosen.Add(card4);
 							CardLogic.removeCard(card4, cardList);
 						}
 					}
 				}
 			}
-			if (list2.Count < minCount)
+			if (chosen.Count < minCount)
 			{
-				foreach (CardList current in list)
+				foreach (CardList current in groups)
 				{
 					if (current.cardValue == 2 && current.cardList.Count > 5)
 					{
 						for (int k = current.cardList.Count - 1; k >= 5; k--)
 						{
-							if (list2.Count >= minCount)
+							if (chosen.Count >= minCount)
 							{
 								break;
 							}
 							Card card5 = current.cardList[k];
-							list2.Add(card5);
+							chosen.Add(card5);
 							CardLogic.removeCard(card5, cardList);
 						}
 					}
 				}
 			}
-			CardLogic.cardListSort(list2);
-			if (list2.Count < minCount)
+			CardLogic.cardListSort(chosen);
+			if (chosen.Count < minCount)
 			{
-				PublicUnits.sortList<CardList>(list, new string[]
+				PublicUnits.sortList<CardList>(groups, new string[]
 				{
 					"cardNumber:d"
 				});
-				for (int k = list.Count - 1; k >= 0; k--)
+				for (int k = groups.Count - 1; k >= 0; k--)
 				{
-					CardList cardList4 = list[k];
+					CardList cardList4 = groups[k];
 					if (cardList4.cardValue == 3)
 					{
 						if (cardList4.cardList.Count > 3)
 						{
 							for (int l = cardList4.cardList.Count - 1; l >= 4; l--)
 							{
-								if (minCount - list2.Count == 1 && l % 2 == 1 && list2.Count > 0 && list2[0].number > cardList4.cardList[0].number)
+								if (minCount - chosen.Count == 1 && l % 2 == 1 && chosen.Count > 0 && chosen[0].number > cardList4.cardList[0].number)
 								{
-									Card putBack = list2[0];
-									list2.Remove(putBack);
+									Card putBack = chosen[0];
+									chosen.Remove(putBack);
 									cardList.Add(putBack);
 								}
-								if (list2.Count >= minCount)
+								if (chosen.Count >= minCount)
 								{
 									break;
 								}
 								Card card6 = cardList4.cardList[l];
-								list2.Add(card6);
+								chosen.Add(card6);
 								CardLogic.removeCard(card6, cardList);
 							}
 						}
 					}
 				}
 			}
-			if (list2.Count < minCount && cardList.Count > 0)
+			if (chosen.Count < minCount && cardList.Count > 0)
 			{
 				// Last resort. Each round accepts cards flagged only in lower rows; the cap of 6
 				// matches the highest type row.
@@ -715,14 +715,14 @@ namespace com.spring.paodekuai.card
 						Card card7 = cardList[l];
 						if (CardLogic.isChoose(card7, round))
 						{
-							list2.Add(card7);
+							chosen.Add(card7);
 							CardLogic.removeCard(card7, cardList);
 						}
 					}
 				}
-				while (list2.Count < minCount && round < 6);
+				while (chosen.Count < minCount && round < 6);
 			}
-			return list2;
+			return chosen;
 		}
 		
 		/// <summary>
@@ -732,7 +732,7 @@ namespace com.spring.paodekuai.card
 		/// </summary>
 		public static int chooseCardList(List<CardList> cardLists, int round)
 		{
-			bool flag = false;
+			bool allChoosable = false;
 			int result = -1;
 			if (cardLists.Count > 0)
 			{
@@ -742,24 +742,24 @@ namespace com.spring.paodekuai.card
 					for (int i = 0; i < cardLists.Count; i++)
 					{
 						CardList cardList = cardLists[i];
-						flag = true;
+						allChoosable = true;
 						List<Card> cardList2 = cardList.cardList;
 						for (int j = 0; j < cardList2.Count; j++)
 						{
 							Card card = cardList2[j];
 							if (!CardLogic.isChoose(card, round))
 							{
-								flag = false;
+								allChoosable = false;
 							}
 						}
-						if (flag)
+						if (allChoosable)
 						{
 							result = i;
 							break;
 						}
 					}
 				}
-				while (!flag && round < 6);
+				while (!allChoosable && round < 6);
 			}
 			return result;
 		}
@@ -1286,71 +1286,70 @@ namespace com.spring.paodekuai.card
 		/// straight found, scanning upward from the lowest card. With exactly 3 cards it returns
 		/// the pair. Otherwise it returns null.
 		/// </summary>
-		public static List<Card> SlideChooseCard(List<Card> cl)
+		public static List<Card> SlideChooseCard(List<Card> cards)
 		{
-			List<Card> list = cl;
-			List<Card> list2 = new List<Card>();
+			List<Card> chosen = new List<Card>();
 			List<Card> result;
-			if (list.Count >= 5)
+			if (cards.Count >= 5)
 			{
-				Card card = list[list.Count - 1];
+				Card card = cards[cards.Count - 1];
 				Card card2 = card;
-				int num = 1;
-				list2.Add(card);
-				for (int i = list.Count - 2; i >= 0; i--)
+				int length = 1;
+				chosen.Add(card);
+				for (int i = cards.Count - 2; i >= 0; i--)
 				{
-					Card card3 = list[i];
-					int num2 = card3.number - card2.number;
-					if (num2 == 1)
+					Card card3 = cards[i];
+					int diff = card3.number - card2.number;
+					if (diff == 1)
 					{
-						num++;
+						length++;
 						card2 = card3;
 						if (card3.number != 12)
 						{
-							list2.Add(card3);
+							chosen.Add(card3);
 						}
 					}
 					else
 					{
-						if (num2 != 0)
+						if (diff != 0)
 						{
-							if (list2.Count < 5)
+							if (chosen.Count < 5)
 							{
 								card2 = card3;
-								list2.Clear();
+								chosen.Clear();
 								if (card3.number != 12)
 								{
-									list2.Add(card3);
+									chosen.Add(card3);
 								}
 							}
 						}
 					}
 				}
-				if (list2.Count >= 5)
+				if (chosen.Count >= 5)
 				{
-					result = list2;
+					result = chosen;
 					return result;
 				}
 			}
 			else
 			{
-				if (list.Count == 3)
+				if (cards.Count == 3)
 				{
-					Card card4 = list[0];
-					Card card5 = list[1];
-					Card card6 = list[2];
+					Card card4 = cards[0];
+					Card card5 = cards[1];
+					Card card6 = cards[2];
 					if (card4.number == card5.number && card5.number != card6.number)
 					{
-						list2.Add(card4);
-						list2.Add(card5);
-						result = list2;
+						chosen.Add(card4);
+						chosen.Add(card5);
+						result = chosen;
 						return result;
 					}
 					if (card4.number != card5.number && card5.number == card6.number)
 					{
-						list2.Add(card5);
-						list2.Add(card6);
-						result = list2;
+						chosen.Add(card5);
+						chosen.Add(card6);
+						result = chosen;
 						return result;
 					}
 				}
@@ -1364,7 +1363,7 @@ namespace com.spring.paodekuai.card
 		/// number taken from the hand, adding 1, 2 or 3 other cards. The result holds only the
 		/// picked card when that card cannot form the type or does not beat cardNumber.
 		/// </summary>
-		public static List<Card> ChosseTwain(PlayerData user, int cardType, int cardNumber)
+		public static List<Card> ChooseTwain(PlayerData user, int cardType, int cardNumber)
 		{
 			CardLogic.Compare(user);
 			List<Card> list = new List<Card>();
@@ -1388,15 +1387,15 @@ namespace com.spring.paodekuai.card
 					break;
 				case SUIC_PATTERNS_THREE:
 				{
-					int num = 0;
+					int added = 0;
 					for (int i = user.cardList.Count - 1; i >= 0; i--)
 					{
 						Card card3 = user.cardList[i];
 						if (card.number == card3.number && card3.type != card.type)
 						{
 							list.Add(card3);
-							num++;
-							if (num >= 2)
+							added++;
+							if (added >= 2)
 							{
 								break;
 							}
@@ -1406,15 +1405,15 @@ namespace com.spring.paodekuai.card
 				}
 				case SUIC_PATTERNS_BOMB:
 				{
-					int num2 = 0;
+					int added = 0;
 					for (int i = user.cardList.Count - 1; i >= 0; i--)
 					{
 						Card card4 = user.cardList[i];
 						if (card.number == card4.number && card4.type != card.type)
 						{
 							list.Add(card4);
-							num2++;
-							if (num2 >= 3)
+							added++;
+							if (added >= 3)
 							{
 								break;
 							}
