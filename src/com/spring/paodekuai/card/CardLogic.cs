@@ -1440,7 +1440,7 @@ namespace com.spring.paodekuai.card
 		{
 			CardLogic.Compare(user);
 			List<Card> list = new List<Card>();
-			bool flag = false;
+			bool hasSecond = false;
 			Card card = (user.playCardList[0].number < user.playCardList[1].number) ? user.playCardList[0] : user.playCardList[1];
 			Card card2 = (user.playCardList[0].number < user.playCardList[1].number) ? user.playCardList[1] : user.playCardList[0];
 			List<Card> result;
@@ -1459,20 +1459,20 @@ namespace com.spring.paodekuai.card
 						{
 							list.Add(card3);
 							Card card4 = card3;
-							int num = 1;
+							int length = 1;
 							for (int j = i - 1; j >= 0; j--)
 							{
 								Card card5 = user.cardList[j];
-								int num2 = card5.number - card4.number;
-								if (num2 == 1 && card5.number != 12)
+								int diff = card5.number - card4.number;
+								if (diff == 1 && card5.number != 12)
 								{
-									num++;
+									length++;
 									card4 = card5;
 									if (card5.number == card2.number)
 									{
-										flag = true;
+										hasSecond = true;
 										list.Add(card2);
-										if (num >= 5)
+										if (length >= 5)
 										{
 											result = list;
 											return result;
@@ -1481,7 +1481,7 @@ namespace com.spring.paodekuai.card
 									else
 									{
 										list.Add(card5);
-										if (flag && num >= 5)
+										if (hasSecond && length >= 5)
 										{
 											result = list;
 											return result;
@@ -1490,25 +1490,25 @@ namespace com.spring.paodekuai.card
 								}
 								else
 								{
-									if (num2 != 0)
+									if (diff != 0)
 									{
 										break;
 									}
 								}
 							}
-							if (num < 5 && flag)
+							if (length < 5 && hasSecond)
 							{
 								card4 = card3;
 								for (int k = i + 1; k < user.cardList.Count; k++)
 								{
 									Card card6 = user.cardList[k];
-									int num3 = card4.number - card6.number;
-									if (num3 == 1 && card6.number != 12)
+									int diff = card4.number - card6.number;
+									if (diff == 1 && card6.number != 12)
 									{
-										num++;
+										length++;
 										list.Add(card6);
 										card4 = card6;
-										if (num >= 5)
+										if (length >= 5)
 										{
 											result = list;
 											return result;
@@ -1516,7 +1516,7 @@ namespace com.spring.paodekuai.card
 									}
 									else
 									{
-										if (num3 != 0)
+										if (diff != 0)
 										{
 											break;
 										}
@@ -1808,15 +1808,15 @@ namespace com.spring.paodekuai.card
 			}
 			if (countFits)
 			{
-				int num = 0;
+				int equalRun = 0;
 				for (int i = 0; i < list.Count - 1; i++)
 				{
 					Card card = list[i];
 					Card card2 = list[i + 1];
 					if (card.number == card2.number)
 					{
-						num++;
-						if (num == 2)
+						equalRun++;
+						if (equalRun == 2)
 						{
 							user.myPlayCardNumber = card.number;
 							return true;
@@ -1824,7 +1824,7 @@ namespace com.spring.paodekuai.card
 					}
 					else
 					{
-						num = 0;
+						equalRun = 0;
 					}
 				}
 			}
@@ -1835,22 +1835,22 @@ namespace com.spring.paodekuai.card
 		{
 			if (cardlist.Count <= 5 && cardlist.Count >= 3)
 			{
-				int num = 0;
+				int equalRun = 0;
 				for (int i = 0; i < cardlist.Count - 1; i++)
 				{
 					Card card = cardlist[i];
 					Card card2 = cardlist[i + 1];
 					if (card.number == card2.number)
 					{
-						num++;
-						if (num == 2)
+						equalRun++;
+						if (equalRun == 2)
 						{
 							return true;
 						}
 					}
 					else
 					{
-						num = 0;
+						equalRun = 0;
 					}
 				}
 			}
@@ -1865,19 +1865,19 @@ namespace com.spring.paodekuai.card
 		{
 			if (cardlist.Count == 5)
 			{
-				int num = -1;
+				int kickerNumber = -1;
 				for (int i = 0; i < cardlist.Count; i++)
 				{
 					Card card = cardlist[i];
 					if (card.number != number)
 					{
-						if (num == -1)
+						if (kickerNumber == -1)
 						{
-							num = card.number;
+							kickerNumber = card.number;
 						}
 						else
 						{
-							if (num == card.number)
+							if (kickerNumber == card.number)
 							{
 								return true;
 							}
