@@ -657,7 +657,7 @@ namespace com.spring.paodekuai
 
         private void eventOutCard(PhotonData data)
         {
-            bool isPass = false;
+            bool isRoundOver = false;
             int userId = data.getInt(ParameterCode.ActorNr);
             int leftCount = data.getInt(ParameterCode.SurplusCardCount);
             byte[] cardList = data.getBytes(ParameterCode.OutCardCodes);
@@ -671,7 +671,7 @@ namespace com.spring.paodekuai
             prompCardId = 0;
             roomUi.closeClocksFrameAll();
             // leftCount 0 means the player has emptied their hand, which ends the round.
-            isPass = leftCount == 0;
+            isRoundOver = leftCount == 0;
             foreach (PlayerData user in playerDict.Values)
             {
                 // Pass marks are cleared on every play and then set again only for the player who
@@ -702,8 +702,8 @@ namespace com.spring.paodekuai
                     {
                         playUser.isAlone = true;
                         isSound = false;
-                        int showSpeacil = UnityEngine.Random.Range(1, 3);
-                        string showSound = "Audio/sound/baodan_" + showSpeacil + "_" + playUser.Sex + "_" + languageStr();
+                        int variant = UnityEngine.Random.Range(1, 3);
+                        string showSound = "Audio/sound/baodan_" + variant + "_" + playUser.Sex + "_" + languageStr();
                         roomUi.userOneFrame(playUser.UserId, true);
                         MyTools.PlaySound(showSound, 1f, 1f);
                     }
@@ -718,24 +718,24 @@ namespace com.spring.paodekuai
                 {
                     // Range(1, 4) picks pass variant 1 to 3. The same index chooses the pass frame
                     // style.
-                    int showSpeacil = UnityEngine.Random.Range(1, 4);
-                    string showSound = "Audio/sound/pass_" + showSpeacil + "_" + playUser.Sex + "_" + languageStr();
+                    int variant = UnityEngine.Random.Range(1, 4);
+                    string showSound = "Audio/sound/pass_" + variant + "_" + playUser.Sex + "_" + languageStr();
                     MyTools.PlaySound(showSound, 1f, 1f);
                     playUser.isPass = true;
-                    roomUi.userPassFrame(playUser.UserId, playUser.isPass, showSpeacil);
+                    roomUi.userPassFrame(playUser.UserId, playUser.isPass, variant);
                 }
             }
-            if (isPass)
+            if (isRoundOver)
             {
-                int showSpeacil = UnityEngine.Random.Range(1, 4);
+                int variant = UnityEngine.Random.Range(1, 4);
                 string showSound = string.Empty;
                 if (myPlayer.UserId == userId)
                 {
-                    showSound = "Audio/sound/playWin_" + showSpeacil + "_" + myPlayer.Sex + "_" + languageStr();
+                    showSound = "Audio/sound/playWin_" + variant + "_" + myPlayer.Sex + "_" + languageStr();
                 }
                 else
                 {
-                    showSound = "Audio/sound/playLost_" + showSpeacil + "_" + myPlayer.Sex + "_" + languageStr();
+                    showSound = "Audio/sound/playLost_" + variant + "_" + myPlayer.Sex + "_" + languageStr();
                 }
                 MyTools.PlaySound(showSound, 1f, 1f);
                 mNextState = STATE_ROUND_OVER;
@@ -760,11 +760,11 @@ namespace com.spring.paodekuai
                                 int types = CardLogic.PlayCardTypes(myPlayer.cardList);
                                 if (myPlayer.cardList.Count == 1 || types >= 0)
                                 {
-                                    if (types == 4 || types == 5)
+                                    if (types == CardLogic.SUIC_PATTERNS_THREE || types == CardLogic.SUIC_PATTERNS_JOINTHREE)
                                     {
-                                        List<Card> array = new List<Card>(myPlayer.cardList.ToArray());
-                                        CardLogic.cardListSort(array);
-                                        if (!CardLogic.Prompt(array))
+                                        List<Card> hand = new List<Card>(myPlayer.cardList.ToArray());
+                                        CardLogic.cardListSort(hand);
+                                        if (!CardLogic.Prompt(hand))
                                         {
                                             GlobalManager.setTimeout(automaticPay, 1000);
                                         }
@@ -889,8 +889,8 @@ namespace com.spring.paodekuai
             {
                 int userId = userIds[i];
                 Hashtable info = new Hashtable((IDictionary)bomMoneyInfo[userId]);
-                int DeductMoney = (int)info[(byte)ParameterCode.BomMoney];
-                roomUi.bombScoreEffect(userId, DeductMoney);
+                int deductMoney = (int)info[(byte)ParameterCode.BomMoney];
+                roomUi.bombScoreEffect(userId, deductMoney);
             }
         }
 
@@ -1300,8 +1300,8 @@ namespace com.spring.paodekuai
                     // Losses are total - wins - draws. For example, 10 games with 6 wins and 1
                     // draw give 3 losses.
                     int loses = user.total - user.win - user.draw;
-                    string winAndLosest = user.win + "胜" + loses + "负";
-                    balance.setInit2(user.nickName, mUser.AvatarUrl, user.spring + string.Empty, user.bomb + string.Empty, winAndLosest, user.totalScore + string.Empty, user.rewardGold, user.curScore + string.Empty, tx);
+                    string winAndLoss = user.win + "胜" + loses + "负";
+                    balance.setInit2(user.nickName, mUser.AvatarUrl, user.spring + string.Empty, user.bomb + string.Empty, winAndLoss, user.totalScore + string.Empty, user.rewardGold, user.curScore + string.Empty, tx);
                 }
                 roomUi.recordOb.SetActive(true);
                 roomUi.loadingOb.SetActive(false);
@@ -1398,10 +1398,10 @@ namespace com.spring.paodekuai
             pfb.transform.localScale = new Vector3(0.1f, 0.1f, 1f);
             Transform child = pfb.transform.GetChild(0);
             UISprite sprite = child.GetComponent<UISprite>();
-            int spriteName = UnityEngine.Random.Range(0, 1000);
+            int spriteIndex = UnityEngine.Random.Range(0, 1000);
             // Reduces the random value to a sprite index from 0 to 2.
-            spriteName %= 3;
-            sprite.spriteName = "lihua_" + spriteName;
+            spriteIndex %= 3;
+            sprite.spriteName = "lihua_" + spriteIndex;
             effectObList.Add(pfb);
         }
         public void addDownMoney()
@@ -1512,7 +1512,7 @@ namespace com.spring.paodekuai
 
         }
 
-        private string NumberSpriteName(int number)
+        private string NumberSoundName(int number)
         {
             string ssName = string.Empty;
             // Numbers 0 to 7 map to "3" to "10", and 8 to 12 map to the face-card names. Other
@@ -1550,11 +1550,11 @@ namespace com.spring.paodekuai
             {
                 case 0:
                     int dan = UnityEngine.Random.Range(1, 4);
-                    musicName = "Audio/sola/" + NumberSpriteName(cardNumber) + "_" + dan;
+                    musicName = "Audio/sola/" + NumberSoundName(cardNumber) + "_" + dan;
                     break;
                 case 1:
                     int dui = UnityEngine.Random.Range(1, 4);
-                    string ssName = NumberSpriteName(cardNumber);
+                    string ssName = NumberSoundName(cardNumber);
                     musicName = "Audio/twain/" + ssName + ssName + "_" + dui;
                     break;
                 case 2:
@@ -1592,8 +1592,8 @@ namespace com.spring.paodekuai
                     musicName = "Audio/cardType/feiji_" + plane;
                     break;
                 case 6:
-                    int showM = UnityEngine.Random.Range(1, 3);
-                    musicName = "Audio/cardType/zhadan_" + showM;
+                    int bomb = UnityEngine.Random.Range(1, 3);
+                    musicName = "Audio/cardType/zhadan_" + bomb;
                     break;
             }
             // If no name was built, no sound plays. This covers types outside 0 to 6, and type 4
@@ -1826,16 +1826,16 @@ namespace com.spring.paodekuai
                 }
             }
         }
-        public void addCardCheckedList(CardChecked cardCheckeds)
+        public void addCardCheckedList(CardChecked cardChecked)
         {
             if (cardCheckedList.Count == 0)
             {
                 isPlayChooseSound = true;
             }
             isChecked = false;
-            cardCheckedList.Add(cardCheckeds);
-            CardChecked cs1 = (CardChecked)cardCheckedList[0];
-            CardChecked cs2 = cardCheckeds;
+            cardCheckedList.Add(cardChecked);
+            CardChecked cs1 = cardCheckedList[0];
+            CardChecked cs2 = cardChecked;
             // Selects every card whose id lies between the first touched card and the current one,
             // inclusive.
             int minNumber = cs1.id < cs2.id ? cs1.id : cs2.id;
@@ -1843,14 +1843,14 @@ namespace com.spring.paodekuai
             for (int i = roomUi.cardGrid.transform.childCount - 1; i >= 0; i--)
             {
                 Transform tf = roomUi.cardGrid.transform.GetChild(i);
-                CardChecked tfGo = tf.gameObject.GetComponent<CardChecked>();
-                if (tfGo.id >= minNumber && tfGo.id <= maxNumber)
+                CardChecked handCard = tf.gameObject.GetComponent<CardChecked>();
+                if (handCard.id >= minNumber && handCard.id <= maxNumber)
                 {
-                    if (tfGo.getIsChecked)
+                    if (handCard.getIsChecked)
                     {
                         isChecked = true;
                     }
-                    tfGo.touchEnter();
+                    handCard.touchEnter();
                 }
             }
             // The choose sound plays once per drag, when the second card joins.
@@ -1865,27 +1865,27 @@ namespace com.spring.paodekuai
         /// After a card is removed, the range is rebuilt from the first and last remaining entries.
         /// Cards outside it are untouched.
         /// </summary>
-        public void reCardCheckedList(CardChecked cardCheckeds)
+        public void reCardCheckedList(CardChecked cardChecked)
         {
-            cardCheckedList.Remove(cardCheckeds);
+            cardCheckedList.Remove(cardChecked);
             if (cardCheckedList.Count > 0)
             {
                 isChecked = false;
-                CardChecked cs1 = (CardChecked)cardCheckedList[0];
-                CardChecked cs2 = (CardChecked)cardCheckedList[cardCheckedList.Count - 1];
+                CardChecked cs1 = cardCheckedList[0];
+                CardChecked cs2 = cardCheckedList[cardCheckedList.Count - 1];
                 int minNumber = cs1.id < cs2.id ? cs1.id : cs2.id;
                 int maxNumber = cs1.id < cs2.id ? cs2.id : cs1.id;
                 for (int i = roomUi.cardGrid.transform.childCount - 1; i >= 0; i--)
                 {
                     Transform tf = roomUi.cardGrid.transform.GetChild(i);
-                    CardChecked tfGo = tf.gameObject.GetComponent<CardChecked>();
-                    if (tfGo.id < minNumber || tfGo.id > maxNumber)
+                    CardChecked handCard = tf.gameObject.GetComponent<CardChecked>();
+                    if (handCard.id < minNumber || handCard.id > maxNumber)
                     {
-                        tfGo.unTouch();
+                        handCard.unTouch();
                     }
                     else
                     {
-                        if (tfGo.getIsChecked)
+                        if (handCard.getIsChecked)
                         {
                             isChecked = true;
                         }
@@ -2161,10 +2161,10 @@ namespace com.spring.paodekuai
             for (int i = tf.childCount - 1; i >= 0; i--)
             {
                 Transform child = tf.GetChild(i);
-                CardSprite card = child.GetComponent<CardSprite>();
+                CardSprite sprite = child.GetComponent<CardSprite>();
                 foreach (Card reCard in cards)
                 {
-                    if (card.card.id == reCard.id)
+                    if (sprite.card.id == reCard.id)
                     {
                         Destroy(child.gameObject);
                         length--;
@@ -2204,17 +2204,17 @@ namespace com.spring.paodekuai
             roomUi.recordAudioSprite.fillAmount = 0;
             roomUi.recordAudioSprite.transform.parent.gameObject.SetActive(true);
             // Recording starts 200 ms after the audio is muted.
-            GlobalManager.setTimeout(mpStartRecor, 200);
+            GlobalManager.setTimeout(startPhoneRecord, 200);
         }
 
-        void mpStartRecor()
+        void startPhoneRecord()
         {
             YayaPhoneInput.getInstance().startRecord();
         }
 
         public void stopRecord()
         {
-            GlobalManager.removeTimeout(mpStartRecor);
+            GlobalManager.removeTimeout(startPhoneRecord);
             roomUi.recordAudioSprite.fillAmount = 0;
             roomUi.recordAudioSprite.transform.parent.gameObject.SetActive(false);
             YayaPhoneInput.getInstance().uploadFileBack = uploadFileBack;
@@ -2237,8 +2237,8 @@ namespace com.spring.paodekuai
 
         public void shareText()
         {
-            int season = game.gameCountMax;
-            string title = "我在来米跑得快：" + season + "局，";
+            int gameCount = game.gameCountMax;
+            string title = "我在来米跑得快：" + gameCount + "局，";
             if (game.cardCount == 15)
             {
                 title += "15张牌，";
@@ -2268,9 +2268,9 @@ namespace com.spring.paodekuai
 
         public void showIp(string strId)
         {
-            int mid = int.Parse(strId);
+            int seat = int.Parse(strId);
             // strId is a seat index from 0 to 2 into playerSedIds.
-            int userId = playerSedIds[mid];
+            int userId = playerSedIds[seat];
             if (playerDict.ContainsKey(userId))
             {
                 PlayerData user = playerDict[userId];

@@ -49,7 +49,7 @@ namespace com.spring.paodekuai
         /// <summary>
         /// 是否比赛结束
         /// </summary>
-        bool isMactchGameOver;
+        bool isMatchGameOver;
 
         /// <summary>
         /// 比赛局数

@@ -145,12 +145,12 @@ namespace com.spring.paodekuai
             }
         }
 
-        public void balanceFrame(int key, string name, string cardNumble, int score, Texture texture, bool isOff)
+        public void balanceFrame(int key, string name, string cardNumber, int score, Texture texture, bool isOff)
         {
             if (balanceFrameDict.ContainsKey(key))
             {
                 BalanceFrame pf = balanceFrameDict[key];
-                pf.setInit(name, cardNumble, score, texture, isOff);
+                pf.setInit(name, cardNumber, score, texture, isOff);
             }
         }
 
@@ -213,12 +213,12 @@ namespace com.spring.paodekuai
             }
         }
 
-        public void bombScoreEffect(int key, int socre)
+        public void bombScoreEffect(int key, int score)
         {
             if (playerFrameDict.ContainsKey(key))
             {
                 PlayerFrame pf = playerFrameDict[key];
-                pf.bombScoreEffect(socre);
+                pf.bombScoreEffect(score);
             }
         }
         public void addScoreEffect(int key, bool isShow)
@@ -308,8 +308,8 @@ namespace com.spring.paodekuai
             if (playCardDict.ContainsKey(key))
             {
                 Transform tran = playCardDict[key];
-                UIGrid ootom = (UIGrid)tran.GetComponent(typeof(UIGrid));
-                if (ootom == null)
+                UIGrid grid = (UIGrid)tran.GetComponent(typeof(UIGrid));
+                if (grid == null)
                 {
                     return;
                 }
@@ -328,7 +328,7 @@ namespace com.spring.paodekuai
                         // cards past maxPerLine get a further 16 so the second row draws above the
                         // first.
                         layer = 16 - i;
-                        if (i >= ootom.maxPerLine)
+                        if (i >= grid.maxPerLine)
                         {
                             layer += 16;
                         }
@@ -340,7 +340,7 @@ namespace com.spring.paodekuai
                     all.transform.localPosition = new Vector3(0, -600, 0);
                     all.name = "item" + i;
                 }
-                ootom.enabled = true;
+                grid.enabled = true;
             }
         }
 
@@ -460,15 +460,15 @@ namespace com.spring.paodekuai
             {
                 mTimer = 300;
                 int hour = DateTime.Now.Hour;
-                int biao = DateTime.Now.Minute;
+                int minute = DateTime.Now.Minute;
                 string hours = hour + string.Empty;
-                string biaos = biao + string.Empty;
+                string minutes = minute + string.Empty;
                 // Zero-pads to two digits, e.g. 9:05 shows as 09:05.
                 if (hour < 10)
                     hours = "0" + hour;
-                if (biao < 10)
-                    biaos = "0" + biao;
-                labelTime.text = hours + ":" + biaos;
+                if (minute < 10)
+                    minutes = "0" + minute;
+                labelTime.text = hours + ":" + minutes;
             }
         }
     }

@@ -35,7 +35,7 @@ namespace com.spring.paodekuai.card
         //鼠标你是否进入选牌
         private bool isTouchEnter = false;
         //判断是否第一次触碰到牌
-        private bool isFristTouch = false;
+        private bool isFirstTouch = false;
         private bool isClick = false;
 
         public void inIt(RoomPanel roomPanel, int id)
@@ -95,14 +95,14 @@ namespace com.spring.paodekuai.card
             {
                 if (isPressed)
                 {
-                    isFristTouch = true;
+                    isFirstTouch = true;
                     isShadow = true;
                     cardSprite.showShadow();
                     roomPanel.addCardCheckedList(this);
                 }
                 else
                 {
-                    isFristTouch = false;
+                    isFirstTouch = false;
                     cardSprite.unShowShadow();
                 }
             }
@@ -166,7 +166,7 @@ namespace com.spring.paodekuai.card
         {
             if (!isClick)
             {
-                if (isFristTouch == false)
+                if (isFirstTouch == false)
                 {
                     if (Input.GetMouseButtonDown(0))
                     {

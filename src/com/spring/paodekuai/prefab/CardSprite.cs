@@ -75,7 +75,7 @@ namespace com.spring.paodekuai.prefab
 		public CardSprite cardSprite;
 		private bool isLeft;
 		private bool isTouchEnter = false;
-		private bool isFristTouch = false;
+		private bool isFirstTouch = false;
 		public bool getIsChecked
 		{
 			get { return isChecked; }
