@@ -1890,7 +1890,7 @@ namespace com.spring.paodekuai.card
 		
 		/// <summary>
 		/// Collects the triples, then finds the longest run of consecutive ones. num counts steps,
-		/// so num+1 triples; num3 is the top triple of the longest run, num2-1 steps above card3.
+		/// so num+1 triples; top is the top triple of the longest run, run-1 steps above card3.
 		/// Valid when the play has exactly (num+1)*5 cards, or when it is the player's entire hand
 		/// and that hand is smaller.
 		/// </summary>
@@ -1902,7 +1902,7 @@ namespace com.spring.paodekuai.card
 			if (list.Count >= 6)
 			{
 				int num = 0;
-				List<CardList> list2 = new List<CardList>();
+				List<CardList> triples = new List<CardList>();
 				for (int i = 0; i < list.Count - 1; i++)
 				{
 					Card card = list[i];
@@ -1912,14 +1912,14 @@ namespace com.spring.paodekuai.card
 						num++;
 						if (num == 2)
 						{
-							List<Card> list3 = new List<Card>();
+							List<Card> triple = new List<Card>();
 							Card item = list[i - 1];
-							list3.Add(item);
-							list3.Add(card);
-							list3.Add(card2);
+							triple.Add(item);
+							triple.Add(card);
+							triple.Add(card2);
 							CardList cardList = new CardList();
-							cardList.cardList = list3;
-							list2.Add(cardList);
+							cardList.cardList = triple;
+							triples.Add(cardList);
 							num = 0;
 						}
 					}
@@ -1928,32 +1928,32 @@ namespace com.spring.paodekuai.card
 						num = 0;
 					}
 				}
-				if (list2.Count < 2)
+				if (triples.Count < 2)
 				{
 					result = false;
 					return result;
 				}
 				num = 0;
-				int num2 = 0;
-				int num3 = 0;
-				for (int j = 0; j < list2.Count - 1; j++)
+				int run = 0;
+				int top = 0;
+				for (int j = 0; j < triples.Count - 1; j++)
 				{
-					CardList cardList2 = list2[j];
+					CardList cardList2 = triples[j];
 					Card card3 = cardList2.cardList[0];
-					CardList cardList3 = list2[j + 1];
+					CardList cardList3 = triples[j + 1];
 					Card card4 = cardList3.cardList[0];
-					int num4 = card3.number - card4.number;
-					if (num4 != 1)
+					int diff = card3.number - card4.number;
+					if (diff != 1)
 					{
-						num2 = 0;
+						run = 0;
 					}
 					else
 					{
-						num2++;
-						if (num2 > num)
+						run++;
+						if (run > num)
 						{
-							num = num2;
-							num3 = card3.number + num2 - 1;
+							num = run;
+							top = card3.number + run - 1;
 						}
 					}
 				}
@@ -1965,14 +1965,14 @@ namespace com.spring.paodekuai.card
 				num++;
 				if (count < num * 5 && list.Count == count)
 				{
-					user.myPlayCardNumber = num3;
+					user.myPlayCardNumber = top;
 					user.myPlayCardCount = num;
 					result = true;
 					return result;
 				}
 				if (list.Count == num * 5)
 				{
-					user.myPlayCardNumber = num3;
+					user.myPlayCardNumber = top;
 					user.myPlayCardCount = num;
 					result = true;
 					return result;
@@ -1988,7 +1988,7 @@ namespace com.spring.paodekuai.card
 			if (cardlist.Count >= 6)
 			{
 				int num = 0;
-				List<CardList> list = new List<CardList>();
+				List<CardList> triples = new List<CardList>();
 				for (int i = 0; i < cardlist.Count - 1; i++)
 				{
 					Card card = cardlist[i];
@@ -1998,14 +1998,14 @@ namespace com.spring.paodekuai.card
 						num++;
 						if (num == 2)
 						{
-							List<Card> list2 = new List<Card>();
+							List<Card> triple = new List<Card>();
 							Card item = cardlist[i - 1];
-							list2.Add(item);
-							list2.Add(card);
-							list2.Add(card2);
+							triple.Add(item);
+							triple.Add(card);
+							triple.Add(card2);
 							CardList cardList = new CardList();
-							cardList.cardList = list2;
-							list.Add(cardList);
+							cardList.cardList = triple;
+							triples.Add(cardList);
 							num = 0;
 						}
 					}
@@ -2014,30 +2014,30 @@ namespace com.spring.paodekuai.card
 						num = 0;
 					}
 				}
-				if (list.Count < 2)
+				if (triples.Count < 2)
 				{
 					result = false;
 					return result;
 				}
 				num = 0;
-				int num2 = 0;
-				for (int j = 0; j < list.Count - 1; j++)
+				int run = 0;
+				for (int j = 0; j < triples.Count - 1; j++)
 				{
-					CardList cardList2 = list[j];
+					CardList cardList2 = triples[j];
 					Card card3 = cardList2.cardList[0];
-					CardList cardList3 = list[j + 1];
+					CardList cardList3 = triples[j + 1];
 					Card card4 = cardList3.cardList[0];
-					int num3 = card3.number - card4.number;
-					if (num3 != 1)
+					int diff = card3.number - card4.number;
+					if (diff != 1)
 					{
-						num2 = 0;
+						run = 0;
 					}
 					else
 					{
-						num2++;
-						if (num2 > num)
+						run++;
+						if (run > num)
 						{
-							num = num2;
+							num = run;
 						}
 					}
 				}
