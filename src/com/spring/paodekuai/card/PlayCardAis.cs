@@ -530,9 +530,9 @@ namespace com.spring.paodekuai.card
                             // Cards are descending, so the next-lower card has a difference of 1.
                             // The sign matches that order. Equal numbers are skipped, and any
                             // other gap ends the straight.
-                            int number = card2.number - tempcard.number;
+                            int diff = card2.number - tempcard.number;
                             tempcard = card2;
-                            if (number == 1)
+                            if (diff == 1)
                             {
                                 slist.Add(card2);
                                 // A straight is cut at 5 cards. Longer straights are built up by
@@ -555,7 +555,7 @@ namespace com.spring.paodekuai.card
                             }
                             else
                             {
-                                if (number == 0)
+                                if (diff == 0)
                                     continue;
                                 break;
                             }
@@ -911,15 +911,15 @@ namespace com.spring.paodekuai.card
                         Card card2 = cardlist[j];
                         if (card2.number == 12)
                             break;
-                        int number = card2.number - tempcard.number;
+                        int diff = card2.number - tempcard.number;
                         tempcard = card2;
-                        if (number == 1)
+                        if (diff == 1)
                         {
                             num++;
                             nn++;
                             continue;
                         }
-                        else if (number == 0)
+                        else if (diff == 0)
                         {
                             nn++;
                             continue;
@@ -950,17 +950,17 @@ namespace com.spring.paodekuai.card
                     for (int j = index - 1; j >= 0; j--)
                     {
                         Card card2 = cardlist[j];
-                        int number = card2.number - tempcard.number;
+                        int diff = card2.number - tempcard.number;
                         tempcard = card2;
                         if (card2.suitType[4, 0] != 0)
                         {
-                            if (number == 1)
+                            if (diff == 1)
                             {
                                 num++;
                                 nn++;
                                 continue;
                             }
-                            else if (number == 0)
+                            else if (diff == 0)
                             {
                                 nn++;
                                 continue;
@@ -992,17 +992,17 @@ namespace com.spring.paodekuai.card
                     for (int j = index - 1; j >= 0; j--)
                     {
                         Card card2 = cardlist[j];
-                        int number = card2.number - tempcard.number;
+                        int diff = card2.number - tempcard.number;
                         tempcard = card2;
                         if (card2.suitType[1, 0] != 0)
                         {
-                            if (number == 1)
+                            if (diff == 1)
                             {
                                 num++;
                                 nn++;
                                 continue;
                             }
-                            else if (number == 0)
+                            else if (diff == 0)
                             {
                                 nn++;
                                 continue;
