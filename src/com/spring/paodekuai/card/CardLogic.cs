@@ -589,7 +589,7 @@ namespace com.spring.paodekuai.card
 			for (int i = groups.Count - 1; i >= 0; i--)
 			{
 				CardList cardList2 = groups[i];
-				if (cardList2.cardValue == 0 && chosen.Count < minCount)
+				if (cardList2.cardValue == SUIC_PATTERNS_SOLA && chosen.Count < minCount)
 				{
 					Card card2 = cardList2.cardList[0];
 					if (card2.number < 12)
@@ -626,7 +626,7 @@ namespace com.spring.paodekuai.card
 				for (int j = groups.Count - 1; j >= 0; j--)
 				{
 					CardList cardList3 = groups[j];
-					if (cardList3.cardValue == 1)
+					if (cardList3.cardValue == SUIC_PATTERNS_TWAIN)
 					{
 						for (int k = 0; k < cardList3.cardList.Count; k++)
 						{
@@ -654,7 +654,7 @@ namespace com.spring.paodekuai.card
 			{
 				foreach (CardList current in groups)
 				{
-					if (current.cardValue == 2 && current.cardList.Count > 5)
+					if (current.cardValue == SUIC_PATTERNS_STRAIGHT && current.cardList.Count > 5)
 					{
 						for (int k = current.cardList.Count - 1; k >= 5; k--)
 						{
@@ -679,7 +679,7 @@ namespace com.spring.paodekuai.card
 				for (int k = groups.Count - 1; k >= 0; k--)
 				{
 					CardList cardList4 = groups[k];
-					if (cardList4.cardValue == 3)
+					if (cardList4.cardValue == SUIC_PATTERNS_JOINTWAIN)
 					{
 						if (cardList4.cardList.Count > 3)
 						{
