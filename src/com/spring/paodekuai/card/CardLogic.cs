@@ -47,57 +47,50 @@ namespace com.spring.paodekuai.card
 			// Reset to 1 first; only the sequence checks overwrite it, so singles, pairs, bombs
 			// and triples report a length of 1.
 			user.myPlayCardCount = 1;
-			bool flag = CardLogic.isSola(user);
 			int result;
-			if (flag)
+			if (CardLogic.isSola(user))
 			{
-				result = 0;
+				result = SUIC_PATTERNS_SOLA;
 			}
 			else
 			{
-				bool flag2 = CardLogic.isTwain(user);
-				if (flag2)
+				if (CardLogic.isTwain(user))
 				{
-					result = 1;
+					result = SUIC_PATTERNS_TWAIN;
 				}
 				else
 				{
-					bool flag3 = CardLogic.isJoinTwain(user);
-					if (flag3)
+					if (CardLogic.isJoinTwain(user))
 					{
-						result = 3;
+						result = SUIC_PATTERNS_JOINTWAIN;
 					}
 					else
 					{
-						bool flag4 = CardLogic.isBomb(user);
-						if (flag4)
+						if (CardLogic.isBomb(user))
 						{
-							result = 6;
+							result = SUIC_PATTERNS_BOMB;
 						}
 						else
 						{
-							bool flag5 = CardLogic.isStraight(user);
-							if (flag5)
+							if (CardLogic.isStraight(user))
 							{
-								result = 2;
+								result = SUIC_PATTERNS_STRAIGHT;
 							}
 							else
 							{
-								bool flag6 = CardLogic.isThree(user);
-								if (flag6)
+								if (CardLogic.isThree(user))
 								{
-									result = 4;
+									result = SUIC_PATTERNS_THREE;
 								}
 								else
 								{
-									bool flag7 = CardLogic.isJoinThree(user);
-									if (flag7)
+									if (CardLogic.isJoinThree(user))
 									{
-										result = 5;
+										result = SUIC_PATTERNS_JOINTHREE;
 									}
 									else
 									{
-										result = -1;
+										result = SUIC_PATTERNS_NO;
 									}
 								}
 							}
@@ -114,50 +107,44 @@ namespace com.spring.paodekuai.card
 		/// </summary>
 		public static int PlayCardTypes(List<Card> cardlist)
 		{
-			bool flag = CardLogic.isTwainType(cardlist);
 			int result;
-			if (flag)
+			if (CardLogic.isTwainType(cardlist))
 			{
-				result = 1;
+				result = SUIC_PATTERNS_TWAIN;
 			}
 			else
 			{
-				bool flag2 = CardLogic.isJoinTwainType(cardlist);
-				if (flag2)
+				if (CardLogic.isJoinTwainType(cardlist))
 				{
-					result = 3;
+					result = SUIC_PATTERNS_JOINTWAIN;
 				}
 				else
 				{
-					bool flag3 = CardLogic.isBombType(cardlist);
-					if (flag3)
+					if (CardLogic.isBombType(cardlist))
 					{
-						result = 6;
+						result = SUIC_PATTERNS_BOMB;
 					}
 					else
 					{
-						bool flag4 = CardLogic.isStraightType(cardlist);
-						if (flag4)
+						if (CardLogic.isStraightType(cardlist))
 						{
-							result = 2;
+							result = SUIC_PATTERNS_STRAIGHT;
 						}
 						else
 						{
-							bool flag5 = CardLogic.isThreeType(cardlist);
-							if (flag5)
+							if (CardLogic.isThreeType(cardlist))
 							{
-								result = 4;
+								result = SUIC_PATTERNS_THREE;
 							}
 							else
 							{
-								bool flag6 = CardLogic.isJoinThreeType(cardlist);
-								if (flag6)
+								if (CardLogic.isJoinThreeType(cardlist))
 								{
-									result = 5;
+									result = SUIC_PATTERNS_JOINTHREE;
 								}
 								else
 								{
-									result = -1;
+									result = SUIC_PATTERNS_NO;
 								}
 							}
 						}
@@ -185,8 +172,7 @@ namespace com.spring.paodekuai.card
 		public static bool isPressCardCount(int cardType, int cardTypeCount, int count, bool isPondCardBomb, PlayerData user)
 		{
 			bool result = false;
-			bool flag = isPondCardBomb && count >= 4 && user.isBomb;
-			if (flag)
+			if (isPondCardBomb && count >= 4 && user.isBomb)
 			{
 				result = true;
 			}
@@ -194,47 +180,41 @@ namespace com.spring.paodekuai.card
 			{
 				switch (cardType)
 				{
-				case 0:
+				case SUIC_PATTERNS_SOLA:
 					result = true;
 					break;
-				case 1:
-					bool flag11 = count >= 2;
-					if (flag11)
+				case SUIC_PATTERNS_TWAIN:
+					if (count >= 2)
 					{
 						result = true;
 					}
 					break;
-				case 2:
-					bool flag2 = count >= cardTypeCount;
-					if (flag2)
+				case SUIC_PATTERNS_STRAIGHT:
+					if (count >= cardTypeCount)
 					{
 						result = true;
 					}
 					break;
-				case 3:
-					bool flag3 = count >= cardTypeCount * 2;
-					if (flag3)
+				case SUIC_PATTERNS_JOINTWAIN:
+					if (count >= cardTypeCount * 2)
 					{
 						result = true;
 					}
 					break;
-				case 4:
-					bool flag4 = count >= 3;
-					if (flag4)
+				case SUIC_PATTERNS_THREE:
+					if (count >= 3)
 					{
 						result = true;
 					}
 					break;
-				case 5:
-					bool flag5 = count >= cardTypeCount * 3;
-					if (flag5)
+				case SUIC_PATTERNS_JOINTHREE:
+					if (count >= cardTypeCount * 3)
 					{
 						result = true;
 					}
 					break;
-				case 6:
-					bool flag6 = count >= 4;
-					if (flag6)
+				case SUIC_PATTERNS_BOMB:
+					if (count >= 4)
 					{
 						result = true;
 					}
@@ -255,8 +235,7 @@ namespace com.spring.paodekuai.card
 			bool result = false;
 			// When isPondCardBomb is set, a player holding a bomb counts as able to answer any
 			// non-bomb table hand.
-			bool flag = isPondCardBomb && cardType != 6 && user.isBomb;
-			if (flag)
+			if (isPondCardBomb && cardType != SUIC_PATTERNS_BOMB && user.isBomb)
 			{
 				result = true;
 			}
@@ -264,76 +243,69 @@ namespace com.spring.paodekuai.card
 			{
 				switch (cardType)
 				{
-				case 0:
+				case SUIC_PATTERNS_SOLA:
 				{
 					Card card = cardlist[0];
-					bool flag12 = card.number > cardNumber;
-					if (flag12)
+					if (card.number > cardNumber)
 					{
 						result = true;
 					}
 					break;
 				}
-				case 1:
+				case SUIC_PATTERNS_TWAIN:
 					foreach (Card current in cardlist)
 					{
-						bool flag19 = current.suitType[1, 0] == 1 && current.number > cardNumber;
-						if (flag19)
+						if (current.suitType[SUIC_PATTERNS_TWAIN, 0] == 1 && current.number > cardNumber)
 						{
 							result = true;
 							break;
 						}
 					}
 					break;
-				case 2:
+				case SUIC_PATTERNS_STRAIGHT:
 					foreach (Card current2 in cardlist)
 					{
-						bool flag2 = current2.suitType[2, 0] == 1 && current2.number > cardNumber && current2.suitType[2, 1] >= cardTypeCount;
-						if (flag2)
+						if (current2.suitType[SUIC_PATTERNS_STRAIGHT, 0] == 1 && current2.number > cardNumber && current2.suitType[SUIC_PATTERNS_STRAIGHT, 1] >= cardTypeCount)
 						{
 							result = true;
 							break;
 						}
 					}
 					break;
-				case 3:
+				case SUIC_PATTERNS_JOINTWAIN:
 					foreach (Card current3 in cardlist)
 					{
-						bool flag3 = current3.suitType[3, 0] == 1 && current3.number > cardNumber && current3.suitType[3, 1] >= cardTypeCount;
-						if (flag3)
+						if (current3.suitType[SUIC_PATTERNS_JOINTWAIN, 0] == 1 && current3.number > cardNumber && current3.suitType[SUIC_PATTERNS_JOINTWAIN, 1] >= cardTypeCount)
 						{
 							result = true;
 							break;
 						}
 					}
 					break;
-				case 4:
+				case SUIC_PATTERNS_THREE:
 					foreach (Card current4 in cardlist)
 					{
-						bool flag4 = current4.suitType[4, 0] == 1 && current4.number > cardNumber;
-						if (flag4)
+						if (current4.suitType[SUIC_PATTERNS_THREE, 0] == 1 && current4.number > cardNumber)
 						{
 							result = true;
 							break;
 						}
 					}
 					break;
-				case 5:
+				case SUIC_PATTERNS_JOINTHREE:
 					foreach (Card current5 in cardlist)
 					{
-						bool flag5 = current5.suitType[5, 0] == 1 && current5.number > cardNumber && current5.suitType[5, 1] >= cardTypeCount;
-						if (flag5)
+						if (current5.suitType[SUIC_PATTERNS_JOINTHREE, 0] == 1 && current5.number > cardNumber && current5.suitType[SUIC_PATTERNS_JOINTHREE, 1] >= cardTypeCount)
 						{
 							result = true;
 							break;
 						}
 					}
 					break;
-				case 6:
+				case SUIC_PATTERNS_BOMB:
 					foreach (Card current6 in cardlist)
 					{
-						bool flag6 = current6.suitType[6, 0] == 1 && current6.number > cardNumber;
-						if (flag6)
+						if (current6.suitType[SUIC_PATTERNS_BOMB, 0] == 1 && current6.number > cardNumber)
 						{
 							result = true;
 							break;
@@ -377,14 +349,12 @@ namespace com.spring.paodekuai.card
 			while (k >= 0)
 			{
 				Card card2 = cardlist[k];
-				bool flag = card2.suitType[6, 0] == 0 && k >= 3;
-				if (flag)
+				if (card2.suitType[6, 0] == 0 && k >= 3)
 				{
 					Card card3 = cardlist[k - 1];
 					Card card4 = cardlist[k - 2];
 					Card card5 = cardlist[k - 3];
-					bool flag2 = card2.number == card3.number && card3.number == card4.number && card4.number == card5.number;
-					if (flag2)
+					if (card2.number == card3.number && card3.number == card4.number && card4.number == card5.number)
 					{
 						card2.suitType[0, 0] = 1;
 						card2.suitType[4, 0] = 1;
@@ -405,13 +375,11 @@ namespace com.spring.paodekuai.card
 						result = true;
 					}
 				}
-				bool flag3 = card2.suitType[4, 0] == 0 && k >= 2;
-				if (flag3)
+				if (card2.suitType[4, 0] == 0 && k >= 2)
 				{
 					Card card6 = cardlist[k - 1];
 					Card card7 = cardlist[k - 2];
-					bool flag4 = card2.number == card6.number && card6.number == card7.number;
-					if (flag4)
+					if (card2.number == card6.number && card6.number == card7.number)
 					{
 						card2.suitType[0, 0] = 1;
 						card2.suitType[4, 0] = 1;
@@ -424,12 +392,10 @@ namespace com.spring.paodekuai.card
 						card7.suitType[1, 0] = 1;
 					}
 				}
-				bool flag5 = card2.suitType[1, 0] == 0 && k > 0;
-				if (flag5)
+				if (card2.suitType[1, 0] == 0 && k > 0)
 				{
 					Card card8 = cardlist[k - 1];
-					bool flag6 = card2.number == card8.number;
-					if (flag6)
+					if (card2.number == card8.number)
 					{
 						card2.suitType[0, 0] = 1;
 						card2.suitType[1, 0] = 1;
@@ -439,41 +405,37 @@ namespace com.spring.paodekuai.card
 				}
 				k--;
 			}
-			// Chain pass, run from the lowest card up. num counts distinct rank steps and num2
+			// Chain pass, run from the lowest card up. steps counts distinct rank steps and span
 			// counts every card spanned, duplicates included, so the marking loop reaches each
 			// card of the run. The number 12 is excluded from straights and ends a run.
 			int l = cardlist.Count - 1;
 			while (l >= 0)
 			{
 				Card card9 = cardlist[l];
-				bool flag7 = card9.suitType[2, 0] == 0 && card9.number != 12 && l >= 4;
-				if (flag7)
+				if (card9.suitType[2, 0] == 0 && card9.number != 12 && l >= 4)
 				{
 					Card card10 = card9;
-					int num = 0;
-					int num2 = 0;
+					int steps = 0;
+					int span = 0;
 					for (int m = l - 1; m >= 0; m--)
 					{
 						Card card11 = cardlist[m];
-						bool flag8 = card11.number == 12;
-						if (flag8)
+						if (card11.number == 12)
 						{
 							break;
 						}
-						int num3 = card11.number - card10.number;
+						int diff = card11.number - card10.number;
 						card10 = card11;
-						bool flag9 = num3 == 1;
-						if (flag9)
+						if (diff == 1)
 						{
-							num++;
-							num2++;
+							steps++;
+							span++;
 						}
 						else
 						{
-							bool flag10 = num3 == 0;
-							if (flag10)
+							if (diff == 0)
 							{
-								num2++;
+								span++;
 							}
 							else
 							{
@@ -482,50 +444,45 @@ namespace com.spring.paodekuai.card
 						}
 					}
 					// A straight needs 5 distinct numbers, that is 4 steps. For example,
-					// 3,4,4,5,6,7 gives num=4 and num2=5, so all six cards get length 5.
-					bool flag11 = num >= 4;
-					if (flag11)
+					// 3,4,4,5,6,7 gives steps=4 and span=5, so all six cards get length 5.
+					if (steps >= 4)
 					{
-						while (num2 >= 0)
+						while (span >= 0)
 						{
-							Card card12 = cardlist[l - num2];
+							Card card12 = cardlist[l - span];
 							card12.suitType[0, 0] = 1;
 							card12.suitType[2, 0] = 1;
-							card12.suitType[2, 1] = num + 1;
-							num2--;
+							card12.suitType[2, 1] = steps + 1;
+							span--;
 						}
 					}
 				}
 				// Consecutive triples: only cards already flagged as triple members are
 				// considered, and one step (two triples) is enough.
-				bool flag12 = card9.suitType[5, 0] == 0 && card9.suitType[4, 0] != 0 && l >= 5;
-				if (flag12)
+				if (card9.suitType[5, 0] == 0 && card9.suitType[4, 0] != 0 && l >= 5)
 				{
 					Card card13 = card9;
-					int num4 = 0;
-					int num5 = 0;
+					int steps = 0;
+					int span = 0;
 					for (int n = l - 1; n >= 0; n--)
 					{
 						Card card14 = cardlist[n];
-						int num6 = card14.number - card13.number;
+						int diff = card14.number - card13.number;
 						card13 = card14;
-						bool flag13 = card14.suitType[4, 0] != 0;
-						if (!flag13)
+						if (card14.suitType[4, 0] == 0)
 						{
 							break;
 						}
-						bool flag14 = num6 == 1;
-						if (flag14)
+						if (diff == 1)
 						{
-							num4++;
-							num5++;
+							steps++;
+							span++;
 						}
 						else
 						{
-							bool flag15 = num6 == 0;
-							if (flag15)
+							if (diff == 0)
 							{
-								num5++;
+								span++;
 							}
 							else
 							{
@@ -533,49 +490,44 @@ namespace com.spring.paodekuai.card
 							}
 						}
 					}
-					bool flag16 = num4 >= 1;
-					if (flag16)
+					if (steps >= 1)
 					{
-						while (num5 >= 0)
+						while (span >= 0)
 						{
-							Card card15 = cardlist[l - num5];
+							Card card15 = cardlist[l - span];
 							card15.suitType[0, 0] = 1;
 							card15.suitType[5, 0] = 1;
-							card15.suitType[5, 1] = num4 + 1;
-							num5--;
+							card15.suitType[5, 1] = steps + 1;
+							span--;
 						}
 					}
 				}
 				// Consecutive pairs: built over pair-flagged cards, and one step (two pairs) is
 				// enough.
-				bool flag17 = card9.suitType[3, 0] == 0 && card9.suitType[1, 0] != 0 && l >= 3;
-				if (flag17)
+				if (card9.suitType[3, 0] == 0 && card9.suitType[1, 0] != 0 && l >= 3)
 				{
 					Card card16 = card9;
-					int num7 = 0;
-					int num8 = 0;
-					for (int num9 = l - 1; num9 >= 0; num9--)
+					int steps = 0;
+					int span = 0;
+					for (int m = l - 1; m >= 0; m--)
 					{
-						Card card17 = cardlist[num9];
-						int num10 = card17.number - card16.number;
+						Card card17 = cardlist[m];
+						int diff = card17.number - card16.number;
 						card16 = card17;
-						bool flag18 = card17.suitType[1, 0] != 0;
-						if (!flag18)
+						if (card17.suitType[1, 0] == 0)
 						{
 							break;
 						}
-						bool flag19 = num10 == 1;
-						if (flag19)
+						if (diff == 1)
 						{
-							num7++;
-							num8++;
+							steps++;
+							span++;
 						}
 						else
 						{
-							bool flag20 = num10 == 0;
-							if (flag20)
+							if (diff == 0)
 							{
-								num8++;
+								span++;
 							}
 							else
 							{
@@ -583,16 +535,15 @@ namespace com.spring.paodekuai.card
 							}
 						}
 					}
-					bool flag21 = num7 >= 1;
-					if (flag21)
+					if (steps >= 1)
 					{
-						while (num8 >= 0)
+						while (span >= 0)
 						{
-							Card card18 = cardlist[l - num8];
+							Card card18 = cardlist[l - span];
 							card18.suitType[0, 0] = 1;
 							card18.suitType[3, 0] = 1;
-							card18.suitType[3, 1] = num7 + 1;
-							num8--;
+							card18.suitType[3, 1] = steps + 1;
+							span--;
 						}
 					}
 				}
@@ -610,8 +561,7 @@ namespace com.spring.paodekuai.card
 		{
 			for (int i = roun; i < card.suitType.GetLength(0); i++)
 			{
-				bool flag = card.suitType[i, 0] == 1;
-				if (flag)
+				if (card.suitType[i, 0] == 1)
 				{
 					return false;
 				}
@@ -628,148 +578,132 @@ namespace com.spring.paodekuai.card
 		/// </summary>
 		public static List<Card> chooseAloneCard(List<Card> cardList, int round, int minCount)
 		{
-			List<CardList> list = PlayCardAis.groupCardType(cardList);
-			List<Card> list2 = new List<Card>();
-			bool flag = false;
+			List<CardList> groups = PlayCardAis.groupCardType(cardList);
+			List<Card> chosen = new List<Card>();
+			bool singleKept = false;
 			Card card = new Card(1);
-			PublicUnits.sortList<CardList>(list, new string[]
+			PublicUnits.sortList<CardList>(groups, new string[]
 			{
 				"cardNumber:d"
 			});
-			for (int i = list.Count - 1; i >= 0; i--)
+			for (int i = groups.Count - 1; i >= 0; i--)
 			{
-				CardList cardList2 = list[i];
-				bool flag2 = cardList2.cardValue == 0 && list2.Count < minCount;
-				if (flag2)
+				CardList cardList2 = groups[i];
+				if (cardList2.cardValue == SUIC_PATTERNS_SOLA && chosen.Count < minCount)
 				{
 					Card card2 = cardList2.cardList[0];
-					bool flag3 = card2.number < 12;
-					if (flag3)
+					if (card2.number < 12)
 					{
-						list2.Add(card2);
+						chosen.Add(card2);
 						CardLogic.removeCard(card2, cardList);
-						flag = true;
+						singleKept = true;
 					}
 				}
 			}
-			// The loop below trims excess singles from the end. card is set to list2[0], the
+			// The loop below trims excess singles from the end. card is set to chosen[0], the
 			// highest single kept, so it can be swapped out later if a lower pair would fill the
 			// last slot instead.
-			CardLogic.cardListSort(list2);
-			for (int j = list2.Count - 1; j >= 0; j--)
+			CardLogic.cardListSort(chosen);
+			for (int j = chosen.Count - 1; j >= 0; j--)
 			{
-				bool flag4 = list2.Count > minCount;
-				if (flag4)
+				if (chosen.Count > minCount)
 				{
-					Card card3 = list2[j];
-					list2.Remove(card3);
+					Card card3 = chosen[j];
+					chosen.Remove(card3);
 				}
 				else
 				{
-					card = list2[0];
+					card = chosen[0];
 					break;
 				}
 			}
-			bool flag5 = list2.Count < minCount;
-			if (flag5)
+			if (chosen.Count < minCount)
 			{
-				PublicUnits.sortList<CardList>(list, new string[]
+				PublicUnits.sortList<CardList>(groups, new string[]
 				{
 					"cardNumber:d"
 				});
-				for (int j = list.Count - 1; j >= 0; j--)
+				for (int j = groups.Count - 1; j >= 0; j--)
 				{
-					CardList cardList3 = list[j];
-					bool flag6 = cardList3.cardValue == 1;
-					if (flag6)
+					CardList cardList3 = groups[j];
+					if (cardList3.cardValue == SUIC_PATTERNS_TWAIN)
 					{
 						for (int k = 0; k < cardList3.cardList.Count; k++)
 						{
 							// With one slot left, a kept single higher than this pair's number is
 							// returned to cardList, letting the pair fill two slots with lower
 							// cards.
-							bool flag7 = minCount - list2.Count == 1 && k == 0 && flag && card.number > cardList3.cardList[0].number;
-							if (flag7)
+							if (minCount - chosen.Count == 1 && k == 0 && singleKept && card.number > cardList3.cardList[0].number)
 							{
-								list2.Remove(card);
+								chosen.Remove(card);
 								cardList.Add(card);
-								flag = false;
+								singleKept = false;
 							}
-							bool flag8 = list2.Count >= minCount;
-							if (flag8)
+							if (chosen.Count >= minCount)
 							{
 								break;
 							}
 							Card card4 = cardList3.cardList[k];
-							list2.Add(card4);
+							chosen.Add(card4);
 							CardLogic.removeCard(card4, cardList);
 						}
 					}
 				}
 			}
-			bool flag9 = list2.Count < minCount;
-			if (flag9)
+			if (chosen.Count < minCount)
 			{
-				foreach (CardList current in list)
+				foreach (CardList current in groups)
 				{
-					bool flag10 = current.cardValue == 2 && current.cardList.Count > 5;
-					if (flag10)
+					if (current.cardValue == SUIC_PATTERNS_STRAIGHT && current.cardList.Count > 5)
 					{
 						for (int k = current.cardList.Count - 1; k >= 5; k--)
 						{
-							bool flag11 = list2.Count < minCount;
-							if (!flag11)
+							if (chosen.Count >= minCount)
 							{
 								break;
 							}
 							Card card5 = current.cardList[k];
-							list2.Add(card5);
+							chosen.Add(card5);
 							CardLogic.removeCard(card5, cardList);
 						}
 					}
 				}
 			}
-			CardLogic.cardListSort(list2);
-			bool flag12 = list2.Count < minCount;
-			if (flag12)
+			CardLogic.cardListSort(chosen);
+			if (chosen.Count < minCount)
 			{
-				PublicUnits.sortList<CardList>(list, new string[]
+				PublicUnits.sortList<CardList>(groups, new string[]
 				{
 					"cardNumber:d"
 				});
-				for (int k = list.Count - 1; k >= 0; k--)
+				for (int k = groups.Count - 1; k >= 0; k--)
 				{
-					CardList cardList4 = list[k];
-					bool flag13 = cardList4.cardValue == 3;
-					if (flag13)
+					CardList cardList4 = groups[k];
+					if (cardList4.cardValue == SUIC_PATTERNS_JOINTWAIN)
 					{
-						bool flag14 = cardList4.cardList.Count > 3;
-						if (flag14)
+						if (cardList4.cardList.Count > 3)
 						{
 							for (int l = cardList4.cardList.Count - 1; l >= 4; l--)
 							{
-								bool flag15 = minCount - list2.Count == 1 && l % 2 == 1 && list2.Count > 0 && list2[0].number > cardList4.cardList[0].number;
-								if (flag15)
+								if (minCount - chosen.Count == 1 && l % 2 == 1 && chosen.Count > 0 && chosen[0].number > cardList4.cardList[0].number)
 								{
-									Card putBack = list2[0];
-									list2.Remove(putBack);
+									Card putBack = chosen[0];
+									chosen.Remove(putBack);
 									cardList.Add(putBack);
 								}
-								bool flag16 = list2.Count >= minCount;
-								if (flag16)
+								if (chosen.Count >= minCount)
 								{
 									break;
 								}
 								Card card6 = cardList4.cardList[l];
-								list2.Add(card6);
+								chosen.Add(card6);
 								CardLogic.removeCard(card6, cardList);
 							}
 						}
 					}
 				}
 			}
-			bool flag17 = list2.Count < minCount && cardList.Count > 0;
-			if (flag17)
+			if (chosen.Count < minCount && cardList.Count > 0)
 			{
 				// Last resort. Each round accepts cards flagged only in lower rows; the cap of 6
 				// matches the highest type row.
@@ -779,17 +713,16 @@ namespace com.spring.paodekuai.card
 					for (int l = cardList.Count - 1; l >= 0; l--)
 					{
 						Card card7 = cardList[l];
-						bool flag18 = CardLogic.isChoose(card7, round);
-						if (flag18)
+						if (CardLogic.isChoose(card7, round))
 						{
-							list2.Add(card7);
+							chosen.Add(card7);
 							CardLogic.removeCard(card7, cardList);
 						}
 					}
 				}
-				while (list2.Count < minCount && round < 6);
+				while (chosen.Count < minCount && round < 6);
 			}
-			return list2;
+			return chosen;
 		}
 		
 		/// <summary>
@@ -799,10 +732,9 @@ namespace com.spring.paodekuai.card
 		/// </summary>
 		public static int chooseCardList(List<CardList> cardLists, int round)
 		{
-			bool flag = false;
+			bool allChoosable = false;
 			int result = -1;
-			bool flag2 = cardLists.Count > 0;
-			if (flag2)
+			if (cardLists.Count > 0)
 			{
 				do
 				{
@@ -810,26 +742,24 @@ namespace com.spring.paodekuai.card
 					for (int i = 0; i < cardLists.Count; i++)
 					{
 						CardList cardList = cardLists[i];
-						flag = true;
+						allChoosable = true;
 						List<Card> cardList2 = cardList.cardList;
 						for (int j = 0; j < cardList2.Count; j++)
 						{
 							Card card = cardList2[j];
-							bool flag3 = !CardLogic.isChoose(card, round);
-							if (flag3)
+							if (!CardLogic.isChoose(card, round))
 							{
-								flag = false;
+								allChoosable = false;
 							}
 						}
-						bool flag4 = flag;
-						if (flag4)
+						if (allChoosable)
 						{
 							result = i;
 							break;
 						}
 					}
 				}
-				while (!flag && round < 6);
+				while (!allChoosable && round < 6);
 			}
 			return result;
 		}
@@ -843,8 +773,7 @@ namespace com.spring.paodekuai.card
 			for (int i = 0; i < cardList.Count; i++)
 			{
 				Card card = cardList[i];
-				bool flag = card.type == reCard.type && card.number == reCard.number;
-				if (flag)
+				if (card.type == reCard.type && card.number == reCard.number)
 				{
 					cardList.Remove(card);
 				}
@@ -871,8 +800,7 @@ namespace com.spring.paodekuai.card
 			{
 				Card card = userCardListClong[i];
 				List<Card> list = new List<Card>();
-				bool flag = card.suitType[6, 0] == 1;
-				if (flag)
+				if (card.suitType[SUIC_PATTERNS_BOMB, 0] == 1)
 				{
 					Card item = userCardListClong[i - 1];
 					Card item2 = userCardListClong[i - 2];
@@ -906,29 +834,26 @@ namespace com.spring.paodekuai.card
 			List<Card> cardlist = new List<Card>(user.cardList.ToArray());
 			CardLogic.cardListSort(cardlist);
 			CardLogic.Prompt(cardlist);
-			List<CardList> list2 = new List<CardList>();
-			bool flag = cardType != 6;
-			if (flag)
+			List<CardList> bombs = new List<CardList>();
+			if (cardType != SUIC_PATTERNS_BOMB)
 			{
-				CardLogic.playHandBomb(list2, cardlist);
+				CardLogic.playHandBomb(bombs, cardlist);
 			}
 			// Flags are rebuilt after the bombs are removed, so the remaining cards no longer show
 			// bomb membership.
 			CardLogic.Prompt(cardlist);
 			switch (cardType)
 			{
-			case 0:
+			case SUIC_PATTERNS_SOLA:
 			{
-				int num = 0;
+				int lastNumber = 0;
 				// A hand of bombs only leaves the working copy empty; its bombs follow below.
-				bool flag10 = isAlong && cardlist.Count > 0;
-				if (flag10)
+				if (isAlong && cardlist.Count > 0)
 				{
 					List<Card> list3 = new List<Card>();
 					// With isAlong set, only the single highest card is offered.
 					Card card = cardlist[0];
-					bool flag11 = card.number > cardNumber;
-					if (flag11)
+					if (card.number > cardNumber)
 					{
 						list3.Add(card);
 						CardList cardList = new CardList();
@@ -942,10 +867,9 @@ namespace com.spring.paodekuai.card
 					for (int i = cardlist.Count - 1; i >= 0; i--)
 					{
 						Card card2 = cardlist[i];
-						bool flag12 = card2.number > cardNumber && num != card2.number;
-						if (flag12)
+						if (card2.number > cardNumber && lastNumber != card2.number)
 						{
-							num = card2.number;
+							lastNumber = card2.number;
 							List<Card> list4 = new List<Card>();
 							list4.Add(card2);
 							CardList cardList2 = new CardList();
@@ -958,17 +882,16 @@ namespace com.spring.paodekuai.card
 				}
 				break;
 			}
-			case 1:
+			case SUIC_PATTERNS_TWAIN:
 			{
-				int num2 = -1;
+				int lastNumber = -1;
 				for (int j = cardlist.Count - 1; j >= 0; j--)
 				{
 					Card card3 = cardlist[j];
 					List<Card> list5 = new List<Card>();
-					bool flag13 = card3.suitType[1, 0] == 1 && card3.number > cardNumber && card3.number != num2;
-					if (flag13)
+					if (card3.suitType[SUIC_PATTERNS_TWAIN, 0] == 1 && card3.number > cardNumber && card3.number != lastNumber)
 					{
-						num2 = card3.number;
+						lastNumber = card3.number;
 						Card item = cardlist[j - 1];
 						list5.Add(card3);
 						list5.Add(item);
@@ -983,71 +906,63 @@ namespace com.spring.paodekuai.card
 				}
 				break;
 			}
-			case 2:
+			case SUIC_PATTERNS_STRAIGHT:
 			{
-				int num3 = -1;
+				int lastTop = -1;
 				for (int k = cardlist.Count - 1; k >= 0; k--)
 				{
 					List<Card> list6 = new List<Card>();
 					Card card4 = cardlist[k];
-					bool flag14 = card4.suitType[2, 0] == 1 && card4.number > cardNumber && card4.suitType[2, 1] >= Count && card4.number > num3;
-					if (flag14)
+					if (card4.suitType[SUIC_PATTERNS_STRAIGHT, 0] == 1 && card4.number > cardNumber && card4.suitType[SUIC_PATTERNS_STRAIGHT, 1] >= Count && card4.number > lastTop)
 					{
 						list6.Add(card4);
 						Card card5 = card4;
 						// Extends the chain toward lower numbers first, then toward higher numbers
 						// if it is still short. Duplicate numbers are skipped rather than added,
 						// so each straight holds one card per number.
-						int num4 = Count - 1;
+						int needed = Count - 1;
 						for (int l = k + 1; l < cardlist.Count; l++)
 						{
 							Card card6 = cardlist[l];
-							int num6 = card5.number - card6.number;
-							bool flag15 = num6 == 1 && card6.number != 12;
-							if (flag15)
+							int step = card5.number - card6.number;
+							if (step == 1 && card6.number != 12)
 							{
-								num4--;
+								needed--;
 								card5 = card6;
 								list6.Add(card6);
-								bool flag16 = num4 == 0;
-								if (flag16)
+								if (needed == 0)
 								{
 									break;
 								}
 							}
 							else
 							{
-								bool flag17 = num6 == 0;
-								if (!flag17)
+								if (step != 0)
 								{
 									break;
 								}
 							}
 						}
-						bool flag21 = num4 > 0;
-						if (flag21)
+						if (needed > 0)
 						{
 							card5 = card4;
 							for (int l = k - 1; l >= 0; l--)
 							{
 								Card card7 = cardlist[l];
-								int num7 = card7.number - card5.number;
-								bool flag23 = num7 == 1 && card7.number != 12;
-								if (flag23)
+								int step = card7.number - card5.number;
+								if (step == 1 && card7.number != 12)
 								{
-									num4--;
+									needed--;
 									list6.Add(card7);
 									card5 = card7;
-									bool flag24 = num4 == 0;
-									if (flag24)
+									if (needed == 0)
 									{
 										break;
 									}
 								}
 								else
 								{
-									bool flag25 = num7 == 0;
-									if (!flag25)
+									if (step != 0)
 									{
 										break;
 									}
@@ -1062,114 +977,100 @@ namespace com.spring.paodekuai.card
 						// The list is sorted descending, so list6[0] is the straight's top card.
 						// Later starts must exceed it, which avoids suggesting overlapping
 						// straights.
-						num3 = list6[0].number;
+						lastTop = list6[0].number;
 					}
 				}
 				break;
 			}
-			case 3:
+			case SUIC_PATTERNS_JOINTWAIN:
 			{
-				int num8 = -1;
+				int lastTop = -1;
 				for (int m = cardlist.Count - 1; m >= 0; m--)
 				{
 					List<Card> list7 = new List<Card>();
 					Card card8 = cardlist[m];
-					bool flag28 = card8.suitType[3, 0] == 1 && card8.number > cardNumber && card8.suitType[3, 1] >= Count && card8.number > num8;
-					if (flag28)
+					if (card8.suitType[SUIC_PATTERNS_JOINTWAIN, 0] == 1 && card8.number > cardNumber && card8.suitType[SUIC_PATTERNS_JOINTWAIN, 1] >= Count && card8.number > lastTop)
 					{
 						Card card9 = card8;
-						int num9 = Count - 1;
-						int num10 = 0;
+						int needed = Count - 1;
+						int sameCount = 0;
 						list7.Add(card8);
 						for (int n = m + 1; n < cardlist.Count; n++)
 						{
 							Card card10 = cardlist[n];
-							bool flag29 = card10.suitType[3, 0] == 1;
-							if (!flag29)
+							if (card10.suitType[SUIC_PATTERNS_JOINTWAIN, 0] != 1)
 							{
 								break;
 							}
-							int num11 = card9.number - card10.number;
-							bool flag30 = num11 == 1;
-							if (flag30)
+							int step = card9.number - card10.number;
+							if (step == 1)
 							{
-								bool flag31 = num9 == 0;
-								if (flag31)
+								if (needed == 0)
 								{
 									break;
 								}
-								num10 = 0;
-								num9--;
+								sameCount = 0;
+								needed--;
 								card9 = card10;
 								list7.Add(card10);
 							}
 							else
 							{
-								bool flag32 = num11 == 0;
-								if (flag32)
+								if (step == 0)
 								{
 									// Allows at most one extra card of the same number per rank,
 									// giving exactly two cards per step of the pair chain.
-									bool flag33 = num10 < 1;
-									if (flag33)
+									if (sameCount < 1)
 									{
-										num10++;
+										sameCount++;
 										list7.Add(card10);
 									}
 								}
 								else
 								{
-									bool flag34 = num11 != 0;
-									if (flag34)
+									if (step != 0)
 									{
 										break;
 									}
 								}
 							}
 						}
-						bool flag35 = num9 > 0;
-						if (flag35)
+						if (needed > 0)
 						{
 							card9 = card8;
-							num10 = 0;
+							sameCount = 0;
 							for (int n = m - 1; n >= 0; n--)
 							{
 								Card card11 = cardlist[n];
-								bool flag36 = card11.suitType[3, 0] == 1;
-								if (!flag36)
+								if (card11.suitType[SUIC_PATTERNS_JOINTWAIN, 0] != 1)
 								{
 									break;
 								}
-								int num12 = card11.number - card9.number;
-								bool flag37 = num12 == 1;
-								if (flag37)
+								int step = card11.number - card9.number;
+								if (step == 1)
 								{
-									bool flag38 = num9 == 0;
-									if (flag38)
+									if (needed == 0)
 									{
 										break;
 									}
-									num10 = 0;
-									num9--;
+									sameCount = 0;
+									needed--;
 									list7.Add(card11);
 									card9 = card11;
 								}
 								else
 								{
-									bool flag39 = num12 == 0;
-									if (flag39)
+									if (step == 0)
 									{
-										bool flag40 = num10 < 1;
-										if (flag40)
+										if (sameCount < 1)
 										{
-											num10++;
+											sameCount++;
 											list7.Add(card11);
 										}
 									}
 									else
 									{
-										bool flag41 = num12 != 0;
-										if (flag41)
+										if (step != 0)
 										{
 											break;
 										}
@@ -1187,24 +1088,23 @@ namespace com.spring.paodekuai.card
 						cardList5.cardValue = 3;
 						CardLogic.cardListSort(cardList5.cardList);
 						list.Add(cardList5);
-						num8 = list7[0].number;
+						lastTop = list7[0].number;
 					}
 				}
 				break;
 			}
-			case 4:
+			case SUIC_PATTERNS_THREE:
 			{
-				int num13 = -1;
-				for (int num14 = cardlist.Count - 1; num14 >= 0; num14--)
+				int lastNumber = -1;
+				for (int i = cardlist.Count - 1; i >= 0; i--)
 				{
-					Card card12 = cardlist[num14];
+					Card card12 = cardlist[i];
 					List<Card> list8 = new List<Card>();
-					bool flag42 = card12.suitType[4, 0] == 1 && card12.number > cardNumber && card12.number != num13;
-					if (flag42)
+					if (card12.suitType[SUIC_PATTERNS_THREE, 0] == 1 && card12.number > cardNumber && card12.number != lastNumber)
 					{
-						num13 = card12.number;
-						Card card13 = cardlist[num14 - 1];
-						Card card14 = cardlist[num14 - 2];
+						lastNumber = card12.number;
+						Card card13 = cardlist[i - 1];
+						Card card14 = cardlist[i - 2];
 						list8.Add(card12);
 						list8.Add(card13);
 						list8.Add(card14);
@@ -1214,20 +1114,18 @@ namespace com.spring.paodekuai.card
 						List<Card> cardList6 = new List<Card>(cardlist.ToArray());
 						CardLogic.removeCardList(list8, cardList6);
 						CardLogic.Prompt(cardList6);
-						List<Card> list9 = CardLogic.chooseAloneCard(cardList6, 0, 2);
+						List<Card> kickers = CardLogic.chooseAloneCard(cardList6, 0, 2);
 						// Prompt and chooseAloneCard rebuilt the flags of the cards shared with the
 						// working hand, so they are set again for the next triple.
 						CardLogic.Prompt(cardlist);
-						for (int num15 = 0; num15 < list9.Count; num15++)
+						for (int j = 0; j < kickers.Count; j++)
 						{
-							bool flag43 = list8.Count < 5;
-							if (flag43)
+							if (list8.Count < 5)
 							{
-								list8.Add(list9[num15]);
+								list8.Add(kickers[j]);
 							}
 						}
-						bool flag44 = list8.Count == 5 || user.cardList.Count < 5;
-						if (flag44)
+						if (list8.Count == 5 || user.cardList.Count < 5)
 						{
 							CardList cardList7 = new CardList();
 							cardList7.cardList = list8;
@@ -1238,58 +1136,52 @@ namespace com.spring.paodekuai.card
 				}
 				break;
 			}
-			case 5:
+			case SUIC_PATTERNS_JOINTHREE:
 			{
-				int num16 = -1;
+				int lastNumber = -1;
 				// This case scans user.cardList rather than the working copy, so it relies on the
 				// flags Compare or Prompt left on the player's own cards. The chain grows upward
 				// from card15, so its top, Count - 1 above card15, is what must beat the table.
-				for (int num17 = user.cardList.Count - 1; num17 >= 0; num17--)
+				for (int i = user.cardList.Count - 1; i >= 0; i--)
 				{
-					Card card15 = user.cardList[num17];
+					Card card15 = user.cardList[i];
 					List<Card> list10 = new List<Card>();
-					bool flag45 = card15.suitType[5, 0] == 1 && card15.number + Count - 1 > cardNumber && card15.suitType[5, 1] >= Count && card15.number != num16;
-					if (flag45)
+					if (card15.suitType[SUIC_PATTERNS_JOINTHREE, 0] == 1 && card15.number + Count - 1 > cardNumber && card15.suitType[SUIC_PATTERNS_JOINTHREE, 1] >= Count && card15.number != lastNumber)
 					{
-						num16 = card15.number;
-						int num18 = Count - 1;
+						lastNumber = card15.number;
+						int needed = Count - 1;
 						Card card16 = card15;
-						int num19 = 0;
+						int sameCount = 0;
 						list10.Add(card15);
-						for (int num20 = num17 - 1; num20 >= 0; num20--)
+						for (int j = i - 1; j >= 0; j--)
 						{
-							Card card17 = user.cardList[num20];
-							bool flag46 = card17.suitType[5, 0] == 1;
-							if (!flag46)
+							Card card17 = user.cardList[j];
+							if (card17.suitType[SUIC_PATTERNS_JOINTHREE, 0] != 1)
 							{
 								break;
 							}
-							int num21 = card17.number - card16.number;
-							bool flag47 = num21 == 0;
-							if (flag47)
+							int step = card17.number - card16.number;
+							if (step == 0)
 							{
-								bool flag48 = num19 < 2;
-								if (flag48)
+								if (sameCount < 2)
 								{
-									num19++;
+									sameCount++;
 									list10.Add(card17);
 								}
 							}
 							else
 							{
-								bool flag49 = num21 != 1;
-								if (flag49)
+								if (step != 1)
 								{
 									break;
 								}
-								bool flag50 = num18 <= 0;
-								if (flag50)
+								if (needed <= 0)
 								{
 									break;
 								}
-								num18--;
+								needed--;
 								card16 = card17;
-								num19 = 0;
+								sameCount = 0;
 								list10.Add(card17);
 							}
 						}
@@ -1297,25 +1189,23 @@ namespace com.spring.paodekuai.card
 						List<Card> cardList8 = new List<Card>(cardlist.ToArray());
 						CardLogic.removeCardList(list10, cardList8);
 						CardLogic.Prompt(cardList8);
-						List<Card> list11 = CardLogic.chooseAloneCard(cardList8, 0, Count * 2);
+						List<Card> kickers = CardLogic.chooseAloneCard(cardList8, 0, Count * 2);
 						// Prompt and chooseAloneCard rebuilt the flags of the cards shared with the
 						// hand, so they are set again for the next start.
 						CardLogic.Prompt(cardlist);
-						for (int num22 = 0; num22 < list11.Count; num22++)
+						for (int k = 0; k < kickers.Count; k++)
 						{
-							bool flag51 = list10.Count < Count * 5;
-							if (flag51)
+							if (list10.Count < Count * 5)
 							{
-								list10.Add(list11[num22]);
+								list10.Add(kickers[k]);
 							}
 						}
 						// Each triple in the chain carries two kickers, so a chain of Count
 						// triples totals Count*5 cards. For example, 2 triples make 10 cards.
 						// Shorter hands are allowed only when the player holds fewer cards than
-						// that. A chain that ran out before Count triples (num18 still above 0)
+						// that. A chain that ran out before Count triples (needed still above 0)
 						// is not offered.
-						bool flag52 = num18 == 0 && (list10.Count == Count * 5 || user.cardList.Count < Count * 5);
-						if (flag52)
+						if (needed == 0 && (list10.Count == Count * 5 || user.cardList.Count < Count * 5))
 						{
 							CardList cardList9 = new CardList();
 							cardList9.cardList = list10;
@@ -1326,18 +1216,17 @@ namespace com.spring.paodekuai.card
 				}
 				break;
 			}
-			case 6:
+			case SUIC_PATTERNS_BOMB:
 			{
-				for (int num23 = cardlist.Count - 1; num23 > 0; num23--)
+				for (int i = cardlist.Count - 1; i > 0; i--)
 				{
-					Card card18 = cardlist[num23];
+					Card card18 = cardlist[i];
 					List<Card> list12 = new List<Card>();
-					bool flag53 = card18.suitType[6, 0] == 1 && card18.number > cardNumber;
-					if (flag53)
+					if (card18.suitType[SUIC_PATTERNS_BOMB, 0] == 1 && card18.number > cardNumber)
 					{
-						Card item2 = cardlist[num23 - 1];
-						Card item3 = cardlist[num23 - 2];
-						Card item4 = cardlist[num23 - 3];
+						Card item2 = cardlist[i - 1];
+						Card item3 = cardlist[i - 2];
+						Card item4 = cardlist[i - 3];
 						list12.Add(card18);
 						list12.Add(item2);
 						list12.Add(item3);
@@ -1350,15 +1239,15 @@ namespace com.spring.paodekuai.card
 						cardList10.cardValue = 6;
 						cardList10.cardList = list12;
 						list.Add(cardList10);
-						num23 -= 3;
+						i -= 3;
 					}
 				}
 				break;
 			}
 			}
-			for (int num24 = 0; num24 < list2.Count; num24++)
+			for (int i = 0; i < bombs.Count; i++)
 			{
-				CardList item = list2[num24];
+				CardList item = bombs[i];
 				list.Add(item);
 			}
 			return list;
@@ -1375,8 +1264,7 @@ namespace com.spring.paodekuai.card
 			{
 				Card card = user.cardList[i];
 				List<Card> list = new List<Card>();
-				bool flag = card.suitType[6, 0] == 1 && card.number != num;
-				if (flag)
+				if (card.suitType[SUIC_PATTERNS_BOMB, 0] == 1 && card.number != num)
 				{
 					Card item = user.cardList[i - 1];
 					Card item2 = user.cardList[i - 2];
@@ -1398,81 +1286,70 @@ namespace com.spring.paodekuai.card
 		/// straight found, scanning upward from the lowest card. With exactly 3 cards it returns
 		/// the pair. Otherwise it returns null.
 		/// </summary>
-		public static List<Card> SlideChooseCard(List<Card> cl)
+		public static List<Card> SlideChooseCard(List<Card> cards)
 		{
-			List<Card> list = cl;
-			List<Card> list2 = new List<Card>();
-			bool flag = list.Count >= 5;
+			List<Card> chosen = new List<Card>();
 			List<Card> result;
-			if (flag)
+			if (cards.Count >= 5)
 			{
-				Card card = list[list.Count - 1];
+				Card card = cards[cards.Count - 1];
 				Card card2 = card;
-				int num = 1;
-				list2.Add(card);
-				for (int i = list.Count - 2; i >= 0; i--)
+				int length = 1;
+				chosen.Add(card);
+				for (int i = cards.Count - 2; i >= 0; i--)
 				{
-					Card card3 = list[i];
-					int num2 = card3.number - card2.number;
-					bool flag2 = num2 == 1;
-					if (flag2)
+					Card card3 = cards[i];
+					int diff = card3.number - card2.number;
+					if (diff == 1)
 					{
-						num++;
+						length++;
 						card2 = card3;
-						bool flag3 = card3.number != 12;
-						if (flag3)
+						if (card3.number != 12)
 						{
-							list2.Add(card3);
+							chosen.Add(card3);
 						}
 					}
 					else
 					{
-						bool flag4 = num2 == 0;
-						if (!flag4)
+						if (diff != 0)
 						{
-							bool flag5 = list2.Count < 5;
-							if (flag5)
+							if (chosen.Count < 5)
 							{
 								card2 = card3;
-								list2.Clear();
-								bool flag6 = card3.number != 12;
-								if (flag6)
+								chosen.Clear();
+								if (card3.number != 12)
 								{
-									list2.Add(card3);
+									chosen.Add(card3);
 								}
 							}
 						}
 					}
 				}
-				bool flag7 = list2.Count >= 5;
-				if (flag7)
+				if (chosen.Count >= 5)
 				{
-					result = list2;
+					result = chosen;
 					return result;
 				}
 			}
 			else
 			{
-				bool flag8 = list.Count == 3;
-				if (flag8)
+				if (cards.Count == 3)
 				{
-					Card card4 = list[0];
-					Card card5 = list[1];
-					Card card6 = list[2];
-					bool flag9 = card4.number == card5.number && card5.number != card6.number;
-					if (flag9)
+					Card card4 = cards[0];
+					Card card5 = cards[1];
+					Card card6 = cards[2];
+					if (card4.number == card5.number && card5.number != card6.number)
 					{
-						list2.Add(card4);
-						list2.Add(card5);
-						result = list2;
+						chosen.Add(card4);
+						chosen.Add(card5);
+						result = chosen;
 						return result;
 					}
-					bool flag10 = card4.number != card5.number && card5.number == card6.number;
-					if (flag10)
+					if (card4.number != card5.number && card5.number == card6.number)
 					{
-						list2.Add(card5);
-						list2.Add(card6);
-						result = list2;
+						chosen.Add(card5);
+						chosen.Add(card6);
+						result = chosen;
 						return result;
 					}
 				}
@@ -1486,43 +1363,39 @@ namespace com.spring.paodekuai.card
 		/// number taken from the hand, adding 1, 2 or 3 other cards. The result holds only the
 		/// picked card when that card cannot form the type or does not beat cardNumber.
 		/// </summary>
-		public static List<Card> ChosseTwain(PlayerData user, int cardType, int cardNumber)
+		public static List<Card> ChooseTwain(PlayerData user, int cardType, int cardNumber)
 		{
 			CardLogic.Compare(user);
 			List<Card> list = new List<Card>();
 			Card card = user.playCardList[0];
-			bool flag = card.suitType[cardType, 0] == 1 && card.number > cardNumber;
 			List<Card> result;
-			if (flag)
+			if (card.suitType[cardType, 0] == 1 && card.number > cardNumber)
 			{
 				list.Add(card);
 				switch (cardType)
 				{
-				case 1:
+				case SUIC_PATTERNS_TWAIN:
 					for (int i = user.cardList.Count - 1; i >= 0; i--)
 					{
 						Card card2 = user.cardList[i];
-						bool flag2 = card.number == card2.number && card2.type != card.type;
-						if (flag2)
+						if (card.number == card2.number && card2.type != card.type)
 						{
 							list.Add(card2);
 							break;
 						}
 					}
 					break;
-				case 4:
+				case SUIC_PATTERNS_THREE:
 				{
-					int num = 0;
+					int added = 0;
 					for (int i = user.cardList.Count - 1; i >= 0; i--)
 					{
 						Card card3 = user.cardList[i];
-						bool flag3 = card.number == card3.number && card3.type != card.type;
-						if (flag3)
+						if (card.number == card3.number && card3.type != card.type)
 						{
 							list.Add(card3);
-							num++;
-							bool flag4 = num >= 2;
-							if (flag4)
+							added++;
+							if (added >= 2)
 							{
 								break;
 							}
@@ -1530,19 +1403,17 @@ namespace com.spring.paodekuai.card
 					}
 					break;
 				}
-				case 6:
+				case SUIC_PATTERNS_BOMB:
 				{
-					int num2 = 0;
+					int added = 0;
 					for (int i = user.cardList.Count - 1; i >= 0; i--)
 					{
 						Card card4 = user.cardList[i];
-						bool flag5 = card.number == card4.number && card4.type != card.type;
-						if (flag5)
+						if (card.number == card4.number && card4.type != card.type)
 						{
 							list.Add(card4);
-							num2++;
-							bool flag6 = num2 >= 3;
-							if (flag6)
+							added++;
+							if (added >= 3)
 							{
 								break;
 							}
@@ -1569,12 +1440,11 @@ namespace com.spring.paodekuai.card
 		{
 			CardLogic.Compare(user);
 			List<Card> list = new List<Card>();
-			bool flag = false;
+			bool hasSecond = false;
 			Card card = (user.playCardList[0].number < user.playCardList[1].number) ? user.playCardList[0] : user.playCardList[1];
 			Card card2 = (user.playCardList[0].number < user.playCardList[1].number) ? user.playCardList[1] : user.playCardList[0];
-			bool flag2 = card.number == 12 || card2.number == 12;
 			List<Card> result;
-			if (flag2)
+			if (card.number == 12 || card2.number == 12)
 			{
 				result = null;
 			}
@@ -1583,31 +1453,26 @@ namespace com.spring.paodekuai.card
 				for (int i = user.cardList.Count - 1; i >= 0; i--)
 				{
 					Card card3 = user.cardList[i];
-					bool flag3 = card3.type == card.type && card.number == card3.number && card3.number != 12;
-					if (flag3)
+					if (card3.type == card.type && card.number == card3.number && card3.number != 12)
 					{
-						bool flag4 = card3.suitType[2, 0] == 1;
-						if (flag4)
+						if (card3.suitType[SUIC_PATTERNS_STRAIGHT, 0] == 1)
 						{
 							list.Add(card3);
 							Card card4 = card3;
-							int num = 1;
+							int length = 1;
 							for (int j = i - 1; j >= 0; j--)
 							{
 								Card card5 = user.cardList[j];
-								int num2 = card5.number - card4.number;
-								bool flag5 = num2 == 1 && card5.number != 12;
-								if (flag5)
+								int diff = card5.number - card4.number;
+								if (diff == 1 && card5.number != 12)
 								{
-									num++;
+									length++;
 									card4 = card5;
-									bool flag6 = card5.number == card2.number;
-									if (flag6)
+									if (card5.number == card2.number)
 									{
-										flag = true;
+										hasSecond = true;
 										list.Add(card2);
-										bool flag7 = num >= 5;
-										if (flag7)
+										if (length >= 5)
 										{
 											result = list;
 											return result;
@@ -1616,8 +1481,7 @@ namespace com.spring.paodekuai.card
 									else
 									{
 										list.Add(card5);
-										bool flag8 = flag && num >= 5;
-										if (flag8)
+										if (hasSecond && length >= 5)
 										{
 											result = list;
 											return result;
@@ -1626,29 +1490,25 @@ namespace com.spring.paodekuai.card
 								}
 								else
 								{
-									bool flag9 = num2 == 0;
-									if (!flag9)
+									if (diff != 0)
 									{
 										break;
 									}
 								}
 							}
-							bool flag10 = num < 5 && flag;
-							if (flag10)
+							if (length < 5 && hasSecond)
 							{
 								card4 = card3;
 								for (int k = i + 1; k < user.cardList.Count; k++)
 								{
 									Card card6 = user.cardList[k];
-									int num3 = card4.number - card6.number;
-									bool flag11 = num3 == 1 && card6.number != 12;
-									if (flag11)
+									int diff = card4.number - card6.number;
+									if (diff == 1 && card6.number != 12)
 									{
-										num++;
+										length++;
 										list.Add(card6);
 										card4 = card6;
-										bool flag12 = num >= 5;
-										if (flag12)
+										if (length >= 5)
 										{
 											result = list;
 											return result;
@@ -1656,8 +1516,7 @@ namespace com.spring.paodekuai.card
 									}
 									else
 									{
-										bool flag13 = num3 == 0;
-										if (!flag13)
+										if (diff != 0)
 										{
 											break;
 										}
@@ -1679,9 +1538,8 @@ namespace com.spring.paodekuai.card
 		public static bool isSola(PlayerData user)
 		{
 			List<Card> list = user.playCardList;
-			bool flag = list.Count > 1;
 			bool result;
-			if (flag)
+			if (list.Count > 1)
 			{
 				result = false;
 			}
@@ -1697,9 +1555,8 @@ namespace com.spring.paodekuai.card
 		public static bool isTwain(PlayerData user)
 		{
 			List<Card> list = user.playCardList;
-			bool flag = list.Count != 2;
 			bool result;
-			if (flag)
+			if (list.Count != 2)
 			{
 				result = false;
 			}
@@ -1707,8 +1564,7 @@ namespace com.spring.paodekuai.card
 			{
 				Card card = list[0];
 				Card card2 = list[1];
-				bool flag2 = card.number != card2.number;
-				if (flag2)
+				if (card.number != card2.number)
 				{
 					result = false;
 				}
@@ -1724,9 +1580,8 @@ namespace com.spring.paodekuai.card
 		
 		public static bool isTwainType(List<Card> cardlist)
 		{
-			bool flag = cardlist.Count != 2;
 			bool result;
-			if (flag)
+			if (cardlist.Count != 2)
 			{
 				result = false;
 			}
@@ -1734,8 +1589,7 @@ namespace com.spring.paodekuai.card
 			{
 				Card card = cardlist[0];
 				Card card2 = cardlist[1];
-				bool flag2 = card.number != card2.number;
-				if (flag2)
+				if (card.number != card2.number)
 				{
 					result = false;
 				}
@@ -1750,21 +1604,18 @@ namespace com.spring.paodekuai.card
 		public static bool isJoinTwain(PlayerData user)
 		{
 			List<Card> list = user.playCardList;
-			bool flag = list.Count >= 4 && list.Count % 2 == 0;
 			bool result;
 			// Pairs are expected adjacent and descending: each even index must equal the next
 			// card, and each pair's second card must be exactly one above the next pair.
-			if (flag)
+			if (list.Count >= 4 && list.Count % 2 == 0)
 			{
 				for (int i = 0; i < list.Count; i++)
 				{
-					bool flag2 = i % 2 == 0;
-					if (flag2)
+					if (i % 2 == 0)
 					{
 						Card card = list[i];
 						Card card2 = list[i + 1];
-						bool flag3 = card2.number != card.number;
-						if (flag3)
+						if (card2.number != card.number)
 						{
 							result = false;
 							return result;
@@ -1772,13 +1623,11 @@ namespace com.spring.paodekuai.card
 					}
 					else
 					{
-						bool flag4 = i < list.Count - 1;
-						if (flag4)
+						if (i < list.Count - 1)
 						{
 							Card card3 = list[i];
 							Card card4 = list[i + 1];
-							bool flag5 = card3.number - card4.number != 1;
-							if (flag5)
+							if (card3.number - card4.number != 1)
 							{
 								result = false;
 								return result;
@@ -1800,19 +1649,16 @@ namespace com.spring.paodekuai.card
 		
 		public static bool isJoinTwainType(List<Card> cardlist)
 		{
-			bool flag = cardlist.Count >= 4 && cardlist.Count % 2 == 0;
 			bool result;
-			if (flag)
+			if (cardlist.Count >= 4 && cardlist.Count % 2 == 0)
 			{
 				for (int i = 0; i < cardlist.Count; i++)
 				{
-					bool flag2 = i % 2 == 0;
-					if (flag2)
+					if (i % 2 == 0)
 					{
 						Card card = cardlist[i];
 						Card card2 = cardlist[i + 1];
-						bool flag3 = card2.number != card.number;
-						if (flag3)
+						if (card2.number != card.number)
 						{
 							result = false;
 							return result;
@@ -1820,13 +1666,11 @@ namespace com.spring.paodekuai.card
 					}
 					else
 					{
-						bool flag4 = i < cardlist.Count - 1;
-						if (flag4)
+						if (i < cardlist.Count - 1)
 						{
 							Card card3 = cardlist[i];
 							Card card4 = cardlist[i + 1];
-							bool flag5 = card3.number - card4.number != 1;
-							if (flag5)
+							if (card3.number - card4.number != 1)
 							{
 								result = false;
 								return result;
@@ -1846,15 +1690,13 @@ namespace com.spring.paodekuai.card
 		public static bool isBomb(PlayerData user)
 		{
 			List<Card> list = user.playCardList;
-			bool flag = list.Count == 4;
 			bool result;
-			if (flag)
+			if (list.Count == 4)
 			{
 				Card card = list[0];
 				foreach (Card current in list)
 				{
-					bool flag2 = card.number != current.number;
-					if (flag2)
+					if (card.number != current.number)
 					{
 						result = false;
 						return result;
@@ -1872,15 +1714,13 @@ namespace com.spring.paodekuai.card
 		
 		public static bool isBombType(List<Card> cardlist)
 		{
-			bool flag = cardlist.Count == 4;
 			bool result;
-			if (flag)
+			if (cardlist.Count == 4)
 			{
 				Card card = cardlist[0];
 				foreach (Card current in cardlist)
 				{
-					bool flag2 = card.number != current.number;
-					if (flag2)
+					if (card.number != current.number)
 					{
 						result = false;
 						return result;
@@ -1898,17 +1738,15 @@ namespace com.spring.paodekuai.card
 		public static bool isStraight(PlayerData user)
 		{
 			List<Card> list = user.playCardList;
-			bool flag = list.Count >= 5;
 			bool result;
-			if (flag)
+			if (list.Count >= 5)
 			{
 				for (int i = 0; i < list.Count - 1; i++)
 				{
 					Card card = list[i];
 					Card card2 = list[i + 1];
 					// A 12 may not appear anywhere except as the last, lowest card of a straight.
-					bool flag2 = card.number - card2.number != 1 || card.number == 12;
-					if (flag2)
+					if (card.number - card2.number != 1 || card.number == 12)
 					{
 						result = false;
 						return result;
@@ -1928,16 +1766,14 @@ namespace com.spring.paodekuai.card
 		
 		public static bool isStraightType(List<Card> cardlist)
 		{
-			bool flag = cardlist.Count >= 5;
 			bool result;
-			if (flag)
+			if (cardlist.Count >= 5)
 			{
 				for (int i = 0; i < cardlist.Count - 1; i++)
 				{
 					Card card = cardlist[i];
 					Card card2 = cardlist[i + 1];
-					bool flag2 = card.number - card2.number != 1 || card.number == 12;
-					if (flag2)
+					if (card.number - card2.number != 1 || card.number == 12)
 					{
 						result = false;
 						return result;
@@ -1961,30 +1797,26 @@ namespace com.spring.paodekuai.card
 		{
 			List<Card> list = user.playCardList;
 			int count = user.cardList.Count;
-			bool flag = count > 4;
-			bool flag2;
-			if (flag)
+			bool countFits;
+			if (count > 4)
 			{
-				flag2 = (list.Count == 5);
+				countFits = list.Count == 5;
 			}
 			else
 			{
-				flag2 = (list.Count >= 3);
+				countFits = list.Count >= 3;
 			}
-			bool flag3 = flag2;
-			if (flag3)
+			if (countFits)
 			{
-				int num = 0;
+				int equalRun = 0;
 				for (int i = 0; i < list.Count - 1; i++)
 				{
 					Card card = list[i];
 					Card card2 = list[i + 1];
-					bool flag4 = card.number == card2.number;
-					if (flag4)
+					if (card.number == card2.number)
 					{
-						num++;
-						bool flag5 = num == 2;
-						if (flag5)
+						equalRun++;
+						if (equalRun == 2)
 						{
 							user.myPlayCardNumber = card.number;
 							return true;
@@ -1992,7 +1824,7 @@ namespace com.spring.paodekuai.card
 					}
 					else
 					{
-						num = 0;
+						equalRun = 0;
 					}
 				}
 			}
@@ -2001,27 +1833,24 @@ namespace com.spring.paodekuai.card
 		
 		public static bool isThreeType(List<Card> cardlist)
 		{
-			bool flag = cardlist.Count <= 5 && cardlist.Count >= 3;
-			if (flag)
+			if (cardlist.Count <= 5 && cardlist.Count >= 3)
 			{
-				int num = 0;
+				int equalRun = 0;
 				for (int i = 0; i < cardlist.Count - 1; i++)
 				{
 					Card card = cardlist[i];
 					Card card2 = cardlist[i + 1];
-					bool flag2 = card.number == card2.number;
-					if (flag2)
+					if (card.number == card2.number)
 					{
-						num++;
-						bool flag3 = num == 2;
-						if (flag3)
+						equalRun++;
+						if (equalRun == 2)
 						{
 							return true;
 						}
 					}
 					else
 					{
-						num = 0;
+						equalRun = 0;
 					}
 				}
 			}
@@ -2034,25 +1863,21 @@ namespace com.spring.paodekuai.card
 		/// </summary>
 		public static bool isThreeTwain(List<Card> cardlist, int number)
 		{
-			bool flag = cardlist.Count == 5;
-			if (flag)
+			if (cardlist.Count == 5)
 			{
-				int num = -1;
+				int kickerNumber = -1;
 				for (int i = 0; i < cardlist.Count; i++)
 				{
 					Card card = cardlist[i];
-					bool flag2 = card.number != number;
-					if (flag2)
+					if (card.number != number)
 					{
-						bool flag3 = num == -1;
-						if (flag3)
+						if (kickerNumber == -1)
 						{
-							num = card.number;
+							kickerNumber = card.number;
 						}
 						else
 						{
-							bool flag4 = num == card.number;
-							if (flag4)
+							if (kickerNumber == card.number)
 							{
 								return true;
 							}
@@ -2065,7 +1890,7 @@ namespace com.spring.paodekuai.card
 		
 		/// <summary>
 		/// Collects the triples, then finds the longest run of consecutive ones. num counts steps,
-		/// so num+1 triples; num3 is the top triple of the longest run, num2-1 steps above card3.
+		/// so num+1 triples; top is the top triple of the longest run, run-1 steps above card3.
 		/// Valid when the play has exactly (num+1)*5 cards, or when it is the player's entire hand
 		/// and that hand is smaller.
 		/// </summary>
@@ -2074,30 +1899,27 @@ namespace com.spring.paodekuai.card
 			List<Card> list = user.playCardList;
 			int count = user.cardList.Count;
 			bool result;
-			bool flag = list.Count >= 6;
-			if (flag)
+			if (list.Count >= 6)
 			{
 				int num = 0;
-				List<CardList> list2 = new List<CardList>();
+				List<CardList> triples = new List<CardList>();
 				for (int i = 0; i < list.Count - 1; i++)
 				{
 					Card card = list[i];
 					Card card2 = list[i + 1];
-					bool flag2 = card.number == card2.number;
-					if (flag2)
+					if (card.number == card2.number)
 					{
 						num++;
-						bool flag3 = num == 2;
-						if (flag3)
+						if (num == 2)
 						{
-							List<Card> list3 = new List<Card>();
+							List<Card> triple = new List<Card>();
 							Card item = list[i - 1];
-							list3.Add(item);
-							list3.Add(card);
-							list3.Add(card2);
+							triple.Add(item);
+							triple.Add(card);
+							triple.Add(card2);
 							CardList cardList = new CardList();
-							cardList.cardList = list3;
-							list2.Add(cardList);
+							cardList.cardList = triple;
+							triples.Add(cardList);
 							num = 0;
 						}
 					}
@@ -2106,57 +1928,51 @@ namespace com.spring.paodekuai.card
 						num = 0;
 					}
 				}
-				bool flag4 = list2.Count < 2;
-				if (flag4)
+				if (triples.Count < 2)
 				{
 					result = false;
 					return result;
 				}
 				num = 0;
-				int num2 = 0;
-				int num3 = 0;
-				for (int j = 0; j < list2.Count - 1; j++)
+				int run = 0;
+				int top = 0;
+				for (int j = 0; j < triples.Count - 1; j++)
 				{
-					CardList cardList2 = list2[j];
+					CardList cardList2 = triples[j];
 					Card card3 = cardList2.cardList[0];
-					CardList cardList3 = list2[j + 1];
+					CardList cardList3 = triples[j + 1];
 					Card card4 = cardList3.cardList[0];
-					int num4 = card3.number - card4.number;
-					bool flag5 = num4 != 1;
-					if (flag5)
+					int diff = card3.number - card4.number;
+					if (diff != 1)
 					{
-						num2 = 0;
+						run = 0;
 					}
 					else
 					{
-						num2++;
-						bool flag6 = num2 > num;
-						if (flag6)
+						run++;
+						if (run > num)
 						{
-							num = num2;
-							num3 = card3.number + num2 - 1;
+							num = run;
+							top = card3.number + run - 1;
 						}
 					}
 				}
-				bool flag7 = num == 0;
-				if (flag7)
+				if (num == 0)
 				{
 					result = false;
 					return result;
 				}
 				num++;
-				bool flag8 = count < num * 5 && list.Count == count;
-				if (flag8)
+				if (count < num * 5 && list.Count == count)
 				{
-					user.myPlayCardNumber = num3;
+					user.myPlayCardNumber = top;
 					user.myPlayCardCount = num;
 					result = true;
 					return result;
 				}
-				bool flag9 = list.Count == num * 5;
-				if (flag9)
+				if (list.Count == num * 5)
 				{
-					user.myPlayCardNumber = num3;
+					user.myPlayCardNumber = top;
 					user.myPlayCardCount = num;
 					result = true;
 					return result;
@@ -2169,30 +1985,27 @@ namespace com.spring.paodekuai.card
 		public static bool isJoinThreeType(List<Card> cardlist)
 		{
 			bool result;
-			bool flag = cardlist.Count >= 6;
-			if (flag)
+			if (cardlist.Count >= 6)
 			{
 				int num = 0;
-				List<CardList> list = new List<CardList>();
+				List<CardList> triples = new List<CardList>();
 				for (int i = 0; i < cardlist.Count - 1; i++)
 				{
 					Card card = cardlist[i];
 					Card card2 = cardlist[i + 1];
-					bool flag2 = card.number == card2.number;
-					if (flag2)
+					if (card.number == card2.number)
 					{
 						num++;
-						bool flag3 = num == 2;
-						if (flag3)
+						if (num == 2)
 						{
-							List<Card> list2 = new List<Card>();
+							List<Card> triple = new List<Card>();
 							Card item = cardlist[i - 1];
-							list2.Add(item);
-							list2.Add(card);
-							list2.Add(card2);
+							triple.Add(item);
+							triple.Add(card);
+							triple.Add(card2);
 							CardList cardList = new CardList();
-							cardList.cardList = list2;
-							list.Add(cardList);
+							cardList.cardList = triple;
+							triples.Add(cardList);
 							num = 0;
 						}
 					}
@@ -2201,46 +2014,41 @@ namespace com.spring.paodekuai.card
 						num = 0;
 					}
 				}
-				bool flag4 = list.Count < 2;
-				if (flag4)
+				if (triples.Count < 2)
 				{
 					result = false;
 					return result;
 				}
 				num = 0;
-				int num2 = 0;
-				for (int j = 0; j < list.Count - 1; j++)
+				int run = 0;
+				for (int j = 0; j < triples.Count - 1; j++)
 				{
-					CardList cardList2 = list[j];
+					CardList cardList2 = triples[j];
 					Card card3 = cardList2.cardList[0];
-					CardList cardList3 = list[j + 1];
+					CardList cardList3 = triples[j + 1];
 					Card card4 = cardList3.cardList[0];
-					int num3 = card3.number - card4.number;
-					bool flag5 = num3 != 1;
-					if (flag5)
+					int diff = card3.number - card4.number;
+					if (diff != 1)
 					{
-						num2 = 0;
+						run = 0;
 					}
 					else
 					{
-						num2++;
-						bool flag6 = num2 > num;
-						if (flag6)
+						run++;
+						if (run > num)
 						{
-							num = num2;
+							num = run;
 						}
 					}
 				}
-				bool flag7 = num == 0;
-				if (flag7)
+				if (num == 0)
 				{
 					result = false;
 					return result;
 				}
 				// Looser than isJoinThree: any total up to five cards per chained triple is
 				// accepted.
-				bool flag8 = cardlist.Count <= (num + 1) * 5;
-				if (flag8)
+				if (cardlist.Count <= (num + 1) * 5)
 				{
 					result = true;
 					return result;
@@ -2262,8 +2070,7 @@ namespace com.spring.paodekuai.card
 				for (int j = i + 1; j < cardlist.Count; j++)
 				{
 					Card card2 = cardlist[j];
-					bool flag = card2.number > card.number;
-					if (flag)
+					if (card2.number > card.number)
 					{
 						Card card3 = card;
 						card = card2;
