@@ -220,8 +220,8 @@ namespace com.spring.paohuzi.domain
             }
 
             RoomId = string.Empty;
-            // RoomId is read only when the Time key is present.
-            if (pd.has(ParameterCode.Time))
+            // GameId, the room id's key, is 134, the same as Time's above.
+            if (pd.has(ParameterCode.GameId))
             {
                 RoomId =  pd.getString(ParameterCode.GameId);       // 房间号
             }
